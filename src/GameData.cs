@@ -99,14 +99,14 @@ public class GameData : MonoSingletonBase<GameData> {
 	public delegate void GameDataChangeHandler(float dataNum);
 	public event GameDataChangeHandler CoinEvent;
 	/// <summary>
-	/// Daily progress receives the total from before this pickup: with 10 coins, adding 1 reports
-	/// 10 and the total becomes 11.
+	/// Daily progress receives the coins of this pickup: with 10 coins, adding 1 reports 1 and the
+	/// total becomes 11.
 	/// </summary>
 	public void AddCoin(float value)
 	{
 
 		if (DailyMissionManager.Instance != null) {
-			DailyMissionManager.Instance.AddDailyNums (DailyMissionType.Mission_CoinNums, (int)m_GetCoin);
+			DailyMissionManager.Instance.AddDailyNums (DailyMissionType.Mission_CoinNums, (int)value);
 		}
 		m_GetCoin += value;
 		if (CoinEvent != null) {

@@ -100,7 +100,7 @@ public class RoadNode : MonoBehaviour
 	/// and 32 for the two transition types. For example, a Straight segment at (0,0,64) facing +z
 	/// gives (0,0,128). Any other previous type yields Vector3.zero.
 	/// </summary>
-	public Vector3 GetJointPos (RoadNode LastNode, int Trapdir)
+	public Vector3 GetJointPos (RoadNode LastNode, int Trapdir = 0)
 	{
 		Vector3 LastPosDir = LastNode.RoadNodeDirection;
 		RoadType LastRoadType = LastNode.roadType;

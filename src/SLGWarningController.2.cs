@@ -143,6 +143,7 @@ public enum PlayerState
 	PlayerState_Roll,		//滚
 	PlayerState_Fly,		//飞
 	PlayerState_Dead ,		//死亡
+	PlayerState_Start ,		//开始前
 
 }
 

@@ -1,0 +1,25 @@
+/*
+ * The town scene's manager: holds the score factor label and the camera adjustor, and leaves for
+ * the run scene through the loading screen, as the loading scene does for the town.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class JiaFeiSceneManager : MonoBehaviour
+{
+    public static JiaFeiSceneManager Instance;
+    public Text ScoreText;
+    public int adjustor;
+    public LoadingUI loadingUI;
+
+    void Awake()
+    {
+        Instance = this;
+        loadingUI.Init();
+    }
+
+    public void GotoRunScene()
+    {
+        loadingUI.StartLoading("GameScene");
+    }
+}
