@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using UnityEngine.UI;
-using Assets.Scripts.Extension;
 
 public class SLGGuideUI : MonoBehaviour {
 

@@ -224,10 +224,5 @@ namespace DG.Tweening
                 t.CompleteNow();
             t.active = false;
         }
-
-        public static bool IsActive(this Tween t)
-        {
-            return t.active;
-        }
     }
 }
