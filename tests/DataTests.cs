@@ -31,6 +31,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EveryTableLoads()
+        {
+            foreach (Type t in typeof(NewIData).Assembly.GetTypes())
+            {
+                if (t.BaseType != typeof(NewIData))
+                    continue;
+                var data = (NewIData)t.GetProperty("Instance").GetValue(null);
+                Assert.True(data.GetDataRow() > 0, t.Name);
+            }
+        }
+
+        [Fact]
         public void AbsentIdGivesEmptyAndItsIntGetterThrows()
         {
             Assert.Equal("", BuildingData.Instance.GetBuilding(99).name);
