@@ -13,6 +13,7 @@ namespace Player
         {
             SceneManager.Register(First, Loading);
             SceneManager.Register("UIScene", Town);
+            SceneManager.Register("GameScene", Run);
         }
 
         /// <summary>Adds the components to an inactive object, so a builder can set fields first.</summary>
@@ -29,6 +30,10 @@ namespace Player
         {
             GameObject root = Make("LoadSLGScene");
             root.AddComponent<LoadSLGScene>();
+            // Billing: the Java side answers to the object named "PayManager"; it keeps itself.
+            GameObject pay = Make("PayManager");
+            pay.AddComponent<PayManager>();
+            pay.SetActive(true);
             root.SetActive(true);
         }
     }

@@ -21,17 +21,17 @@ public class AdHelper : NewSingletonBase<AdHelper>
 
     public void ShowInterstitialAd(int pos)
     {
-        Services.AdService.ShowInterstitial("pos_" + pos, null);
+        Services.AdService.ShowInterstitial("pos_" + pos);
     }
 
     public void ShowInterstitialAd(MZInterstitialAdPos pos)
     {
-        Services.AdService.ShowInterstitial(pos.ToString(), null);
+        Services.AdService.ShowInterstitial(pos.ToString());
     }
 
     public void ShowInterstitialAd(AdManger.EndType endType)
     {
-        Services.AdService.ShowInterstitial("end_" + endType, null);
+        Services.AdService.ShowInterstitial("end_" + endType);
     }
 
     public void ShowVideoAd(int key)
@@ -49,9 +49,7 @@ public class AdHelper : NewSingletonBase<AdHelper>
             switch (callBack)
             {
                 case Ad_CallBack.GameReviveUI:
-                    // TODO joins when GameReviveUI is in the build
-                    // GameReviveUI.Instance.WatchAdCallBack(result);
-                    Debug.Log("AdHelper video GameReviveUI result: " + result);
+                    GameReviveUI.Instance.WatchAdCallBack(result);
                     break;
             }
         });

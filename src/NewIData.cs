@@ -38,7 +38,7 @@ public class NewIData
         int row = data.Length;
         int col = data[0].Length;
         DataRow = row - 1;
-        for (int i = 1; i < row; i++)
+        for (int i = 1; i < data.Length; i++)
         {
             // Blank rows are not counted. Every other row needs as many cells as the header, and a
             // repeated id makes Hashtable.Add throw ArgumentException.

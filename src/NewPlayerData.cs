@@ -46,18 +46,7 @@ public class NewPlayerData : NewSingletonBase<NewPlayerData>
     {
         if (PlayerPrefs.HasKey(SaveKey))
         {
-            try
-            {
-                PlayerSaveData saved = JsonSerializer.Deserialize<PlayerSaveData>(PlayerPrefs.GetString(SaveKey), jsonOptions);
-                if (saved != null)
-                {
-                    return saved;
-                }
-            }
-            catch (JsonException e)
-            {
-                Debug.Log("NewPlayerData: unreadable save, a new player starts: " + e.Message);
-            }
+            return JsonSerializer.Deserialize<PlayerSaveData>(PlayerPrefs.GetString(SaveKey), jsonOptions);
         }
         return NewPlayer();
     }

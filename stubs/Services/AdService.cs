@@ -7,22 +7,15 @@ namespace Services
 {
     public static class AdService
     {
-        public static void ShowInterstitial(string placement, Action onClosed)
+        public static void ShowInterstitial(string placement)
         {
             Debug.Log("[Ads] interstitial " + placement + " shown and closed");
-            if (onClosed != null)
-            {
-                onClosed();
-            }
         }
 
         public static void ShowRewardedVideo(string placement, Action<string> onResult)
         {
             Debug.Log("[Ads] rewarded video " + placement + " watched to the end");
-            if (onResult != null)
-            {
-                onResult("1");
-            }
+            onResult("1");
         }
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly object target;
         internal readonly Type type;
@@ -33,11 +33,6 @@ namespace UnityEngine
             Invoke(methodName, BindingFlags.Instance, args);
         }
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            return Wrap<T>(Invoke(methodName, BindingFlags.Instance, args));
-        }
-
         internal object Invoke(string methodName, BindingFlags kind, object[] args)
         {
             MethodInfo m = type.GetMethods(kind | BindingFlags.Public).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == args.Length);
@@ -51,10 +46,6 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject))
                 return (T)(object)new AndroidJavaObject(value, value.GetType());
             return (T)value;
-        }
-
-        public void Dispose()
-        {
         }
     }
 
@@ -76,11 +67,6 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return Wrap<T>(Invoke(methodName, BindingFlags.Static, args));
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Invoke(methodName, BindingFlags.Static, args);
         }
     }
 }
