@@ -18,6 +18,8 @@ namespace Player
             roots[roots.Length - 1].AddComponent<NorneLioSceneManager>();
             foreach (GameObject root in roots)
                 root.SetActive(true);
+            // Unassigned in the scene: the runner has no road until it enters the first piece.
+            PlayerController.Instance.inRoadNode = null;
         }
 
         /// <summary>An active child, so it wakes with its root.</summary>
@@ -29,14 +31,13 @@ namespace Player
             return go;
         }
 
-        static BoxCollider Box(GameObject go, string tag, bool trigger, Vector3 center, Vector3 size)
+        static void ColliderBox(GameObject go, string tag, bool trigger, Vector3 center, Vector3 size)
         {
             go.tag = tag;
             var box = go.AddComponent<BoxCollider>();
             box.isTrigger = trigger;
             box.center = center;
             box.size = size;
-            return box;
         }
 
         /// <summary>Three pools; their prefabs wait under an inactive holder so they never wake.</summary>
@@ -51,17 +52,17 @@ namespace Player
                 foreach (string b in ConvertTool.StringToAnyTypeList<string>(RoadBuildNameData.Instance.GetBuildNameList(i), ';'))
                     builds.AddRange(b.Split('|'));
             }
-            Transform holder = Pool(root, "RoadPool");
+            Transform holder = PoolHolder(root, "RoadPool");
             foreach (string name in roads)
                 RoadPiece(holder, name, name.StartsWith("Straight") ? RoadConst.StraightTransRoadLength : RoadConst.StraightRoadLength);
-            holder = Pool(root, "BuildGroupPool");
+            holder = PoolHolder(root, "BuildGroupPool");
             foreach (string name in builds)
                 Part(holder, name).AddComponent<BuildGroup>().canFly = !name.EndsWith("Cave");
-            holder = Pool(root, "GameItemPool");
+            holder = PoolHolder(root, "GameItemPool");
             GameItemData items = GameItemData.Instance;
             for (int i = 1; i <= items.GetDataRow(); i++)
-                Item(holder, items.GetItemPrefabName(i), items.GetUnitExName(i), items.GetItemType(i), items.GetItemLength(i), items.GetRoadNum(i));
-            Item(holder, "J1_99", "CoinGroup/Coin/10", 7, 15, 1);
+                ItemPrefab(holder, items.GetItemPrefabName(i), items.GetUnitExName(i), items.GetItemType(i), items.GetItemLength(i), items.GetRoadNum(i));
+            ItemPrefab(holder, "J1_99", "CoinGroup/Coin/10", 7, 15, 1);
             foreach (SpawnPool pool in root.GetComponentsInChildren<SpawnPool>(true))
             {
                 foreach (Transform prefab in pool.transform.GetChild(0))
@@ -70,7 +71,7 @@ namespace Player
             return root;
         }
 
-        static Transform Pool(GameObject root, string name)
+        static Transform PoolHolder(GameObject root, string name)
         {
             GameObject pool = Part(root.transform, name);
             pool.AddComponent<SpawnPool>().poolName = name;
@@ -82,8 +83,8 @@ namespace Player
         {
             GameObject piece = Part(holder, name);
             piece.AddComponent<RoadNode>();
-            Box(Part(piece.transform, "RoadTrigger"), "Road", true, new Vector3(0, 10, length / 2), new Vector3(RoadConst.RoadWidth, 20, length));
-            Box(Part(piece.transform, "Ground"), "Road", false, new Vector3(0, -0.5f, length / 2), new Vector3(RoadConst.RoadWidth, 1, length));
+            ColliderBox(Part(piece.transform, "RoadTrigger"), "Road", true, new Vector3(0, 10, length / 2), new Vector3(RoadConst.RoadWidth, 20, length));
+            ColliderBox(Part(piece.transform, "Ground"), "Road", false, new Vector3(0, -0.5f, length / 2), new Vector3(RoadConst.RoadWidth, 1, length));
         }
 
         /// <summary>
@@ -91,7 +92,7 @@ namespace Player
         /// a trigger tagged Item: obstacles stand on the road (they are placed at y 0.8) as wide as
         /// the lanes they cover, walls and ladders taller; child 0 is the model.
         /// </summary>
-        static void Item(Transform holder, string name, string unitEx, int type, float length, int roadNum)
+        static void ItemPrefab(Transform holder, string name, string unitEx, int type, float length, int roadNum)
         {
             string[] ex = unitEx.Split('/');
             GameObject item = Part(holder, name);
@@ -99,7 +100,7 @@ namespace Player
             {
                 item.AddComponent<CoinGroup>();
                 for (int i = 0; i < int.Parse(ex[2]); i++)
-                    Item(item.transform, "Coin", "CoinProps/Coin", type, 1, 1);
+                    ItemPrefab(item.transform, "Coin", "CoinProps/Coin", type, 1, 1);
                 return;
             }
             Part(item.transform, "Model").AddComponent<Animator>();
@@ -108,11 +109,11 @@ namespace Player
             if (it is NewItemBaseProps props)
             {
                 props.isCanBeAbsorb = it is CoinProps;
-                Box(item, "Item", true, Vector3.zero, Vector3.one);
+                ColliderBox(item, "Item", true, Vector3.zero, Vector3.one);
                 return;
             }
             float h = type == 21 || type == 22 ? 3 : 2;
-            Box(item, "Item", true, new Vector3(0, h / 2 - 0.7f, 0), new Vector3(2 * roadNum - 0.2f, h, length));
+            ColliderBox(item, "Item", true, new Vector3(0, h / 2 - 0.7f, 0), new Vector3(2 * roadNum - 0.2f, h, length));
         }
 
         static GameObject RunManagers()
@@ -173,8 +174,9 @@ namespace Player
             model.AddComponent<Animator>().AddBehaviour<PlayerAnimationCallBack>();
             model.AddComponent<PlayerAnimationController>();
             GameObject magnet = Part(player.transform, "MagnetCheck", false);
-            magnet.AddComponent<SphereCollider>().radius = 4;
-            magnet.GetComponent<SphereCollider>().isTrigger = true;
+            var reach = magnet.AddComponent<SphereCollider>();
+            reach.radius = 4;
+            reach.isTrigger = true;
             magnet.AddComponent<Rigidbody>().isKinematic = true;
             magnet.AddComponent<NewMagnetCheck>();
             controller.magnetCheckCollider = magnet;
@@ -185,40 +187,44 @@ namespace Player
         static GameObject RunCanvas()
         {
             GameObject canvas = Make("Canvas");
-            Hud(Part(canvas.transform, "GameMainUI"));
+            RunHud(Part(canvas.transform, "GameMainUI"));
             Part(canvas.transform, "GamePauseUI", false).AddComponent<GamePauseUI>();
             Part(canvas.transform, "GameReviveUI", false).AddComponent<GameReviveUI>();
             Part(canvas.transform, "GameBuyDBUI", false).AddComponent<GameBuyDBUI>();
             Part(canvas.transform, "GameStartCountUI", false).AddComponent<GameStartCountUI>();
-            Part(canvas.transform, "GameSuccessUI").AddComponent<GameSuccessUI>();
-            GameObject mission = Part(canvas.transform, "GameMissionUI");
-            mission.AddComponent<GameMissionUI>();
-            Part(mission.transform, "MissionPanel", false);
             GameObject guide = Part(canvas.transform, "GameGuideUI", false);
             guide.AddComponent<GameGuideUI>();
             for (int i = 1; i <= 7; i++)
                 Part(guide.transform, "GuidePanel" + i, false);
-            GameObject trans = Part(canvas.transform, "GameTransUI");
+            // These three set Instance in Awake, so they stay active and show a panel inside.
+            GameObject success = Part(canvas.transform, "GameSuccess");
+            var result = success.AddComponent<GameSuccessUI>();
+            result.panel = Part(success.transform, "SuccessPanel", false);
+            result.loadingUI = Part(success.transform, "LoadingUI", false).AddComponent<LoadingUI>();
+            GameObject mission = Part(canvas.transform, "GameMission");
+            mission.AddComponent<GameMissionUI>();
+            Part(mission.transform, "MissionPanel", false);
+            GameObject trans = Part(canvas.transform, "GameTrans");
             trans.AddComponent<GameTransUI>().curtain = Part(trans.transform, "CurtainPanel");
             return canvas;
         }
 
-        static void Hud(GameObject go)
+        static void RunHud(GameObject go)
         {
             var hud = go.AddComponent<GameMainUI>();
-            hud.m_CoinNum = Label(go, "CoinNum", "0");
-            hud.m_ScoreText = Label(go, "Score", "0");
-            hud.m_ScoreFactorText = Label(go, "ScoreFactor", "");
-            hud.dailyTime = Label(go, "DailyTime", "");
+            hud.m_CoinNum = HudText(go, "CoinNum", "0");
+            hud.m_ScoreText = HudText(go, "Score", "0");
+            hud.m_ScoreFactorText = HudText(go, "ScoreFactor", "");
+            hud.dailyTime = HudText(go, "DailyTime", "");
             hud.pauseObj = Part(go.transform, "PauseButton");
             hud.huodeObj = Part(go.transform, "Huode", false);
-            hud.dailyCoinNum = Label(hud.huodeObj, "DailyCoinNum", "");
-            hud.broleBar = Prop(go, "Brole", out hud.broleImg);
-            hud.magnetBar = Prop(go, "Magnet", out hud.magnetImg);
-            hud.planeBar = Prop(go, "Plane", out hud.planeImg);
-            hud.doubleCoinBar = Prop(go, "DoubleCoin", out hud.doubleCoinImg);
-            hud.doubleScoreBar = Prop(go, "DoubleScore", out hud.doubleScoreImg);
-            hud.bigBar = Prop(go, "Big", out hud.bigImg);
+            hud.dailyCoinNum = HudText(hud.huodeObj, "DailyCoinNum", "");
+            hud.broleBar = PropBar(go, "Brole", out hud.broleImg);
+            hud.magnetBar = PropBar(go, "Magnet", out hud.magnetImg);
+            hud.planeBar = PropBar(go, "Plane", out hud.planeImg);
+            hud.doubleCoinBar = PropBar(go, "DoubleCoin", out hud.doubleCoinImg);
+            hud.doubleScoreBar = PropBar(go, "DoubleScore", out hud.doubleScoreImg);
+            hud.bigBar = PropBar(go, "Big", out hud.bigImg);
             hud.treasureBox = Part(go.transform, "TreasureBox").transform;
             hud.boxLights = Part(hud.treasureBox, "BoxLights", false).transform;
             hud.boxListTrans = new List<Transform>();
@@ -230,7 +236,7 @@ namespace Player
             }
         }
 
-        static Text Label(GameObject parent, string name, string text)
+        static Text HudText(GameObject parent, string name, string text)
         {
             var label = Part(parent.transform, name).AddComponent<Text>();
             label.text = text;
@@ -238,7 +244,7 @@ namespace Player
         }
 
         /// <summary>A power-up's icon, hidden until it is used, and its time bar inside it.</summary>
-        static Image Prop(GameObject hud, string name, out Image icon)
+        static Image PropBar(GameObject hud, string name, out Image icon)
         {
             icon = Part(hud.transform, name + "Img", false).AddComponent<Image>();
             return Part(icon.transform, name + "Bar").AddComponent<Image>();

@@ -160,12 +160,13 @@ public class BaseSLGBuilding : MonoBehaviour
     /// <summary>
     /// Re-enables the animator and deactivates the object; OnClickEffect then completes running
     /// tweens, plays a sound and reactivates it. An override that does not reactivate the object
-    /// leaves the building hidden.
+    /// leaves the building hidden. The town cat then walks to the building.
     /// </summary>
     public void OnClick(){
         anim.enabled = true;
         gameObject.SetActive(false);
         OnClickEffect();
+        SLGRoleController.instance.MoveTo(this);
     }
     protected virtual void OnClickEffect(){
         transform.DOComplete();

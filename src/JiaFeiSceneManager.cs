@@ -1,6 +1,7 @@
 /*
- * The town scene's manager: holds the score factor label and the camera adjustor, and leaves for
- * the run scene through the loading screen, as the loading scene does for the town.
+ * The town scene's manager: holds the score factor label (shown from the start) and the camera
+ * adjustor, and leaves for the run scene through the loading screen, as the loading scene does for
+ * the town.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,6 +17,11 @@ public class JiaFeiSceneManager : MonoBehaviour
     {
         Instance = this;
         loadingUI.Init();
+    }
+
+    void Start()
+    {
+        ScoreText.text = NewPlayerData.Instance.GetScoreFactor().ToString();
     }
 
     public void GotoRunScene()

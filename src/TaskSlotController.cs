@@ -192,6 +192,7 @@ public class TaskSlotController : MonoBehaviour
             // Raises by one the level of the building that the next row belongs to.
             int myLevel = NewPlayerData.Instance.GetBuildLevelById(TaskData.Instance.GetBuildId(myTaskID + 1)) +1;
             NewPlayerData.Instance.SetBuildLevel(TaskData.Instance.GetBuildId(myTaskID + 1), myLevel);
+            TaskController.Instance.SaveCallBack(myTaskID + 1);
             // buildingId is switched to this slot's building before the effect plays.
             task.buildingId = myBuildId;
             SLGController.Instance.playEffectAndChangeLook(task);
