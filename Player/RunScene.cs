@@ -112,6 +112,8 @@ namespace Player
                 ColliderBox(item, "Item", true, Vector3.zero, Vector3.one);
                 return;
             }
+            if (it is CollapseObstracle)
+                AppearTrigger(item.transform, length);
             float h = type == 21 || type == 22 ? 3 : 2;
             ColliderBox(item, "Item", true, new Vector3(0, h / 2 - 0.7f, 0), new Vector3(2 * roadNum - 0.2f, h, length));
         }
@@ -180,6 +182,7 @@ namespace Player
             magnet.AddComponent<Rigidbody>().isKinematic = true;
             magnet.AddComponent<NewMagnetCheck>();
             controller.magnetCheckCollider = magnet;
+            ItemChecks(player.transform);
             return player;
         }
 
@@ -188,24 +191,7 @@ namespace Player
         {
             GameObject canvas = Make("Canvas");
             RunHud(Part(canvas.transform, "GameMainUI"));
-            Part(canvas.transform, "GamePauseUI", false).AddComponent<GamePauseUI>();
-            Part(canvas.transform, "GameReviveUI", false).AddComponent<GameReviveUI>();
-            Part(canvas.transform, "GameBuyDBUI", false).AddComponent<GameBuyDBUI>();
-            Part(canvas.transform, "GameStartCountUI", false).AddComponent<GameStartCountUI>();
-            GameObject guide = Part(canvas.transform, "GameGuideUI", false);
-            guide.AddComponent<GameGuideUI>();
-            for (int i = 1; i <= 7; i++)
-                Part(guide.transform, "GuidePanel" + i, false);
-            // These three set Instance in Awake, so they stay active and show a panel inside.
-            GameObject success = Part(canvas.transform, "GameSuccess");
-            var result = success.AddComponent<GameSuccessUI>();
-            result.panel = Part(success.transform, "SuccessPanel", false);
-            result.loadingUI = Part(success.transform, "LoadingUI", false).AddComponent<LoadingUI>();
-            GameObject mission = Part(canvas.transform, "GameMission");
-            mission.AddComponent<GameMissionUI>();
-            Part(mission.transform, "MissionPanel", false);
-            GameObject trans = Part(canvas.transform, "GameTrans");
-            trans.AddComponent<GameTransUI>().curtain = Part(trans.transform, "CurtainPanel");
+            RunScreens(canvas.transform);
             return canvas;
         }
 

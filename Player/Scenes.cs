@@ -34,6 +34,8 @@ namespace Player
             GameObject pay = Make("PayManager");
             pay.AddComponent<PayManager>();
             pay.SetActive(true);
+            // Daily missions: kept across scenes, so the run's counters reach it.
+            Make("DailyMissionManager").AddComponent<DailyMissionManager>().gameObject.SetActive(true);
             root.SetActive(true);
         }
     }

@@ -20,12 +20,12 @@ namespace Player
             TownMainScreen(ui.transform, scene, slg);
             TownTaskPanel(ui.transform, slg);
             TownWarnings(ui.transform);
-            // Screens of other issues: placeholders until their own builders take these lines.
-            SettingPlaceholder(ui.transform);
-            Placeholder<ShopController>(ui.transform, "Shop");
-            Placeholder<TBWindowController>(ui.transform, "TB");
-            Placeholder<ChooseCharcterController>(ui.transform, "ChooseCharacter");
-            Placeholder<DailyMissionUI>(ui.transform, "DailyMission");
+            // Screens of other issues (TownScene.<Feature>.cs).
+            TownSettingWindow(ui.transform);
+            TownShop(ui.transform);
+            TownTB(ui.transform);
+            TownCharacterScreen(ui.transform, slg);
+            TownDailyMission(ui.transform);
             ui.SetActive(true);
             map.SetActive(true);
             scene.SetActive(true);
@@ -52,27 +52,6 @@ namespace Player
             GameObject go = Child(name, parent, false);
             text = Label(name.Replace("Panel", "Text"), go.transform);
             return go;
-        }
-
-        /// <summary>A screen another issue builds: its component (disabled, so only its Instance is
-        /// set) and its hidden panel.</summary>
-        static T Placeholder<T>(Transform ui, string name) where T : MonoBehaviour
-        {
-            GameObject go = Child(name, ui);
-            GameObject panel = Make(name + "Panel", go.transform);
-            T window = go.AddComponent<T>();
-            window.enabled = false;
-            typeof(T).GetField("showObj")?.SetValue(window, panel);
-            return window;
-        }
-
-        /// <summary>The town's start runs SettingWindow.Init: its volume sliders go 0..10.</summary>
-        static void SettingPlaceholder(Transform ui)
-        {
-            SettingWindow setting = Placeholder<SettingWindow>(ui, "Setting");
-            setting.music = Child("Music", setting.transform).AddComponent<Slider>();
-            setting.sound = Child("Sound", setting.transform).AddComponent<Slider>();
-            setting.music.maxValue = setting.sound.maxValue = 10f;
         }
 
         /// <summary>The orthographic main camera with its pan, zoom and clamp between the map's

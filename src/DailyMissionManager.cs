@@ -136,9 +136,9 @@ public class DailyMissionManager : MonoBehaviour
 
                 int lianji = NewPlayerData.Instance.GetLianji();
                 int lastDay = NewPlayerData.Instance.GetLastGetDay();
-                int todayDay = System.DateTime.Now.Day;
-                // The streak uses the day of the month. If the last claim was on day 3, claiming
-                // on day 4 extends the streak and claiming on day 5 resets it to 1.
+                int todayDay = (TimeServer.instance.Now.Date - DateTime.MinValue).Days;
+                // The streak counts whole days, also across a month end. If the last claim was on
+                // day 3, claiming on day 4 extends the streak and claiming on day 5 resets it to 1.
                 if (todayDay - lastDay > 1)
                 {
                     lianji = 1;
@@ -151,7 +151,7 @@ public class DailyMissionManager : MonoBehaviour
                     NewPlayerData.Instance.SetLianji(lianji);
                     
                 }
-                NewPlayerData.Instance.SetLastGetDay(System.DateTime.Now.Day);
+                NewPlayerData.Instance.SetLastGetDay(todayDay);
 
                 NewPlayerData.Instance.SaveData();
             }
@@ -294,7 +294,7 @@ public class DailyMissionManager : MonoBehaviour
     public TimeSpan GetRemainingTimeSpan()
     {
         //获取系统的当前时间
-        DateTime nowTime = DateTime.Now;
+        DateTime nowTime = TimeServer.instance.Now;
         //返回的dateTime对象将为前面的日期加上1天
         DateTime targetTime = nowTime.AddDays(1);
         //重新整理成一个明天的0点
@@ -309,7 +309,7 @@ public class DailyMissionManager : MonoBehaviour
     /// </summary>
     public void AutoReflushMission1()
     {
-        int daynow = System.DateTime.Now.DayOfYear;
+        int daynow = TimeServer.instance.Now.DayOfYear;
         int dayPre = NewPlayerData.Instance.GetLoginDay();
 
         

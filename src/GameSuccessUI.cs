@@ -1,7 +1,8 @@
 /*
- * The run's result screen: Show fills the score, the coins got and the best score, and marks a new
- * best. Its buttons lead back to the town; the box and build buttons ask the town, through
- * PersistentData, to open that window once it has loaded.
+ * The run's result screen: Show adds the coins got to the player's coins (GameData saves next),
+ * fills the score, the coins got and the best score, and marks a new best. Its buttons lead back
+ * to the town; the box and build buttons ask the town, through PersistentData, to open that
+ * window once it has loaded.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,6 +25,7 @@ public class GameSuccessUI : MonoBehaviour
     public void Show(bool isNewBest)
     {
         panel.SetActive(true);
+        NewPlayerData.Instance.AddCoin((int)GameData.Instance.m_GetCoin);
         scoreText.text = ((int)GameData.Instance.m_GameScore).ToString();
         coinText.text = ((int)GameData.Instance.m_GetCoin).ToString();
         bestText.text = NewPlayerData.Instance.GetScore().ToString();

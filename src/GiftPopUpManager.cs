@@ -19,7 +19,14 @@ public class GiftPopUpManager : MonoBehaviour {
     public void GiftPopUpAfterGuide() {
     }
 
+    // Event n (PopUpType, 3 = after buying in the shop) uses propsList n: the chance in percent
+    // that the gift GetGiftType() picks (entry GiftType - 1) pops up.
     public void GiftPopUpRandomGift(int eventId) {
+        List<int> props = new List<List<int>> { propsList1, propsList2, propsList3 }[eventId - 1];
+        GiftType type = GetGiftType();
+        if (Random.Range(0, 100) < props[(int)type - 1]) {
+            GameGiftUI.Instance.Show(type);
+        }
     }
 
     public GiftType GetGiftType() {

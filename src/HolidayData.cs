@@ -46,12 +46,13 @@ public class HolidayData : NewIData
     }
 
     /// <summary>
-    /// Returns the days left after today and counts only days in the start month; it returns -1
+    /// Today by the game's clock (TimeServer). Returns the days left after today and counts only
+    /// days in the start month; it returns -1
     /// when the year is outside the checked range or no row matches.
     /// </summary>
     public int GetChineseHoliday ()
     {
-        System.DateTime dateTime = System.DateTime.Now;
+        System.DateTime dateTime = TimeServer.instance.Now;
         int year = dateTime.Year;
         int month = dateTime.Month;
         int day = dateTime.Day;

@@ -490,10 +490,13 @@ public class PlayerController : MonoBehaviour
 
     #region PlayerRunStart
     /// <summary>
-    /// Reached from the intro tween's completion in StartMoveCut.
+    /// Reached from the intro tween's completion in StartMoveCut. The day's mission shows once a
+    /// run, 1 s in, outside the run tutorial.
     /// </summary>
     public void StartRun()
     {
+        if (!NorneLioSceneManager.Instance.hasShowMission && DailyMissionManager.Instance != null && NewPlayerData.Instance.GetDailyMissoinInfo() != "" && !NoviceGuideManager.Instance.InRunGuide())
+            StartCoroutine(StartShowMission());
         realStartRun();
     }
 
@@ -1104,8 +1107,8 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Resets the speed ramp, action state and velocities at once. After the delay it restarts the
     /// animations, rebuilds the road from two fresh pieces, and puts the runner at (0,0,2) in the
-    /// middle lane with 0.5 s of invincibility. inRoadNode is null until the first EnterRoad, so no
-    /// movement happens before then.
+    /// middle lane with 0.5 s of invincibility, uncovers the screen and runs on. inRoadNode is null
+    /// until the first EnterRoad, so no movement happens before then.
     /// </summary>
     IEnumerator DelayRevive(float time = 0.1f)
     {
@@ -1127,6 +1130,8 @@ public class PlayerController : MonoBehaviour
         transform.localEulerAngles = Vector3.zero;
         transform.localPosition = new Vector3(0, 0, 2);
         playerState = PlayerState.PlayerState_Run;
+        GameTransUI.Instance.Hide();
+        realStartRun();
     }
     #endregion
     #endregion

@@ -172,8 +172,7 @@ public class TBWindowController : MonoBehaviour
             payIcon.sprite = (Resources.Load("PayType/mb", typeof(Sprite)) as Sprite);
 
         }
-        // GetNeedNum later parses this text, so the number shown here is the price it returns for
-        // non-BigTB boxes.
+        // GetNeedNum parses this text for non-BigTB boxes, so the number shown here is their price.
         payNum.text = payNumInt.ToString();
         tbIcon.sprite= (Resources.Load(newTB.path, typeof(Sprite)) as Sprite);
         tbName.text = newTB.name;
@@ -321,14 +320,15 @@ public class TBWindowController : MonoBehaviour
     //搜集购买
     public void Button_BuyTBBox()
     {
-        // Takes a fixed 1000 coins when the balance covers it and fetches the BigTB entry from
-        // NewPlayerData; otherwise only a warning appears.
+        // Takes a fixed 1000 coins when the balance covers it, queues a BigTB through NewPlayerData
+        // and redraws the slots; otherwise only a warning appears.
         AdHelper.Instance.SendUmengEvent(13);
         int coinNum = 1000;
         if (coinNum <= NewSingletonBase<NewPlayerData>.Instance.GetCoinNum())
         {
             NewSingletonBase<NewPlayerData>.Instance.SetCoinNum(NewSingletonBase<NewPlayerData>.Instance.GetCoinNum() - coinNum);
             TB newTb = NewSingletonBase<NewPlayerData>.Instance.GetTB(TBType.BigTB);
+            RefreshHangonTB();
             AdHelper.Instance.SendUmengEvent(14);
 
         }
@@ -429,7 +429,6 @@ public class TBWindowController : MonoBehaviour
                     // Shows the seconds left, e.g. a 7200 s box started 3000 s ago shows 4200 s.
                     hangonHangonClockText.text = TimeServer.SecondToHour((float)(TBBoxTb.time - nowTime.TotalSeconds));
                     openHangonCoinButton.SetActive(true);
-                    // GetNeedNum also writes BoxNum into payNum for BigTB boxes.
                     atOnceNeedNum.text = GetNeedNum().ToString();
                 }
             }
@@ -520,8 +519,8 @@ public class TBWindowController : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the early-open price by parsing payNum. For BigTB it first writes the current BoxNum
-    /// there; for other types it returns whatever payNum last showed.
+    /// Returns the early-open price: the current BoxNum for BigTB; for other types it parses
+    /// whatever payNum last showed.
     /// </summary>
     private int GetNeedNum()
     {
@@ -533,7 +532,7 @@ public class TBWindowController : MonoBehaviour
 
         if (hangonTbData.type == TBType.BigTB)
         {
-            payNum.text = NewSingletonBase<NewPlayerData>.Instance.GetBoxNum().ToString();
+            return NewSingletonBase<NewPlayerData>.Instance.GetBoxNum();
         }
 
         // int.Parse throws a FormatException if payNum does not hold a whole number.

@@ -201,6 +201,8 @@ namespace UnityEngine
                 if (b.awakened && b.enabled && !b.destroyed)
                     Messages.Send(b, "OnDisable", null);
             }
+            else if (c is Collider col)
+                PhysicsWorld.Drop(col);
         }
 
         internal static void DestroyNow(Object o)

@@ -56,6 +56,7 @@ namespace UnityEngine
         static readonly List<Collider> colliders = new List<Collider>();
         static List<ColliderPair<Collider>> touching = new List<ColliderPair<Collider>>();
         static bool hooked;
+        static readonly HashSet<Collider> dropped = new HashSet<Collider>();
 
         internal static void Register(Collider c)
         {
@@ -65,6 +66,11 @@ namespace UnityEngine
                 Engine.FixedStep += Step;
             }
             colliders.Add(c);
+        }
+
+        internal static void Drop(Collider c)
+        {
+            dropped.Add(c);
         }
 
         internal static List<Collider> LiveColliders()
@@ -121,6 +127,9 @@ namespace UnityEngine
                 }
             }
             List<ColliderPair<Collider>> was = touching;
+            // A deactivated collider leaves the physics scene, so its pairs end even if it is back now.
+            was.RemoveAll(p => dropped.Contains(p.a) || dropped.Contains(p.b));
+            dropped.Clear();
             var wasSet = new HashSet<ColliderPair<Collider>>(was);
             touching = now;
             // A pair whose side was destroyed, deactivated or disabled ends without a message, as in Unity.
