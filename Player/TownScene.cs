@@ -26,6 +26,7 @@ namespace Player
             TownTB(ui.transform);
             TownCharacterScreen(ui.transform, slg);
             TownDailyMission(ui.transform);
+            TownGuide(map.transform, ui.transform, slg);
             ui.SetActive(true);
             map.SetActive(true);
             scene.SetActive(true);

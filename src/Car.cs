@@ -26,6 +26,7 @@ public class Car : MonoBehaviour
 
     void Start()
     {
+        originalSpeed = Random.Range(speedRange.x, speedRange.y);
         speed = originalSpeed;
 
         sr = GetComponent<SpriteRenderer>();

@@ -23,7 +23,6 @@ namespace Game.Tests
         /// <summary>A player past the guides, in the town with the box window open.</summary>
         static void Town()
         {
-            TimeServer.instance.offset = TimeSpan.Zero;
             Save.SetGuideState(5);
             Start();
             Wait(3);

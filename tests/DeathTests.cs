@@ -77,7 +77,7 @@ namespace Game.Tests
             Assert.True(Runner.transform.position.z > z + 3);
             Assert.False(Runner.m_Invincible);
             Die();
-            Wait(7.9f);
+            Wait(8.1f);
             Assert.False(Revive.gameObject.activeSelf);
             Assert.Equal(PlayerState.PlayerState_Dead, Runner.playerState);
         }

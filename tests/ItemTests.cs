@@ -13,7 +13,7 @@ namespace Game.Tests
     public class ItemTests : GameTest
     {
         /// <summary>From the town to a runner at full speed (a returning player, past the day's mission), the random layout set aside.</summary>
-        protected static PlayerController GoRun()
+        internal static PlayerController GoRun()
         {
             NewPlayerData.Instance.SetGuideState(5);
             Start();
@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         /// <summary>Spawns GameItemData row id at lane x, ahead of the runner, as CreateItemsByPartId lays a row.</summary>
-        protected static Transform Place(int id, float ahead, float x = 0, float special = 0, float y = 0.8f)
+        internal static Transform Place(int id, float ahead, float x = 0, float special = 0, float y = 0.8f)
         {
             ItemsCreateManager items = ItemsCreateManager.Instance;
             Transform t = PoolManager.Pools["GameItemPool"].Spawn(GameItemData.Instance.GetItemPrefabName(id), items.parentT);
