@@ -13,8 +13,9 @@ namespace Game.Tests
         static GameReviveUI Revive => GameReviveUI.Instance;
         static PlayerController Runner => PlayerController.Instance;
 
-        /// <summary>From the town into a run (guide state 5: a returning player), past the day's mission.</summary>
-        static void GoRun(int guideState = 5, int character = 1001)
+        /// <summary>From the town into a run (guide state 5: a returning player), past the day's mission
+        /// that shows 1 s in.</summary>
+        static void GoRun(int guideState = 5, int character = 1001, bool closeMission = true)
         {
             Save.SetGuideState(guideState);
             Save.SetChosenCharacter(character);
@@ -23,7 +24,7 @@ namespace Game.Tests
             Player.Program.Run("click SLGController.Button_Go");
             Until(() => SceneManager.GetActiveScene().name == "GameScene" && GameMissionUI.Instance != null);
             Wait(4);
-            if (guideState > 0)
+            if (guideState > 0 && closeMission)
                 Player.Program.Run("click GameMissionUI.CloseBtnClicked");
         }
 
@@ -135,6 +136,75 @@ namespace Game.Tests
             Assert.Equal(saved.GetCoinNum().ToString(), SLGController.Instance.commonCoinText.text);
             Assert.True(TaskController.Instance.showObj.activeSelf);
             Assert.False(PersistentData.Instance.openBuild);
+        }
+        /// <summary>The runner stands still for a second.</summary>
+        static void AssertHeld()
+        {
+            float z = Runner.transform.position.z;
+            Wait(1);
+            Assert.True(GameData.Instance.pauseRun);
+            Assert.Equal(z, Runner.transform.position.z);
+        }
+
+        [Fact]
+        public void PauseShowsTheDaysMissionBackResumesAfterItsAnimationQuitEndsTheRun()
+        {
+            GoRun();
+            GamePauseUI pause = GamePauseUI.Instance;
+            Click("GameMainUI.PauseBtnClicked", 0);
+            Assert.True(pause.gameObject.activeSelf && pause.missionObj.activeSelf);
+            Assert.StartsWith("每日任务：", pause.nameText.text);
+            Assert.Matches(@"^\d+/\d+$", pause.missionTip.text);
+            AssertHeld();
+            Click("GamePauseUI.BackBtnClicked", 0.05f);
+            Assert.True(pause.gameObject.activeSelf && GameData.Instance.pauseRun);
+            Wait(0.1f);
+            Assert.False(pause.gameObject.activeSelf || GameData.Instance.pauseRun);
+            int level = Save.GetRunLevel();
+            Click("GameMainUI.PauseBtnClicked");
+            Click("GamePauseUI.QuitBtnClicked", 0.6f);
+            Assert.False(pause.gameObject.activeSelf);
+            Assert.True(GameSuccessUI.Instance.panel.activeSelf);
+            Assert.Equal(level + 1, new NewPlayerData().GetRunLevel());
+        }
+
+        [Fact]
+        public void ARunWithADailyMissionShowsItAndWaitsUntilClosed()
+        {
+            GoRun(closeMission: false);
+            GameMissionUI mission = GameMissionUI.Instance;
+            Assert.True(mission.transform.GetChild(0).gameObject.activeSelf);
+            int id = int.Parse(Save.GetDailyMissoinInfo().Split(';')[0]);
+            Assert.Equal("每日任务：" + DailyMissionData.Instance.GetExplain(id), mission.nameText.text);
+            Assert.True(mission.starList[DailyMissionData.Instance.GetMissionStar(id) - 1].gameObject.activeSelf);
+            AssertHeld();
+            Click("GameMissionUI.CloseBtnClicked");
+            Assert.False(mission.transform.GetChild(0).gameObject.activeSelf || GameData.Instance.pauseRun);
+            Wait(5);
+            Assert.False(mission.transform.GetChild(0).gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheRunTutorialWaitsForEachStepsSwipeDoesItAndTheLastSetsTheGuideState()
+        {
+            GoRun(0);
+            string[] moves = { "click GameGuideUI.ClickScreenContinue", "swipe right", "swipe left", "swipe up", "swipe down" };
+            for (int i = 0; i < 5; i++)
+            {
+                Until(() => GameGuideUI.Instance.gameObject.activeSelf);
+                Assert.True(GameGuideUI.Instance.transform.GetChild(i).gameObject.activeSelf);
+                Player.Program.Run(moves[i % 4 + 1]);    // not this step's move
+                AssertHeld();
+                Assert.True(GameGuideUI.Instance.gameObject.activeSelf);
+                Assert.Equal(0, Save.GetGuideState());
+                Click(moves[i]);
+                Assert.False(GameGuideUI.Instance.gameObject.activeSelf || GameData.Instance.pauseRun);
+                Assert.Equal(i == 1 ? 2f : 0f, Runner.transform.position.x);
+                Assert.Equal(new[] { PlayerState.PlayerState_Run, PlayerState.PlayerState_Run, PlayerState.PlayerState_Run, PlayerState.PlayerState_Jump, PlayerState.PlayerState_Roll }[i], Runner.playerState);
+            }
+            Assert.Equal(1, Save.GetGuideState());
+            Assert.True(GameMainUI.Instance.pauseObj.activeSelf);
+            Assert.False(GameMissionUI.Instance.transform.GetChild(0).gameObject.activeSelf);
         }
     }
 }
