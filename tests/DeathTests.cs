@@ -137,6 +137,7 @@ namespace Game.Tests
             Assert.True(TaskController.Instance.showObj.activeSelf);
             Assert.False(PersistentData.Instance.openBuild);
         }
+
         /// <summary>The runner stands still for a second.</summary>
         static void AssertHeld()
         {

@@ -161,7 +161,7 @@ namespace Game.Tests
             Assert.True(GameObject.Find("GoButton").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("go1"));
             Animator pose = SLGController.Instance.ChooseRoleJiafeiSuitChange.GetComponent<Animator>();
             Assert.Contains(new[] { "CaBoLi", "Happy", "ShenZhan", "NaoTou", "YuBei", "Hand" }, s => pose.GetCurrentAnimatorStateInfo(0).IsName(s));
-            Assert.Equal(Mathf.Repeat(z - 1000f, 360f), light.eulerAngles.z, 0);
+            Assert.Equal((z + 80f) % 360f, light.eulerAngles.z, 0);   // -1000° is +80°
 
             BeginScript begin = Find<BeginScript>();
             Assert.False(begin.gam2.activeSelf);
