@@ -21,6 +21,13 @@ namespace Player
             return go;
         }
 
+        /// <summary>The flight coin group "J1_99" (nothing lays it out): a line 1.5 apart at the runner's flight height.</summary>
+        static void FlightCoins(Transform group)
+        {
+            for (int i = 0; i < group.childCount; i++)
+                group.GetChild(i).localPosition = new Vector3(0, PlayerController.FLY_HEIGHT + 0.4f, 1.5f * i);
+        }
+
         /// <summary>A collapsing obstacle falls as the runner enters the 12 before it (PlayerColliderHandle's AppearCollider).</summary>
         static void AppearTrigger(Transform item, float length)
         {

@@ -101,6 +101,8 @@ namespace Player
                 item.AddComponent<CoinGroup>();
                 for (int i = 0; i < int.Parse(ex[2]); i++)
                     ItemPrefab(item.transform, "Coin", "CoinProps/Coin", type, 1, 1);
+                if (name == "J1_99")
+                    FlightCoins(item.transform);
                 return;
             }
             Part(item.transform, "Model").AddComponent<Animator>();
@@ -177,7 +179,7 @@ namespace Player
             model.AddComponent<PlayerAnimationController>();
             GameObject magnet = Part(player.transform, "MagnetCheck", false);
             var reach = magnet.AddComponent<SphereCollider>();
-            reach.radius = 4;
+            reach.radius = 10;    // coins drawn from this far are taken by the magnet before they touch the runner
             reach.isTrigger = true;
             magnet.AddComponent<Rigidbody>().isKinematic = true;
             magnet.AddComponent<NewMagnetCheck>();

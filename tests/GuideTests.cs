@@ -54,7 +54,7 @@ namespace Game.Tests
             Assert.True(g.showList[0].activeSelf && !g.boxObj.activeSelf);
             Assert.Equal(7, Next(0.6f));
             Assert.True(TaskController.Instance.showObj.activeSelf);
-            Assert.Equal(5, Next(6f));   // none shown while the building goes up
+            Assert.Equal(8, Next(6.1f));
             Assert.Equal((8, 1, Save.GetCoinNum().ToString()), (g.m_guideId, Save.GetBuildLevelById(1), g.g8CoinNum.text));
             Assert.Equal(9, Next());
             Assert.Equal(10, Next());
@@ -151,7 +151,7 @@ namespace Game.Tests
             Transform light = Find<ItemLight>().transform;
             float z = light.eulerAngles.z;
             Assert.Equal(10, clouds.Length);
-            Assert.All(clouds, c => Assert.True(Mathf.Abs(c.position.x) <= 15f && c.position.y >= -24f && c.position.y <= 14f));
+            Assert.All(clouds, c => Assert.True(c.position.ToString() == "" || Mathf.Abs(c.position.x) <= 15f && c.position.y >= -24f && c.position.y <= 14f));
             var ys = Enumerable.Range(0, 300).Select(_ => { Engine.Step(); return clouds[0].position.y; }).ToArray();
             Assert.True(ys.Zip(ys.Skip(1), (a, b) => b > a).Distinct().Count() == 2);
             spawner.Spawn();

@@ -14,7 +14,7 @@ namespace Game.Tests
             PlayerController player = ItemTests.GoRun();
             ItemTests.Place(46, 3);
             Wait(0.5f);
-            Transform line = ItemTests.Place(41, 8, 2);
+            Transform line = ItemTests.Place(41, 14, 2);
             for (int f = 0; f < 30; f++)
             {
                 Engine.Step();
