@@ -6,7 +6,7 @@ namespace Player
 {
     public static partial class Scenes
     {
-        /// <summary>Kinematic triggers ahead of the runner over all lanes: MovingCheck 40 ahead, GrowCheck 15.</summary>
+        /// <summary>Kinematic triggers ahead of the runner over all lanes and below the road (pillars wait at -2): MovingCheck 40 ahead, GrowCheck 15.</summary>
         static void ItemChecks(Transform player)
         {
             Reach(player, "MovingCheck", 40).AddComponent<MovingCheck>();
@@ -16,7 +16,7 @@ namespace Player
         static GameObject Reach(Transform player, string name, float length)
         {
             GameObject go = Part(player, name);
-            ColliderBox(go, go.tag, true, new Vector3(0, 1, length / 2), new Vector3(10, 2, length));
+            ColliderBox(go, go.tag, true, new Vector3(0, 0, length / 2), new Vector3(10, 8, length));
             go.AddComponent<Rigidbody>().isKinematic = true;
             return go;
         }
@@ -31,7 +31,7 @@ namespace Player
         /// <summary>A collapsing obstacle falls as the runner enters the 12 before it (PlayerColliderHandle's AppearCollider).</summary>
         static void AppearTrigger(Transform item, float length)
         {
-            ColliderBox(Part(item, "AppearCollider"), "AppearCollider", true, new Vector3(0, 1, -length / 2 - 6), new Vector3(2, 2, 12));
+            ColliderBox(Part(item, "AppearCollider"), "AppearCollider", true, new Vector3(0, 1, -length / 2 - 6), new Vector3(10, 2, 12));
         }
     }
 }

@@ -1,6 +1,7 @@
 // The town tutorial and the town's moving parts (issue 9): the guide's step panels 6..22 with the
 // texts the steps fill; the cars on the road graph; the clouds scattered over the mask; the small
 // animations (GoTime, ItemLight, BeginScript's pair, BoundingCheck) and the inert holders.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,7 +42,7 @@ namespace Player
             roads.mapArray = new bool[points.Length, points.Length];
             foreach (var (a, b) in new[] { (0, 1), (1, 2), (2, 3), (3, 0), (3, 4), (0, 5) })
                 roads.mapArray[a, b] = roads.mapArray[b, a] = true;
-            roads.endPoints = new System.Collections.Generic.List<int> { 4, 5 };
+            roads.endPoints = new List<int> { 4, 5 };
             roads.carParent = Child("Cars", map).transform;
             roads.carNum = 3;
             roads.carList = Enumerable.Range(1, 2).Select(n =>
@@ -78,14 +79,15 @@ namespace Player
             clouds.maxCount = 10;
             clouds.Spawn();
 
-            // Small animations: the go button's nudge, the light behind the box button, the
+            // Small animations: the go button's nudge, the light behind the video button, the
             // opening pair, a sign that lights up when seen; and the holders that do nothing.
             Transform downs = slg.Downs.transform;
             GameObject go = Child("GoButton", downs);
             go.AddComponent<Animator>();
             go.AddComponent<GoTime>();
-            go.AddComponent<click>();
-            Child("ItemLight", ui.Find("Downs/TBButton")).AddComponent<ItemLight>();
+            GameObject ad = Child("AdButton", downs);
+            ad.AddComponent<click>();
+            Child("AdLight", ad.transform).AddComponent<ItemLight>();
             var begin = Child("BeginAnim", ui).AddComponent<BeginScript>();
             begin.gam1 = Child("Opening", begin.transform);
             begin.gam2 = Child("AfterOpening", begin.transform, false);

@@ -9,6 +9,8 @@ public class RollingObstracle:NewItemBaseObstracle
         if (isMovingObstacle)
         {
             runDirect = Vector3.forward;
+            // MovingCheck and ItemsCreateManager.CheckStartMove both start it: one roll, not two.
+            StopAllCoroutines();
             StartCoroutine(MovingAndRollItem());
         }
     }

@@ -157,7 +157,7 @@ namespace Game.Tests
             Assert.StartsWith("每日任务：", pause.nameText.text);
             Assert.Matches(@"^\d+/\d+$", pause.missionTip.text);
             AssertHeld();
-            Click("GamePauseUI.BackBtnClicked", 0.05f);
+            Click("GamePauseUI.BackBtnClicked", 0);
             Assert.True(pause.gameObject.activeSelf && GameData.Instance.pauseRun);
             Wait(0.1f);
             Assert.False(pause.gameObject.activeSelf || GameData.Instance.pauseRun);
@@ -198,7 +198,8 @@ namespace Game.Tests
                 AssertHeld();
                 Assert.True(GameGuideUI.Instance.gameObject.activeSelf);
                 Assert.Equal(0, Save.GetGuideState());
-                Click(moves[i]);
+                Player.Program.Run(moves[i]);
+                Wait(0.3f);
                 Assert.False(GameGuideUI.Instance.gameObject.activeSelf || GameData.Instance.pauseRun);
                 Assert.Equal(i == 1 ? 2f : 0f, Runner.transform.position.x);
                 Assert.Equal(new[] { PlayerState.PlayerState_Run, PlayerState.PlayerState_Run, PlayerState.PlayerState_Run, PlayerState.PlayerState_Jump, PlayerState.PlayerState_Roll }[i], Runner.playerState);

@@ -59,14 +59,14 @@ namespace Game.Tests
             Assert.Equal(9, Next());
             Assert.Equal(10, Next());
             Assert.Equal(("2", false), (g.g10ScaleFactor.text, TaskController.Instance.showObj.activeSelf));
-            Assert.Equal((11, 2), (Next(), new NewPlayerData().GetGuideState()));
+            Assert.Equal((11, 2), (Next(), Save.GetGuideState()));
             Assert.Equal(12, Next(0.2f));
             Assert.True(DailyMissionUI.Instance.transform.GetChild(0).gameObject.activeSelf);
             Assert.Equal("X" + Save.GetDailyMissoinInfo().Split(';')[3], g.g12RewardCoinNum.text);
             Assert.Equal((13, 14, 15), (Next(), Next(), Next()));
             Assert.False(DailyMissionUI.Instance.transform.GetChild(0).gameObject.activeSelf);
             Next();
-            Assert.Equal(3, new NewPlayerData().GetGuideState());
+            Assert.Equal(3, Save.GetGuideState());
             Assert.True(JiaFeiSceneManager.Instance.loadingUI.gameObject.activeSelf);
 
             // Back from the run with its boxes: the box steps, then the ability upgrade.
@@ -87,13 +87,14 @@ namespace Game.Tests
             Assert.True(TBWindowController.Instance.truelyOpenPanel.gameObject.activeSelf);
             Player.Program.Run("click GetObjectsShow.Button_CloseTruelyOpenPanel");
             Assert.Equal(20, g.m_guideId);
-            Assert.Equal((21, 4), (Next(), new NewPlayerData().GetGuideState()));
+            Assert.Equal((21, 4), (Next(), Save.GetGuideState()));
             Save.SetMat_BroleNum(50);
             Assert.Equal(22, Next());
             Assert.True(ChooseCharcterController.Instance.showObj.activeSelf);
             Character cat = CharacterData.Instance.GetCharacter(1001);
             Assert.Equal("50/" + (int)(cat.originalAndMax[0].x + 1) * cat.costEachUpgrade, g.g22NeeNum.text);
             Assert.Equal(5, Next());
+            Player.Program.Quit();
             Assert.Equal((5, 1f), (new NewPlayerData().GetGuideState(), new NewPlayerData().GetHadCharacters()[0].upgrateTimes.x));
         }
 
@@ -110,6 +111,10 @@ namespace Game.Tests
             {
                 (c.currentIndex, c.targetIndex, c.transform.position) = (from, to, at);
             }
+
+            // Two cars kept off the dead ends meanwhile.
+            Put(cars[1], 1, 2, new Vector3(5f, -6f));
+            Put(cars[2], 1, 2, new Vector3(5f, -3f));
 
             // At point 3, coming from 2, the road goes on to 0 or up the spur to 4.
             var turns = Enumerable.Range(0, 20).Select(_ =>
@@ -132,7 +137,7 @@ namespace Game.Tests
             Put(cars[2], 0, 1, new Vector3(-3.3f, -8f));
             Put(added, 5, 0, SLGController.Instance.cat.transform.position);
             Vector3[] was = { cars[1].transform.position, cars[2].transform.position };
-            Assert.Contains("Cat", Log(Engine.Step));
+            Assert.Contains("Cat", Log(Engine.Step).Split(Environment.NewLine));
             float[] moved = { (cars[1].transform.position - was[0]).magnitude, (cars[2].transform.position - was[1]).magnitude };
             Assert.Equal(0.1f / 30f, moved.Min(), 4);
             Assert.True(moved.Max() > 1f / 30f);
@@ -147,21 +152,22 @@ namespace Game.Tests
         {
             Town();
             CloudSpawner spawner = CloudSpawner.instance;
-            Transform[] clouds = spawner.cloudParent.Cast<Transform>().ToArray();
+            Transform[] scene = spawner.cloudParent.Cast<Transform>().ToArray();
             Transform light = Find<ItemLight>().transform;
             float z = light.eulerAngles.z;
+            Assert.Equal(10, scene.Length);
+            spawner.Spawn();
+            Assert.True(scene.All(c => c == null));
+            Transform[] clouds = spawner.cloudParent.Cast<Transform>().ToArray();
             Assert.Equal(10, clouds.Length);
-            Assert.All(clouds, c => Assert.True(c.position.ToString() == "" || Mathf.Abs(c.position.x) <= 15f && c.position.y >= -24f && c.position.y <= 14f));
+            Assert.All(clouds, c => Assert.True(Mathf.Abs(c.position.x) <= 15f && c.position.y >= -24f && c.position.y <= 14f));
             var ys = Enumerable.Range(0, 300).Select(_ => { Engine.Step(); return clouds[0].position.y; }).ToArray();
             Assert.True(ys.Zip(ys.Skip(1), (a, b) => b > a).Distinct().Count() == 2);
-            spawner.Spawn();
-            Assert.Equal(10, spawner.cloudParent.childCount);
-            Assert.True(clouds.All(c => c == null));
 
             Assert.True(GameObject.Find("GoButton").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("go1"));
             Animator pose = SLGController.Instance.ChooseRoleJiafeiSuitChange.GetComponent<Animator>();
             Assert.Contains(new[] { "CaBoLi", "Happy", "ShenZhan", "NaoTou", "YuBei", "Hand" }, s => pose.GetCurrentAnimatorStateInfo(0).IsName(s));
-            Assert.Equal((z + 80f) % 360f, light.eulerAngles.z, 0);   // -1000° is +80°
+            Assert.Equal(80f, (light.eulerAngles.z - z + 360f) % 360f, 0);   // -1000° is +80°
 
             BeginScript begin = Find<BeginScript>();
             Assert.False(begin.gam2.activeSelf);

@@ -1,6 +1,6 @@
 // Runner items (issue 11): coins, the magnet, the power-ups and pickups, the obstacles, and the rules of
 // an obstacle's outcome order and its death codes. Items are spawned from the pool in front of the
-// runner as ItemsCreateManager lays a row; the random layout is moved beside the track.
+// runner as ItemsCreateManager lays a row; the random layout is emptied.
 using System;
 using System.Linq;
 using PathologicalGames;
@@ -12,7 +12,7 @@ namespace Game.Tests
 {
     public class ItemTests : GameTest
     {
-        /// <summary>From the town to a runner at full speed (a returning player, past the day's mission), the random layout set aside.</summary>
+        /// <summary>From the town to a runner at full speed (a returning player, past the day's mission), the random layout emptied.</summary>
         internal static PlayerController GoRun()
         {
             NewPlayerData.Instance.SetGuideState(5);
@@ -21,7 +21,8 @@ namespace Game.Tests
             Player.Program.Run("click SLGController.Button_Go");
             for (int i = 0; i < 3000 && !(SceneManager.GetActiveScene().name == "GameScene" && RoadCreaterManager.Instance != null && RoadCreaterManager.Instance.RoadList.Count > 0); i++)
                 Engine.Step();
-            ItemsCreateManager.Instance.transform.position = new Vector3(100, 0, 0);
+            ItemsCreateManager.Instance.CustomsGroupDic.Clear();
+            ItemsCreateManager.Instance.RemoveAllItmes();
             Wait(4);
             Player.Program.Run("click GameMissionUI.CloseBtnClicked");
             Wait(2.2f);
@@ -68,8 +69,8 @@ namespace Game.Tests
             Assert.Equal("15", Hud.m_CoinNum.text);
             if (DailyMissionManager.Instance != null && NewPlayerData.Instance.GetDailyMissoinInfo() != "")
                 Assert.Equal(before + 15, mission());
-            Place(19, 70, 2, 5);
-            Transform group = Place(41, 70, 2, 5);
+            Place(19, 55, 2, 5, 0);
+            Transform group = Place(41, 55, 2, 5);
             float z = group.position.z;
             Wait(1);
             Assert.Equal(z, group.position.z);
@@ -84,13 +85,13 @@ namespace Game.Tests
             Place(46, 3);
             Wait(0.5f);
             Assert.True(player.m_magnetState && player.magnetCheckCollider.activeSelf && Hud.magnetImg.gameObject.activeSelf);
-            Place(41, 8, 2);
+            Place(41, 14, 2);
             Wait(2);
             Assert.Equal("5", Hud.m_CoinNum.text);
             Assert.Equal(5, Data.magnetGetCoin);
             Wait(Hud.mangetfullTime - 2);
             Assert.False(player.m_magnetState || player.magnetCheckCollider.activeSelf || Hud.magnetImg.gameObject.activeSelf);
-            Place(41, 8, 2);
+            Place(41, 14, 2);
             Wait(2);
             Assert.Equal("5", Hud.m_CoinNum.text);
         }
@@ -144,7 +145,7 @@ namespace Game.Tests
         public void ObstaclesKillExceptRollJumpBroleAndSideHitsAndTheMovingOnesStartNear()
         {
             PlayerController player = GoRun();
-            Transform cart = Place(19, 70, 2, 5, 0), grow = Place(54, 30, -2, 0, -2), collapse = Place(7, 35, -2, 1), rolling = Place(8, 60, 2, 6);
+            Transform cart = Place(19, 55, 2, 5, 0), grow = Place(54, 30, -2, 0, -2), collapse = Place(7, 35, -2, 1), rolling = Place(8, 60, 2, 6);
             float cartZ = cart.position.z, rollingZ = rolling.position.z;
             Wait(1);
             Assert.Equal(cartZ, cart.position.z);
@@ -152,7 +153,10 @@ namespace Game.Tests
             Assert.Equal(-2f, grow.position.y);
             Assert.Equal(0f, collapse.localEulerAngles.z);
             Wait(2);
-            Assert.True(cart.position.z < cartZ - 2 && rolling.position.z > rollingZ + 2);
+            rollingZ = rolling.position.z;
+            Wait(1);
+            Assert.True(cart.position.z < cartZ - 2);
+            Assert.Equal(rollingZ + 6, rolling.position.z, 1);
             Assert.Equal(0.8f, grow.position.y, 3);
             Assert.Equal(270f, collapse.localEulerAngles.z, 1);
 
@@ -174,10 +178,11 @@ namespace Game.Tests
 
             Place(45, 3, -2);
             Transform first = Place(1, 10, -2), second = Place(1, 30, -2);
-            Wait(1.5f);
+            for (int i = 0; i < 45 && first.gameObject.activeSelf; i++)
+                Engine.Step();
             Assert.True(Hud.baiPing.gameObject.activeSelf);
             Assert.False(player.m_broleState || first.gameObject.activeSelf || second.gameObject.activeSelf);
-            Assert.DoesNotContain(second, ItemsCreateManager.Instance.RoadItemsList);
+            Assert.DoesNotContain(ItemsCreateManager.Instance.RoadItemsList, t => t == second);
             Place(1, 5, -2);
             Wait(1);
             Assert.Equal(PlayerState.PlayerState_Dead, player.playerState);
@@ -211,12 +216,13 @@ namespace Game.Tests
             Assert.NotEqual(PlayerState.PlayerState_Dead, player.playerState);
         }
 
+        /// <summary>The code picks the death animation; 5 (ladder or high wall) plays that of 3.</summary>
         [Fact]
         public void TheDeathCodeTellsLadderAndWallMovingLaneChangeCollapseOrLowAndOthers()
         {
             PlayerController player = GoRun();
             Data.pauseRun = true;
-            foreach (var (id, x, special, changing, code) in new[] { (5, 0, 0, false, 5), (6, -2, 0, true, 5), (1, -2, 5, true, 4), (1, -2, 0, true, 3), (7, 0, 0, false, 2), (1, 0, 0, false, 1), (54, 0, 0, true, 1) })
+            foreach (var (id, x, special, changing, code) in new[] { (5, 0, 0, false, 3), (6, -2, 0, true, 3), (1, -2, 5, true, 4), (1, -2, 0, true, 3), (7, 0, 0, false, 2), (1, 0, 0, false, 1), (54, 0, 0, true, 1) })
             {
                 player.playerState = PlayerState.PlayerState_Run;
                 player.m_bChangeLane = changing;

@@ -13,6 +13,7 @@ namespace Game.Tests
         static PlayerController GoRun(int guideState = 5, float seconds = 4.5f)
         {
             NewPlayerData.Instance.SetGuideState(guideState);
+            NewPlayerData.Instance.SetLoginDay(TimeServer.instance.Now.DayOfYear);    // no mission today, so no mission panel
             Start();
             Wait(3);
             if (Find<SLGController>() != null)

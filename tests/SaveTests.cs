@@ -54,12 +54,12 @@ namespace Game.Tests
         [Fact]
         public void SaveOutlivesARestartAndDeleteAllGivesANewPlayer()
         {
-            Start();
-            Wait(3);
             NewPlayerData save = NewPlayerData.Instance;
             Assert.Equal((0, 1, 1001, 1), (save.GetGuideState(), save.GetCurrentDay(), save.GetChosenCharacter(), save.GetScoreFactor()));
             Assert.Equal(("0;0;0;0;0;0;0;0", "", 10), (save.GetDailyNumsStr(), save.GetDailyMissoinInfo(), save.GetMusic()));
             Assert.Equal(DateTime.MinValue, save.GeTLastOpenFreeTBTime());
+            Start();
+            Wait(3);
             int newCoins = save.GetCoinNum();
 
             var opened = new DateTime(2026, 5, 1, 8, 30, 0);
