@@ -16,10 +16,11 @@ namespace Player
             TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
             Start();
             string line;
-            while ((line = input.ReadLine()) != null)
+            bool going = true;
+            while (going && (line = input.ReadLine()) != null)
             {
-                if (!Run(line))
-                    break;
+                // a literal "\n" also ends a command, as in echo "wait 3\nscreen\nquit"
+                going = line.Split("\\n").All(Run);
             }
             Quit();
             return 0;

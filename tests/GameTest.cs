@@ -60,6 +60,23 @@ namespace Game.Tests
             Engine.Run(seconds);
         }
 
+        /// <summary>What the action writes to the log.</summary>
+        protected static string Logged(Action action)
+        {
+            TextWriter was = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(was);
+            }
+            return log.ToString();
+        }
+
         protected static T Find<T>() where T : UnityEngine.Object
         {
             return UnityEngine.Object.FindObjectOfType<T>();

@@ -26,22 +26,6 @@ namespace Game.Tests
             return SLGGuideUI.Instance.showList.FindIndex(s => s.activeSelf) + 6;
         }
 
-        static string Log(Action action)
-        {
-            TextWriter was = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(was);
-            }
-            return log.ToString();
-        }
-
         [Fact]
         public void TutorialShowsTheStepsFromTheGuideStateOpensTheirWindowsFillsTheTextsAndSavesTheState()
         {
@@ -137,7 +121,7 @@ namespace Game.Tests
             Put(cars[2], 0, 1, new Vector3(-3.3f, -8f));
             Put(added, 5, 0, SLGController.Instance.cat.transform.position);
             Vector3[] was = { cars[1].transform.position, cars[2].transform.position };
-            Assert.Contains("Cat", Log(Engine.Step).Split(Environment.NewLine));
+            Assert.Contains("Cat", Logged(Engine.Step).Split(Environment.NewLine));
             float[] moved = { (cars[1].transform.position - was[0]).magnitude, (cars[2].transform.position - was[1]).magnitude };
             Assert.Equal(0.1f / 30f, moved.Min(), 4);
             Assert.True(moved.Max() > 1f / 30f);
@@ -187,7 +171,7 @@ namespace Game.Tests
         public void AdButtonShowsTheRewardedVideoThroughAdHelper()
         {
             Town();
-            string log = Log(() => Player.Program.Run("click SLGController.ClickAdBtn"));
+            string log = Logged(() => Player.Program.Run("click SLGController.ClickAdBtn"));
             Assert.Contains("rewarded video key_1 watched to the end", log);
             Assert.Contains("AdHelper video 1 result: 1", log);
         }

@@ -20,22 +20,6 @@ namespace Game.Tests
             Wait(3);
         }
 
-        static string Logged(Action action)
-        {
-            TextWriter was = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(was);
-            }
-            return log.ToString();
-        }
-
         /// <summary>The run screens a revive passes through; the runner and main screen are there but not started.</summary>
         static (GameReviveUI revive, GameBuyDBUI buy) RunScreens()
         {
