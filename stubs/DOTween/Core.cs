@@ -1,7 +1,6 @@
 // Stands in for DOTween's DG.Tweening.Core (the getter and setter delegates, the typed tweener) and
 // DG.Tweening.Core.Surrogates (which the game imports; DOTween keeps its value wrappers there).
 using System;
-using UnityEngine;
 
 namespace DG.Tweening.Core
 {
@@ -41,24 +40,8 @@ namespace DG.Tweening.Core
 
 namespace DG.Tweening.Core.Surrogates
 {
-    /// <summary>A Vector3 held by reference, as DOTween's surrogate wrappers are.</summary>
+    // src names the namespace in a using
     public struct Vector3Wrapper
     {
-        public Vector3 value;
-
-        public Vector3Wrapper(Vector3 value)
-        {
-            this.value = value;
-        }
-
-        public static implicit operator Vector3(Vector3Wrapper v)
-        {
-            return v.value;
-        }
-
-        public static implicit operator Vector3Wrapper(Vector3 v)
-        {
-            return new Vector3Wrapper(v);
-        }
     }
 }

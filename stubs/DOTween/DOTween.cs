@@ -10,8 +10,6 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        public static Ease defaultEaseType = Ease.OutQuad;
-
         static readonly List<Tween> tweens = new List<Tween>();
         static bool hooked;
 
@@ -25,48 +23,18 @@ namespace DG.Tweening
             return Add(new TweenerCore<Vector3>(getter, setter, endValue, duration, Vector3.LerpUnclamped));
         }
 
-        /// <summary>Kills the tweens of the target (a Transform for its shortcuts); returns how many.</summary>
-        public static int Kill(object target, bool complete = false)
-        {
-            int n = 0;
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (t.active && ReferenceEquals(t.target, target))
-                {
-                    t.Kill(complete);
-                    n++;
-                }
-            }
-            return n;
-        }
-
         /// <summary>Completes the tweens of the target, firing their OnComplete; returns how many.</summary>
         public static int Complete(object target)
         {
             int n = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (t.active && !t.completed && t.loops >= 0 && ReferenceEquals(t.target, target))
+                if (t.active && !t.completed && ReferenceEquals(t.target, target))
                 {
                     t.CompleteNow();
                     n++;
                 }
             }
-            return n;
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            int n = 0;
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (t.active)
-                {
-                    t.Kill(complete);
-                    n++;
-                }
-            }
-            tweens.Clear();
             return n;
         }
 
@@ -94,7 +62,7 @@ namespace DG.Tweening
                 }
                 try
                 {
-                    t.Step(t.independentUpdate ? Time.unscaledDeltaTime : Time.deltaTime);
+                    t.Step(Time.deltaTime);
                 }
                 catch (Exception e)
                 {

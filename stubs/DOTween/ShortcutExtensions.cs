@@ -12,11 +12,6 @@ namespace DG.Tweening
             return DOTween.To(() => target.position, v => target.position = v, endValue, duration).SetTarget(target);
         }
 
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration)
-        {
-            return Axis(target, false, 0, endValue, duration);
-        }
-
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return Axis(target, false, 1, endValue, duration);
@@ -25,11 +20,6 @@ namespace DG.Tweening
         public static Tweener DOMoveZ(this Transform target, float endValue, float duration)
         {
             return Axis(target, false, 2, endValue, duration);
-        }
-
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
-        {
-            return DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration).SetTarget(target);
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
@@ -57,17 +47,8 @@ namespace DG.Tweening
             return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            if (mode == RotateMode.FastBeyond360)
-                return DOTween.To(() => target.eulerAngles, v => target.eulerAngles = v, endValue, duration).SetTarget(target);
-            return DOTween.Add(new TweenerCore<Quaternion>(() => target.rotation, q => target.rotation = q, Quaternion.Euler(endValue), duration, Slerp)).SetTarget(target);
-        }
-
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            if (mode == RotateMode.FastBeyond360)
-                return DOTween.To(() => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration).SetTarget(target);
             return DOTween.Add(new TweenerCore<Quaternion>(() => target.localRotation, q => target.localRotation = q, Quaternion.Euler(endValue), duration, Slerp)).SetTarget(target);
         }
 
@@ -75,11 +56,6 @@ namespace DG.Tweening
         public static int DOComplete(this Component target)
         {
             return DOTween.Complete(target);
-        }
-
-        public static int DOKill(this Component target, bool complete = false)
-        {
-            return DOTween.Kill(target, complete);
         }
 
         /// <summary>Moves one axis of the (local) position, leaving the others as they are each frame.</summary>

@@ -1,6 +1,6 @@
 // Stands in for HOTween (Holoville.HOTween): HOTween.To moves named properties or fields of a target
 // (float, Vector2, Vector3, Color) to their end values over the stand-in's time, with loops
-// (-1 forever; Restart or Yoyo) and an ease. Runs on Engine.LateStep; HOTween.Kill stops a target's
+// (-1 forever; Restart) and an ease. Runs on Engine.LateStep; HOTween.Kill stops a target's
 // tweens, and a tween whose target object was destroyed stops.
 using System;
 using System.Collections.Generic;
@@ -11,16 +11,13 @@ namespace Holoville.HOTween
 {
     public enum LoopType
     {
-        Restart,
-        Yoyo
+        Restart
     }
 
     public enum EaseType
     {
         Linear,
-        EaseInQuad,
-        EaseOutQuad,
-        EaseInOutQuad
+        EaseOutQuad
     }
 
     public static class HOTween
@@ -86,7 +83,6 @@ namespace Holoville.HOTween
     {
         internal readonly List<KeyValuePair<string, object>> props = new List<KeyValuePair<string, object>>();
         internal int loops = 1;
-        internal LoopType loopType = LoopType.Restart;
         internal EaseType ease = EaseType.EaseOutQuad;
 
         public TweenParms Prop(string propertyName, object endValue)
@@ -99,7 +95,6 @@ namespace Holoville.HOTween
         public TweenParms Loops(int loops, LoopType loopType)
         {
             this.loops = loops == 0 ? 1 : loops;
-            this.loopType = loopType;
             return this;
         }
 
@@ -168,15 +163,13 @@ namespace Holoville.HOTween
             float t;
             if (loops > 0 && (duration <= 0f || elapsed >= duration * loops - 1e-4f))
             {
-                t = parms.loopType == LoopType.Yoyo && loops % 2 == 0 ? 0f : 1f;
+                t = 1f;
                 done = true;
             }
             else
             {
                 int loop = (int)(elapsed / duration);
                 t = (elapsed - loop * duration) / duration;
-                if (parms.loopType == LoopType.Yoyo && loop % 2 == 1)
-                    t = 1f - t;
             }
             float e = Evaluate(parms.ease, t);
             foreach (Channel c in channels)
@@ -185,17 +178,7 @@ namespace Holoville.HOTween
 
         static float Evaluate(EaseType ease, float t)
         {
-            switch (ease)
-            {
-                case EaseType.Linear:
-                    return t;
-                case EaseType.EaseInQuad:
-                    return t * t;
-                case EaseType.EaseInOutQuad:
-                    return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                default:
-                    return t * (2f - t);
-            }
+            return ease == EaseType.Linear ? t : t * (2f - t);
         }
 
         static object Lerp(object from, object to, float e)

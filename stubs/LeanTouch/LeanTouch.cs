@@ -1,7 +1,6 @@
 // Stands in for Lean Touch (Lean.Touch.LeanTouch): one finger made from the mouse the host feeds
-// (Input.GetMouseButton(0) and mousePosition), read each frame on Engine.EarlyStep. While held it
-// raises OnFingerSet every frame; on release within 0.5 s it raises OnFingerTap if the finger moved
-// under 30 px, or OnFingerSwipe if it moved 100 px or more.
+// (Input.GetMouseButton(0) and mousePosition), read each frame on Engine.EarlyStep. On release within
+// 0.5 s it raises OnFingerTap if the finger moved under 30 px, or OnFingerSwipe if it moved 100 px or more.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,7 +19,6 @@ namespace Lean.Touch
         /// <summary>The fingers touching the screen; a released finger stays for its release frame.</summary>
         public static readonly List<LeanFinger> Fingers = new List<LeanFinger>();
 
-        public static event Action<LeanFinger> OnFingerSet;
         public static event Action<LeanFinger> OnFingerTap;
         public static event Action<LeanFinger> OnFingerSwipe;
 
@@ -73,7 +71,7 @@ namespace Lean.Touch
                 // A press and release fed within one frame still makes a finger (a tap).
                 if (!held && !Input.GetMouseButtonDown(0))
                     return;
-                finger = new LeanFinger { Index = 0, StartScreenPosition = pos, LastScreenPosition = pos, ScreenPosition = pos, Set = true };
+                finger = new LeanFinger { StartScreenPosition = pos, LastScreenPosition = pos, ScreenPosition = pos, Set = true };
                 Fingers.Add(finger);
             }
             else
@@ -83,24 +81,15 @@ namespace Lean.Touch
                 finger.Age += Time.unscaledDeltaTime;
             }
             if (held)
-            {
-                Raise(OnFingerSet, finger);
                 return;
-            }
             finger.Set = false;
             float moved = (finger.ScreenPosition - finger.StartScreenPosition).magnitude;
             if (finger.Age >= TapThreshold)
                 return;
             if (moved < TapMovement)
-            {
-                finger.Tap = true;
                 Raise(OnFingerTap, finger);
-            }
             else if (moved >= SwipeThreshold)
-            {
-                finger.Swipe = true;
                 Raise(OnFingerSwipe, finger);
-            }
         }
 
         static void Raise(Action<LeanFinger> handlers, LeanFinger f)
@@ -119,15 +108,10 @@ namespace Lean.Touch
     /// <summary>One finger (here the mouse) on the screen, in pixels.</summary>
     public class LeanFinger
     {
-        public int Index;
         /// <summary>Seconds since the press.</summary>
         public float Age;
         /// <summary>Held this frame.</summary>
         public bool Set;
-        /// <summary>Released this frame as a tap.</summary>
-        public bool Tap;
-        /// <summary>Released this frame as a swipe.</summary>
-        public bool Swipe;
         /// <summary>Nothing is drawn, so no press starts over the GUI.</summary>
         public bool StartedOverGui;
         public Vector2 StartScreenPosition;

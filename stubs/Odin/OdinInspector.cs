@@ -13,79 +13,58 @@ namespace Sirenix.OdinInspector
     public enum ButtonSizes
     {
         Small = 0,
-        Medium = 22,
-        Large = 31,
-        Gigantic = 62
+        Medium = 22
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class LabelTextAttribute : Attribute
     {
-        public string Text;
-
         public LabelTextAttribute(string text)
         {
-            Text = text;
         }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class TitleGroupAttribute : Attribute
     {
-        public string Title;
-
         public TitleGroupAttribute(string title)
         {
-            Title = title;
         }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class ButtonAttribute : Attribute
     {
-        public string Name;
-        public int ButtonHeight;
-
         public ButtonAttribute()
         {
         }
 
         public ButtonAttribute(string name)
         {
-            Name = name;
         }
 
         public ButtonAttribute(ButtonSizes size)
         {
-            ButtonHeight = (int)size;
         }
 
         public ButtonAttribute(string name, ButtonSizes buttonSize)
         {
-            Name = name;
-            ButtonHeight = (int)buttonSize;
         }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class GUIColorAttribute : Attribute
     {
-        public Color Color;
-
         public GUIColorAttribute(float r, float g, float b, float a = 1f)
         {
-            Color = new Color(r, g, b, a);
         }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class ShowIfAttribute : Attribute
     {
-        public string MemberName;
-
         public ShowIfAttribute(string memberName)
         {
-            MemberName = memberName;
         }
     }
 
@@ -105,22 +84,16 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class PropertyOrderAttribute : Attribute
     {
-        public float Order;
-
         public PropertyOrderAttribute(float order)
         {
-            Order = order;
         }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class HorizontalGroupAttribute : Attribute
     {
-        public string GroupId;
-
         public HorizontalGroupAttribute(string group = "_DefaultHorizontalGroup")
         {
-            GroupId = group;
         }
     }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
 
         /// <summary>The scene's controller asset would carry these; a builder attaches them.</summary>
         public T AddBehaviour<T>() where T : StateMachineBehaviour, new()
@@ -41,22 +40,15 @@ namespace UnityEngine
             }
         }
 
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1)
-        {
-            Play(stateName, layer);
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo(state);
         }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
         public void SetTrigger(string name) { parameters[name] = true; }
         public void ResetTrigger(string name) { parameters[name] = false; }
     }
@@ -72,8 +64,6 @@ namespace UnityEngine
 
         internal string fullName => "BaseLayer." + shortName;
 
-        public int shortNameHash => (shortName ?? "").GetHashCode();
-        public float normalizedTime => 0f;
         public float length => 1f;
 
         /// <summary>True for the state's short name or its full name from the layer.</summary>

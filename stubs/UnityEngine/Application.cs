@@ -1,4 +1,4 @@
-// Stands in for Unity's Application: the data folders and the player's settings.
+// Stands in for Unity's Application: the data folders.
 using System;
 using System.IO;
 
@@ -21,35 +21,5 @@ namespace UnityEngine
                 return dir;
             }
         }
-
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
-        public static string version => "1.0";
-        public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
-        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
-        public static bool isQuitting { get; private set; }
-
-        public static void Quit()
-        {
-            isQuitting = true;
-        }
-    }
-
-    public enum RuntimePlatform
-    {
-        WindowsEditor,
-        IPhonePlayer,
-        Android
-    }
-
-    public enum NetworkReachability
-    {
-        NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
     }
 }

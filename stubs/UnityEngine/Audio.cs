@@ -1,12 +1,10 @@
 // Stands in for Unity's audio (AudioSource, AudioListener, UnityEngine.Audio's mixer types): holders of
-// what is set; nothing is heard. A clip counts as playing from Play until its length has passed.
+// what is set; nothing is heard.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
         float level = 1f;
-        bool playing;
-        float endsAt;
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
@@ -18,34 +16,8 @@ namespace UnityEngine
             set { level = Mathf.Clamp(value, 0f, 1f); }
         }
 
-        /// <summary>True from Play (or PlayDelayed) until Stop or the clip's end; a looping clip does not end.</summary>
-        public bool isPlaying
-        {
-            get
-            {
-                if (!playing || clip == null || !isActiveAndEnabled)
-                    return false;
-                return loop || Time.unscaledTime < endsAt;
-            }
-        }
-
-        public void Play()
-        {
-            PlayDelayed(0f);
-        }
-
         public void PlayDelayed(float delay)
         {
-            if (clip == null)
-                return;
-            playing = true;
-            // audio runs on real time, not on Time.timeScale
-            endsAt = Time.unscaledTime + Mathf.Max(0f, delay) + clip.length;
-        }
-
-        public void Stop()
-        {
-            playing = false;
         }
     }
 
@@ -56,11 +28,8 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
+    // src names the namespace in a using
     public class AudioMixer : Object
-    {
-    }
-
-    public class AudioMixerGroup : Object
     {
     }
 }

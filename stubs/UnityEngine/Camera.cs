@@ -73,11 +73,5 @@ namespace UnityEngine
             float ny = local.y / half;
             return new Vector3((nx * 0.5f + 0.5f) * Screen.width, (ny * 0.5f + 0.5f) * Screen.height, local.z);
         }
-
-        /// <summary>A viewport point (0..1 across the screen), z its distance in front of the camera, to the world.</summary>
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
-        }
     }
 }

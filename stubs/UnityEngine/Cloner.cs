@@ -52,9 +52,6 @@ namespace UnityEngine
             {
                 copy.AddComponent<RectTransform>();
                 var to = (RectTransform)copy.transform;
-                to.anchorMin = rect.anchorMin;
-                to.anchorMax = rect.anchorMax;
-                to.pivot = rect.pivot;
                 to.sizeDelta = rect.sizeDelta;
             }
             copy.transform.localPosition = source.transform.localPosition;

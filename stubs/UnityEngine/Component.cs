@@ -27,30 +27,14 @@ namespace UnityEngine
 
         public Transform transform => owner.transform;
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return owner.GetComponentsInParent<T>(includeInactive); }
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             owner.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            owner.BroadcastMessage(methodName, value, options);
         }
     }
 
@@ -77,21 +61,12 @@ namespace UnityEngine
                 Messages.Send(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
-
-        public bool isActiveAndEnabled => enabledSelf && gameObject != null && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<Engine.Timer> invokes = new List<Engine.Timer>();
-
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -152,22 +127,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            invokes.Add(Engine.After(time, () => Messages.Call(this, methodName, null), methodName, this));
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.Timer timer = null;
-            Action run = null;
-            run = () =>
-            {
-                Messages.Call(this, methodName, null);
-                invokes.Remove(timer);
-                timer = Engine.After(repeatRate, run, methodName, this);
-                invokes.Add(timer);
-            };
-            timer = Engine.After(time, run, methodName, this);
-            invokes.Add(timer);
+            invokes.Add(Engine.After(time, () => Messages.Call(this, methodName, null), this));
         }
 
         public void CancelInvoke()
@@ -176,35 +136,16 @@ namespace UnityEngine
                 t.cancelled = true;
             invokes.Clear();
         }
-
-        public void CancelInvoke(string methodName)
-        {
-            foreach (Engine.Timer t in invokes.Where(t => t.name == methodName).ToArray())
-            {
-                t.cancelled = true;
-                invokes.Remove(t);
-            }
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return invokes.Any(t => t.name == methodName && !t.cancelled);
-        }
     }
 
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)Activator.CreateInstance(typeof(T), true);
-        }
     }
 
     /// <summary>Finds a message (public or private, in the type or its bases) by name and calls it.</summary>

@@ -29,14 +29,13 @@ namespace UnityEngine
         {
             public float due;
             public Action action;
-            public string name;
             public MonoBehaviour owner;
             public bool cancelled;
         }
 
-        internal static Timer After(float delay, Action action, string name = null, MonoBehaviour owner = null)
+        internal static Timer After(float delay, Action action, MonoBehaviour owner = null)
         {
-            var t = new Timer { due = Time.time + delay, action = action, name = name, owner = owner };
+            var t = new Timer { due = Time.time + delay, action = action, owner = owner };
             timers.Add(t);
             return t;
         }

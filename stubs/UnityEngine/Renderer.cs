@@ -125,11 +125,9 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
+    // src names the namespace in a using
     public enum ShadowCastingMode
     {
-        Off,
-        On,
-        TwoSided,
-        ShadowsOnly
+        Off
     }
 }

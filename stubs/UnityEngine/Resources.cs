@@ -9,11 +9,6 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
@@ -42,16 +37,6 @@ namespace UnityEngine
             var asset = (Object)Activator.CreateInstance(t);
             asset.name = Path.GetFileName(path);
             return asset;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return new T[0];
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation { progress = 1f, isDone = true };
         }
 
         static Transform holder;
@@ -91,7 +76,6 @@ namespace UnityEngine
         }
 
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     }
 
     public class Texture : Object
@@ -105,24 +89,16 @@ namespace UnityEngine
         public Texture2D()
         {
         }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; set; } = new Texture2D();
-        public Rect rect => new Rect(0, 0, texture.width, texture.height);
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(texture.width / 100f, texture.height / 100f, 0));
     }
 
     public class AudioClip : Object
     {
-        public float length { get; set; } = 1f;
     }
 
     public class Shader : Object
@@ -168,28 +144,8 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
-        public Texture mainTexture { get; set; }
-        public Vector2 mainTextureOffset { get; set; }
-        public int renderQueue { get; set; }
-
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
-        public void SetFloat(string name, float value) { values[name] = value; }
         public void SetFloat(int id, float value) { values[Shader.NameOf(id)] = value; }
         public float GetFloat(string name) { return values.TryGetValue(name, out object v) ? (float)v : 0f; }
-        public float GetFloat(int id) { return GetFloat(Shader.NameOf(id)); }
-        public void SetColor(string name, Color value) { values[name] = value; }
-        public void SetColor(int id, Color value) { values[Shader.NameOf(id)] = value; }
-        public Color GetColor(string name) { return values.TryGetValue(name, out object v) ? (Color)v : Color.white; }
-        public void SetVector(string name, Vector4 value) { values[name] = value; }
-        public void SetVector(int id, Vector4 value) { values[Shader.NameOf(id)] = value; }
-        public Vector4 GetVector(string name) { return values.TryGetValue(name, out object v) ? (Vector4)v : Vector4.zero; }
-        public void SetTexture(string name, Texture value) { values[name] = value; }
-        public bool HasProperty(string name) { return values.ContainsKey(name); }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -197,14 +153,11 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             progress = 1f;
             isDone = true;
-            completed?.Invoke(this);
         }
     }
 }

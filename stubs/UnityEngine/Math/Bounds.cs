@@ -16,24 +16,11 @@ namespace UnityEngine
             extentsValue = size * 0.5f;
         }
 
-        public Vector3 center
-        {
-            get { return centerValue; }
-            set { centerValue = value; }
-        }
-
         // Full size: twice extents.
         public Vector3 size
         {
             get { return extentsValue * 2f; }
             set { extentsValue = value * 0.5f; }
-        }
-
-        // Half the size.
-        public Vector3 extents
-        {
-            get { return extentsValue; }
-            set { extentsValue = value; }
         }
 
         // Approximate, through Vector3's ==.

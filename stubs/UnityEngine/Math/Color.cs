@@ -20,23 +20,9 @@ namespace UnityEngine
             this.a = a;
         }
 
-        // Opaque: a is 1.
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = 1f;
-        }
-
         public static Color red
         {
             get { return new Color(1f, 0f, 0f, 1f); }
-        }
-
-        public static Color green
-        {
-            get { return new Color(0f, 1f, 0f, 1f); }
         }
 
         public static Color blue
@@ -49,24 +35,9 @@ namespace UnityEngine
             get { return new Color(1f, 1f, 1f, 1f); }
         }
 
-        public static Color black
-        {
-            get { return new Color(0f, 0f, 0f, 1f); }
-        }
-
         public static Color yellow
         {
             get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
-        }
-
-        public static Color cyan
-        {
-            get { return new Color(0f, 1f, 1f, 1f); }
-        }
-
-        public static Color magenta
-        {
-            get { return new Color(1f, 0f, 1f, 1f); }
         }
 
         public static Color gray
@@ -77,11 +48,6 @@ namespace UnityEngine
         public static Color grey
         {
             get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
-        }
-
-        public static Color clear
-        {
-            get { return new Color(0f, 0f, 0f, 0f); }
         }
 
         public static Color operator +(Color a, Color b)

@@ -132,50 +132,6 @@ namespace UnityEngine
             return new Quaternion(-rotation.x * inv, -rotation.y * inv, -rotation.z * inv, rotation.w * inv);
         }
 
-        // angle degrees about axis (normalized here), turning clockwise looking along the axis;
-        // a zero axis gives identity.
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            Vector3 n = axis.normalized;
-            if (n == Vector3.zero)
-            {
-                return identity;
-            }
-            double half = angle * DegToRad * 0.5;
-            float s = (float)Math.Sin(half);
-            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
-        }
-
-        // The shortest-arc rotation turning fromDirection to toDirection; opposite directions
-        // turn half a circle about an axis square to fromDirection, and a zero vector gives identity.
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            Vector3 from = fromDirection.normalized;
-            Vector3 to = toDirection.normalized;
-            if (from == Vector3.zero || to == Vector3.zero)
-            {
-                return identity;
-            }
-            float dot = Vector3.Dot(from, to);
-            if (dot < -0.999999f)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, from);
-                if (axis.sqrMagnitude < 1e-6f)
-                {
-                    axis = Vector3.Cross(Vector3.up, from);
-                }
-                return AngleAxis(180f, axis);
-            }
-            // Half-way quaternion: (from x to, 1 + from . to), normalized.
-            Vector3 c = Vector3.Cross(from, to);
-            return new Quaternion(c.x, c.y, c.z, 1f + dot).normalized;
-        }
-
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
         // The rotation turning z to forward and y as near to upwards as it can. A zero forward
         // gives identity; a forward along upwards keeps x on the world x axis where it can.
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)

@@ -8,12 +8,8 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float height { get; set; } = 2f;
         public float radius { get; set; } = 0.5f;
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public bool detectCollisions { get; set; } = true;
 
         public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
 
         /// <summary>Moves by motion; below y = 0 it stops on the ground. Tells the controller's scripts
         /// (OnControllerColliderHit) of each solid collider under its feet when it stands.</summary>
@@ -21,19 +17,17 @@ namespace UnityEngine
         {
             if (!enabled || !gameObject.activeInHierarchy)
                 return CollisionFlags.None;
-            Vector3 before = transform.position;
-            Vector3 p = before + motion;
+            Vector3 p = transform.position + motion;
             if (p.y < 0f)
                 p.y = 0f;
             isGrounded = p.y == 0f;
             transform.position = p;
-            velocity = Time.deltaTime > 0f ? (p - before) / Time.deltaTime : Vector3.zero;
             if (isGrounded)
-                HitGround(p, motion);
+                HitGround(p);
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
 
-        void HitGround(Vector3 foot, Vector3 motion)
+        void HitGround(Vector3 foot)
         {
             const float tolerance = 0.05f;
             foreach (Collider c in PhysicsWorld.LiveColliders())
@@ -45,7 +39,7 @@ namespace UnityEngine
                     continue;
                 if (foot.y < min.y - tolerance || foot.y > max.y + tolerance)
                     continue;
-                var hit = new ControllerColliderHit(this, c, foot, Vector3.up, motion);
+                var hit = new ControllerColliderHit(c);
                 PhysicsWorld.SendToObject(gameObject, "OnControllerColliderHit", hit);
             }
         }
@@ -63,33 +57,18 @@ namespace UnityEngine
 
     public class ControllerColliderHit
     {
-        internal ControllerColliderHit(CharacterController controller, Collider collider, Vector3 point, Vector3 normal, Vector3 motion)
+        internal ControllerColliderHit(Collider collider)
         {
-            this.controller = controller;
             this.collider = collider;
-            this.point = point;
-            this.normal = normal;
-            moveDirection = motion.normalized;
-            moveLength = motion.magnitude;
         }
 
-        public CharacterController controller { get; }
         public Collider collider { get; }
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Vector3 point { get; }
-        public Vector3 normal { get; }
-        public Vector3 moveDirection { get; }
-        public float moveLength { get; }
     }
 
     [Flags]
     public enum CollisionFlags
     {
         None = 0,
-        Sides = 1,
-        Above = 2,
         Below = 4
     }
 }

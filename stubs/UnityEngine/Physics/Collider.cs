@@ -20,16 +20,6 @@ namespace UnityEngine
 
         public Rigidbody attachedRigidbody => gameObject == null ? null : gameObject.GetComponentInParent<Rigidbody>();
 
-        /// <summary>The world-space box that the queries and the trigger pass test.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                WorldBox(out Vector3 min, out Vector3 max);
-                return new Bounds((min + max) * 0.5f, max - min);
-            }
-        }
-
         /// <summary>The world-space box as its corners.</summary>
         internal abstract void WorldBox(out Vector3 min, out Vector3 max);
 
@@ -91,11 +81,10 @@ namespace UnityEngine
 
         /// <summary>Slab test: the distance along the unit direction d at which the ray enters the box.
         /// False if it misses, or starts inside when startInside is false.</summary>
-        internal static bool Ray(Vector3 o, Vector3 d, Vector3 min, Vector3 max, bool startInside, out float enter, out int axis)
+        internal static bool Ray(Vector3 o, Vector3 d, Vector3 min, Vector3 max, bool startInside, out float enter)
         {
             enter = float.NegativeInfinity;
             float exit = float.PositiveInfinity;
-            axis = -1;
             for (int i = 0; i < 3; i++)
             {
                 if (d[i] == 0f)
@@ -113,10 +102,7 @@ namespace UnityEngine
                     t2 = tmp;
                 }
                 if (t1 > enter)
-                {
                     enter = t1;
-                    axis = i;
-                }
                 if (t2 < exit)
                     exit = t2;
                 if (enter > exit)
@@ -124,12 +110,11 @@ namespace UnityEngine
             }
             if (exit < 0f)
                 return false;
-            if (enter < 0f || axis < 0)
+            if (enter < 0f)
             {
                 if (!startInside)
                     return false;
                 enter = 0f;
-                axis = -1;
             }
             return true;
         }

@@ -10,9 +10,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         /// <summary>The nearest collider box the ray enters within maxDistance (triggers too). As in Unity,
         /// a box the ray starts inside is not hit.</summary>
@@ -29,12 +26,10 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) == 0)
                     continue;
                 c.WorldBox(out Vector3 min, out Vector3 max);
-                if (!PhysicsBox.Ray(origin, d, min, max, false, out float t, out int axis) || t > maxDistance || t >= best)
+                if (!PhysicsBox.Ray(origin, d, min, max, false, out float t) || t > maxDistance || t >= best)
                     continue;
                 best = t;
-                var normal = Vector3.zero;
-                normal[axis] = d[axis] > 0f ? -1f : 1f;
-                hitInfo = new RaycastHit { collider = c, point = origin + d * t, normal = normal, distance = t };
+                hitInfo = new RaycastHit { collider = c, point = origin + d * t, distance = t };
             }
             return hitInfo.collider != null;
         }
@@ -44,10 +39,7 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Transform transform => collider == null ? null : collider.transform;
-        public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
     }
 
     /// <summary>The colliders, and the trigger pass run each frame on Engine.FixedStep.</summary>

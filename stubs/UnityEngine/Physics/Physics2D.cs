@@ -19,16 +19,6 @@ namespace UnityEngine
 
         public Rigidbody2D attachedRigidbody => gameObject == null ? null : gameObject.GetComponentInParent<Rigidbody2D>();
 
-        /// <summary>The world box; its z is the object's z.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                WorldBox(out Vector3 min, out Vector3 max);
-                return new Bounds((min + max) * 0.5f, max - min);
-            }
-        }
-
         internal abstract void WorldBox(out Vector3 min, out Vector3 max);
 
         /// <summary>Takes part in contacts and queries: enabled, on a live active object that is no
@@ -61,18 +51,13 @@ namespace UnityEngine
     public enum RigidbodyType2D
     {
         Dynamic = 0,
-        Kinematic = 1,
-        Static = 2
+        Kinematic = 1
     }
 
     /// <summary>Holds its motion; nothing integrates it (no solver). Its part is to make contacts report.</summary>
     public class Rigidbody2D : Component
     {
         public RigidbodyType2D bodyType { get; set; }
-        public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
-        public float gravityScale { get; set; } = 1f;
-        public float mass { get; set; } = 1f;
         public bool simulated { get; set; } = true;
 
         public bool isKinematic
@@ -85,16 +70,12 @@ namespace UnityEngine
     /// <summary>What a script's OnCollisionEnter2D/Exit2D is told: collider is the other one.</summary>
     public class Collision2D
     {
-        internal Collision2D(Collider2D collider, Collider2D otherCollider)
+        internal Collision2D(Collider2D collider)
         {
             this.collider = collider;
-            this.otherCollider = otherCollider;
         }
 
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
@@ -102,12 +83,8 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; set; }
-        public Vector2 normal { get; set; }
         public float distance { get; set; }
-        public float fraction { get; set; }
         public Transform transform => collider == null ? null : collider.transform;
-        public Rigidbody2D rigidbody => collider == null ? null : collider.attachedRigidbody;
 
         /// <summary>True when it hit something.</summary>
         public static implicit operator bool(RaycastHit2D hit)
@@ -120,9 +97,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
-        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
         /// <summary>The first hit of RaycastAll, or an empty hit (false).</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -147,31 +121,17 @@ namespace UnityEngine
                 min.z = float.NegativeInfinity;
                 max.z = float.PositiveInfinity;
                 float t;
-                int axis;
                 if (length == 0f)
                 {
                     if (origin.x < min.x || origin.x > max.x || origin.y < min.y || origin.y > max.y)
                         continue;
                     t = 0f;
-                    axis = -1;
                 }
-                else if (!PhysicsBox.Ray(origin, d, min, max, true, out t, out axis) || t > distance)
+                else if (!PhysicsBox.Ray(origin, d, min, max, true, out t) || t > distance)
                 {
                     continue;
                 }
-                var normal = Vector2.zero;
-                if (axis == 0)
-                    normal = new Vector2(d.x > 0f ? -1f : 1f, 0f);
-                else if (axis == 1)
-                    normal = new Vector2(0f, d.y > 0f ? -1f : 1f);
-                found.Add(new RaycastHit2D
-                {
-                    collider = c,
-                    point = origin + new Vector2(d.x, d.y) * t,
-                    normal = normal,
-                    distance = t,
-                    fraction = float.IsInfinity(distance) || distance == 0f ? 0f : t / distance
-                });
+                found.Add(new RaycastHit2D { collider = c, distance = t });
             }
             return found
                 .Select(h => new { hit = h, z = h.collider.transform.position.z, path = Physics2DWorld.HierarchyPath(h.collider.transform) })
@@ -271,8 +231,8 @@ namespace UnityEngine
 
         static void Tell(ColliderPair<Collider2D> p, string message)
         {
-            PhysicsWorld.SendToObject(p.a.gameObject, message, new Collision2D(p.b, p.a));
-            PhysicsWorld.SendToObject(p.b.gameObject, message, new Collision2D(p.a, p.b));
+            PhysicsWorld.SendToObject(p.a.gameObject, message, new Collision2D(p.b));
+            PhysicsWorld.SendToObject(p.b.gameObject, message, new Collision2D(p.a));
         }
 
         /// <summary>The root's place among the objects, then the sibling index at each level down.</summary>

@@ -1,31 +1,15 @@
-// Stands in for Unity's Rigidbody: holds its motion; forces change the velocities. There is no
-// solver, so nothing integrates the velocities into the transform (a free body here would fall
+// Stands in for Unity's Rigidbody: holds its spin; torques change it. There is no
+// solver, so nothing integrates the motion into the transform (a free body here would fall
 // through a world that has no solid floor); a Rigidbody's part is to make triggers report.
-using System;
 
 namespace UnityEngine
 {
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public float maxAngularVelocity { get; set; } = 7f;
-        public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public RigidbodyConstraints constraints { get; set; }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
-        }
-
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            if (!isKinematic)
-                velocity += Change(force, mode);
-        }
 
         /// <summary>A torque about the body's own axes; the spin is held to maxAngularVelocity.</summary>
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
@@ -44,12 +28,9 @@ namespace UnityEngine
             {
                 case ForceMode.Force:
                     return push / m * Time.deltaTime;
-                case ForceMode.Acceleration:
-                    return push * Time.deltaTime;
-                case ForceMode.Impulse:
-                    return push / m;
                 default:
-                    return push;
+                    // Acceleration
+                    return push * Time.deltaTime;
             }
         }
     }
@@ -57,23 +38,6 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
         Acceleration = 5
-    }
-
-    [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126
     }
 }

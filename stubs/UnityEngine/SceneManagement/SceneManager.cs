@@ -8,37 +8,26 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded => name != null;
-        public bool IsValid() { return name != null; }
     }
 
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly List<string> order = new List<string>();
         static Scene active;
         static string pending;
         static AsyncOperation pendingOp;
         static int asyncFrames;
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        /// <summary>The host registers each scene's builder, in build order.</summary>
+        /// <summary>The host registers each scene's builder.</summary>
         public static void Register(string name, Action builder)
         {
             builders[name] = builder;
-            if (!order.Contains(name))
-                order.Add(name);
         }
-
-        public static int sceneCountInBuildSettings => order.Count;
 
         public static Scene GetActiveScene()
         {
@@ -51,11 +40,6 @@ namespace UnityEngine.SceneManagement
             pendingOp = null;
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(order[sceneBuildIndex]);
-        }
-
         /// <summary>Reports progress over a few frames, then loads at the end of a frame.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
@@ -63,11 +47,6 @@ namespace UnityEngine.SceneManagement
             pendingOp = new AsyncOperation();
             asyncFrames = 0;
             return pendingOp;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(order[sceneBuildIndex]);
         }
 
         internal static void EndOfFrame()
@@ -102,10 +81,8 @@ namespace UnityEngine.SceneManagement
                     continue;
                 Engine.DestroyNow(go);
             }
-            active = new Scene { name = name, buildIndex = order.IndexOf(name) };
-            Time.LevelLoaded();
+            active = new Scene { name = name };
             build();
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
         internal static void Reset()

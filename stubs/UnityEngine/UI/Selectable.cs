@@ -54,24 +54,11 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         readonly SliderEvent changed = new SliderEvent();
-        float min;
         float max = 1f;
         bool whole;
         float current;
 
         public SliderEvent onValueChanged => changed;
-
-        public float minValue
-        {
-            get { return min; }
-            set
-            {
-                if (min == value)
-                    return;
-                min = value;
-                Set(current);
-            }
-        }
 
         public float maxValue
         {
@@ -97,7 +84,7 @@ namespace UnityEngine.UI
             }
         }
 
-        /// <summary>Kept within minValue..maxValue (rounded with wholeNumbers); a change raises onValueChanged.</summary>
+        /// <summary>Kept within 0..maxValue (rounded with wholeNumbers); a change raises onValueChanged.</summary>
         public float value
         {
             get { return whole ? (float)Math.Round(current) : current; }
@@ -106,7 +93,7 @@ namespace UnityEngine.UI
 
         void Set(float input)
         {
-            float v = Mathf.Clamp(input, min, max);
+            float v = Mathf.Clamp(input, 0f, max);
             if (whole)
                 v = (float)Math.Round(v);
             if (current == v)

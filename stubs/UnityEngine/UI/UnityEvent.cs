@@ -26,12 +26,6 @@ namespace UnityEngine.Events
                 listeners.Add(call);
         }
 
-        internal void Remove(Delegate call)
-        {
-            // Unity removes every registration of the same method on the same target
-            listeners.RemoveAll(d => d.Equals(call));
-        }
-
         /// <summary>A copy, so listeners may add or remove listeners while being called.</summary>
         internal Delegate[] Calls()
         {
@@ -47,11 +41,6 @@ namespace UnityEngine.Events
             Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate d in Calls())
@@ -65,11 +54,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            Remove(call);
         }
 
         public void Invoke(T0 arg0)
