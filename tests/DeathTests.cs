@@ -22,23 +22,16 @@ namespace Game.Tests
             Start();
             Wait(3);
             Player.Program.Run("click SLGController.Button_Go");
-            Until(() => SceneManager.GetActiveScene().name == "GameScene" && GameMissionUI.Instance != null);
+            Until(() => SceneManager.GetActiveScene().name == "GameScene" && GameMissionUI.Instance != null, 6000);
             Wait(4);
             if (guideState > 0 && closeMission)
                 Player.Program.Run("click GameMissionUI.CloseBtnClicked");
         }
 
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 6000 && !done(); i++)
-                Engine.Step();
-            Assert.True(done());
-        }
-
         /// <summary>Runs on until a deadly hit, then waits for the revive screen.</summary>
         static void Die()
         {
-            Until(() => Runner.playerState == PlayerState.PlayerState_Dead);
+            Until(() => Runner.playerState == PlayerState.PlayerState_Dead, 6000);
             Assert.True(GameData.Instance.pauseRun);
             Wait(1.4f);
             Assert.False(Revive.gameObject.activeSelf);
@@ -131,7 +124,7 @@ namespace Game.Tests
             var saved = new NewPlayerData();    // read back from the save
             Assert.Equal((level + 1, (int)run.m_GameScore, coins + (int)run.m_GetCoin), (saved.GetRunLevel(), saved.GetScore(), saved.GetCoinNum()));
             Click("GameSuccessUI.Button_Build", 0);
-            Until(() => SceneManager.GetActiveScene().name == "UIScene" && SLGController.Instance != null);
+            Until(() => SceneManager.GetActiveScene().name == "UIScene" && SLGController.Instance != null, 6000);
             Wait(1);
             Assert.Equal(saved.GetCoinNum().ToString(), SLGController.Instance.commonCoinText.text);
             Assert.True(TaskController.Instance.showObj.activeSelf);
@@ -192,7 +185,7 @@ namespace Game.Tests
             string[] moves = { "click GameGuideUI.ClickScreenContinue", "swipe right", "swipe left", "swipe up", "swipe down" };
             for (int i = 0; i < 5; i++)
             {
-                Until(() => GameGuideUI.Instance.gameObject.activeSelf);
+                Until(() => GameGuideUI.Instance.gameObject.activeSelf, 6000);
                 Assert.True(GameGuideUI.Instance.transform.GetChild(i).gameObject.activeSelf);
                 Player.Program.Run(moves[i % 4 + 1]);    // not this step's move
                 AssertHeld();

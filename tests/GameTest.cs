@@ -60,6 +60,14 @@ namespace Game.Tests
             Engine.Run(seconds);
         }
 
+        /// <summary>Runs frames until done holds, at most the given number.</summary>
+        protected static void Until(Func<bool> done, int frames = 3000)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+                Engine.Step();
+            Assert.True(done());
+        }
+
         /// <summary>What the action writes to the log.</summary>
         protected static string Logged(Action action)
         {

@@ -19,8 +19,7 @@ namespace Game.Tests
             Start();
             Wait(3);
             Player.Program.Run("click SLGController.Button_Go");
-            for (int i = 0; i < 3000 && !(SceneManager.GetActiveScene().name == "GameScene" && RoadCreaterManager.Instance != null && RoadCreaterManager.Instance.RoadList.Count > 0); i++)
-                Engine.Step();
+            Until(() => SceneManager.GetActiveScene().name == "GameScene" && RoadCreaterManager.Instance != null && RoadCreaterManager.Instance.RoadList.Count > 0);
             ItemsCreateManager.Instance.CustomsGroupDic.Clear();
             ItemsCreateManager.Instance.RemoveAllItmes();
             Wait(4);

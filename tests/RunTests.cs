@@ -16,10 +16,7 @@ namespace Game.Tests
             NewPlayerData.Instance.SetLoginDay(TimeServer.instance.Now.DayOfYear);    // no mission today, so no mission panel
             Start();
             Wait(3);
-            if (Find<SLGController>() != null)
-                Player.Program.Run("click SLGController.Button_Go");
-            else
-                SceneManager.LoadScene("GameScene");    // until the town builder has SLGController
+            Player.Program.Run("click SLGController.Button_Go");
             Until(() => SceneManager.GetActiveScene().name == "GameScene" && RoadCreaterManager.Instance != null && RoadCreaterManager.Instance.RoadList.Count > 0);
             Wait(seconds);
             return PlayerController.Instance;
@@ -29,13 +26,6 @@ namespace Game.Tests
         static void ItemsAside()
         {
             ItemsCreateManager.Instance.transform.position = new Vector3(100, 0, 0);
-        }
-
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 3000 && !done(); i++)
-                Engine.Step();
-            Assert.True(done());
         }
 
         static void Do(string command, float seconds = 0.3f)
