@@ -63,7 +63,18 @@ namespace Player
                     Tap(Parse(words[1]), Parse(words[2]));
                     break;
                 case "click":
-                    Click(words[1], words.Length > 2 ? string.Join(" ", words.Skip(2)) : null);
+                case "press":
+                    try
+                    {
+                        if (words[0] == "press")
+                            Press(words[1]);
+                        else
+                            Click(words[1], words.Length > 2 ? string.Join(" ", words.Skip(2)) : null);
+                    }
+                    catch (ArgumentException e)
+                    {
+                        Console.WriteLine(e.Message);
+                    }
                     Engine.Step();
                     break;
                 case "screen":
@@ -107,17 +118,29 @@ namespace Player
             Engine.Step();
         }
 
-        /// <summary>What a Button's OnClick does: calls the public method on the active instance.</summary>
+        /// <summary>A finger on the Button of the first active object of that name.</summary>
+        public static void Press(string name)
+        {
+            UnityEngine.UI.Button button = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == name)
+                ?? throw new ArgumentException("no active button " + name);
+            button.onClick.Invoke();
+        }
+
+        /// <summary>What a Button's OnClick does: calls the public method on the active instance,
+        /// or on the one on the object named before a slash ("NAME/Type.Method").</summary>
         public static void Click(string target, string arg)
         {
-            int dot = target.LastIndexOf('.');
-            string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+            int slash = target.IndexOf('/'), dot = target.LastIndexOf('.');
+            if (dot < slash + 2)
+                throw new ArgumentException("no Type.Method in " + target);
+            string name = slash < 0 ? null : target.Substring(0, slash);
+            string typeName = target.Substring(slash + 1, dot - slash - 1), method = target.Substring(dot + 1);
             Type type = typeof(LoadSLGScene).Assembly.GetType(typeName) ?? throw new ArgumentException("no type " + typeName);
-            UnityEngine.Object instance = UnityEngine.Object.FindObjectOfType(type);
-            if (instance == null)
-                throw new InvalidOperationException("no active " + typeName);
+            UnityEngine.Object instance = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(c => name == null || ((Component)c).name == name)
+                ?? throw new ArgumentException("no active " + target.Substring(0, dot));
             MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1))
+                ?? throw new ArgumentException("no method " + target);
             object[] values = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
             m.Invoke(instance, values);
         }

@@ -185,6 +185,7 @@ namespace Player
             Label("UpgradeHintText", tasks.XianShi.transform, "可升级");
             GameObject slotPrefab = Child("TaskSlot", Make("Prefabs").transform);
             var slot = slotPrefab.AddComponent<TaskSlotController>();
+            slotPrefab.AddComponent<SlotName>();
             slot.icon = new Image[4];
             slot.icon1 = new Image[4];
             slot.ok = new GameObject[4];
@@ -203,6 +204,16 @@ namespace Player
             slot.Ok = Child("Done", slot.transform, false);
             slot.BG = Child("DoneBG", slot.transform, false);
             tasks.taskSlotPrefab = slotPrefab;
+        }
+
+        /// <summary>Names each task slot by its place in the panel (TaskSlot1..3), so the start's
+        /// click can reach each one.</summary>
+        sealed class SlotName : MonoBehaviour
+        {
+            void Awake()
+            {
+                name = "TaskSlot" + (transform.GetSiblingIndex() + 1);
+            }
         }
 
         /// <summary>The four warning panels with their texts and buttons.</summary>
