@@ -97,6 +97,7 @@ namespace Player
             var s = Child("Setting", ui).AddComponent<SettingWindow>();
             Transform win = (s.showObj = Child("SettingWindow", s.transform, false)).transform;
             s.showObj.AddComponent<Animator>();
+            ClipEnd(s.showObj.AddComponent<UIFrameEvent>(), "SettingWindow_3", "SettingClose");
             s.music = Child("Music", win).AddComponent<Slider>();
             s.sound = Child("Sound", win).AddComponent<Slider>();
             foreach (Slider slider in new[] { s.music, s.sound })

@@ -1,8 +1,8 @@
-// The shop (issue 7): ShopController on an always-on object (so Start fills the rows and the discount
-// once at the town's start) with its hidden panel: six currency packs, five gift rows (the last three
-// with normal and discount prices), the gift buttons, the success tip. The panel's close clip ends in
-// UIFrameEvent.CloseShop. Then the gift pop-up (GameGiftUI), the gift buttons panel and the pop-up
-// manager.
+// The shop (issue 7): the panel that ShopController shows and hides is its own object, on at the
+// town's start so Awake and Start fill the rows and the discount, then hidden, so each visit runs
+// OnEnable and OnDisable: six currency packs, five gift rows (the last three with normal and
+// discount prices), the gift buttons, the success tip. Its close clip ends in UIFrameEvent.CloseShop.
+// Then the gift pop-up (GameGiftUI), the gift buttons panel and the pop-up manager.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,13 +13,13 @@ namespace Player
     {
         static void TownShop(Transform ui)
         {
-            GameObject go = Child("Shop", ui);
-            Transform panel = Child("ShopPanel", go.transform, false).transform;
+            GameObject go = Child("ShopPanel", ui);
+            Transform panel = go.transform;
             var shop = go.AddComponent<ShopController>();
-            shop.showObj = panel.gameObject;
-            shop.anim = panel.gameObject.AddComponent<Animator>();
-            panel.gameObject.AddComponent<UIFrameEvent>();
-            shop.anim.AddBehaviour<ShopCloseClip>();
+            shop.showObj = go;
+            shop.anim = go.AddComponent<Animator>();
+            ClipEnd(go.AddComponent<UIFrameEvent>(), "ShopPanel_3", "CloseShop");
+            go.AddComponent<HiddenAfterStart>();
             shop.lists = new List<ShopController.CommmodityShow>();
             for (int id = 1; id <= 6; id++)
             {
@@ -79,13 +79,12 @@ namespace Player
             Child("GiftPopUpManager", ui).AddComponent<GiftPopUpManager>();
         }
 
-        /// <summary>The shop's close clip "ShopPanel_3": its animation event at the clip's end.</summary>
-        sealed class ShopCloseClip : StateMachineBehaviour
+        /// <summary>Hides its object once the scripts before it on the object have started.</summary>
+        sealed class HiddenAfterStart : MonoBehaviour
         {
-            public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+            void Start()
             {
-                if (stateInfo.IsName("ShopPanel_3"))
-                    animator.GetComponent<UIFrameEvent>().Invoke("CloseShop", stateInfo.length);
+                gameObject.SetActive(false);
             }
         }
     }

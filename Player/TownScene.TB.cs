@@ -32,6 +32,8 @@ namespace Player
             tb.payNum = Label("PayNum", tb.confirmPanel.transform);
             tb.tbName = Label("TBName", tb.confirmPanel.transform);
             tb.confirmButton = Child("ConfirmButton", tb.confirmPanel.transform).AddComponent<Button>();
+            tb.confirmPanel.AddComponent<Animator>();
+            ClipEnd(tb.confirmPanel.AddComponent<ConFirm>(), "ConfirmBG_3", "ConClose");
 
             // The opening panel, beside the window (opening hides the window).
             GameObject open = Child("TruelyOpenPanel", tb.transform, false);

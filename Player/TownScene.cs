@@ -234,7 +234,27 @@ namespace Player
             foreach (GameObject popUp in new[] { w.popUpWarningPanel, w.ObtainWarningPanel, w.DaiBiWarningPanel })
             {
                 popUp.AddComponent<Animator>();
-                popUp.AddComponent<PopScrip>();
+                ClipEnd(popUp.AddComponent<PopScrip>(), "PopUpWarningPanel_3", "PopButton");
+            }
+        }
+
+        /// <summary>Joins a clip's animation event as the scene's clip holds it: when the clip plays on
+        /// the receiver's animator, the receiver's method runs at the clip's end.</summary>
+        static void ClipEnd(MonoBehaviour receiver, string clip, string method)
+        {
+            ClipEndEvent e = receiver.GetComponent<Animator>().AddBehaviour<ClipEndEvent>();
+            (e.receiver, e.clip, e.method) = (receiver, clip, method);
+        }
+
+        sealed class ClipEndEvent : StateMachineBehaviour
+        {
+            public MonoBehaviour receiver;
+            public string clip, method;
+
+            public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+            {
+                if (stateInfo.IsName(clip))
+                    receiver.Invoke(method, stateInfo.length);
             }
         }
     }

@@ -88,7 +88,12 @@ namespace Game.Tests
             Click("TBWindowController.Button_OpenCoinTB");
             Assert.True(TB.confirmPanel.activeSelf);
             Assert.Equal(("20", "金币宝箱"), (TB.payNum.text, TB.tbName.text));
-            TB.confirmButton.onClick.Invoke();
+            Click("ConFirm.CloseConfirmPanel");
+            Wait(1.5f);
+            Assert.False(TB.confirmPanel.activeSelf);
+            Assert.Equal(100, Save.GetDaiBiNum());
+            Click("TBWindowController.Button_OpenCoinTB");
+            Player.Program.Run("press ConfirmButton");
             Assert.Equal((80, 20), (Save.GetDaiBiNum(), Save.GetMiaoBiNum()));
             Assert.True(TB.truelyOpenPanel.gameObject.activeSelf && !TB.confirmPanel.activeSelf);
             Click("GetObjectsShow.Button_CloseTruelyOpenPanel");

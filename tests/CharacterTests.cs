@@ -137,7 +137,11 @@ namespace Game.Tests
             Click("Button_Ability2Upgrate");
             Assert.True(Warnings.ObtainWarningPanel.activeSelf && Window.Coin2.activeSelf);
             Assert.Equal("获取缺少的\n6", Warnings.obtainWarningText.text);
-            Warnings.ObtainButton.onClick.Invoke();
+            Player.Program.Run("click PopScrip.Button_PopUpWarningPanelClose");
+            Wait(1.5f);
+            Assert.False(Warnings.ObtainWarningPanel.activeSelf || Window.Coin2.activeSelf);
+            Click("Button_Ability2Upgrate");
+            Player.Program.Run("press ObtainButton");
             Assert.False(Window.showObj.activeSelf);
             Assert.True(TBWindowController.Instance.showObj.activeSelf);
         }
@@ -161,6 +165,9 @@ namespace Game.Tests
             s.YuLuToggle.isOn = false;
             Assert.Equal((0.3f, 0.7f), (AudioManger.Instance.MusicVolume, AudioManger.Instance.SoundVolume));
             Assert.Equal((3, 7, false, false), (Save.GetMusic(), Save.GetSound(), Save.GetIfUseHightQuality(), Save.GetYuLu()));
+            Player.Program.Run("click SettingWindow.Button_CloseSettingWindow");
+            Wait(1.5f);
+            Assert.False(s.showObj.activeSelf);
         }
 
         [Fact]

@@ -123,13 +123,16 @@ namespace Game.Tests
             Assert.False(gift.panelObj.activeSelf);
             Assert.Equal((true, 7000, 180), (Save.HasDegulaRole(), Saved("coinNum"), Saved("daiBiNum")));
 
-            // Offered after buying in the shop: only gifts not yet owned.
+            // Offered on closing the shop after a purchase: only gifts not yet owned.
             Save.SetHadCharacters(CharacterData.Instance.GetCharacter(1007));
             Save.SetNoviceGiftBuy(1);
             var offered = Enumerable.Range(0, 60).Select(_ =>
             {
                 gift.Hide();
-                GiftPopUpManager.Instance.GiftPopUpRandomGift(3);
+                Player.Program.Run("click SLGController.Button_Shop");
+                Pay("ShopController.Buy 2");
+                Player.Program.Run("click ShopController.CloseShopWindow");
+                Wait(1.5f);
                 return gift.panelObj.activeSelf ? gift.m_giftType : GiftType.GiftType_None;
             }).Distinct().OrderBy(t => t);
             Assert.Equal(new[] { GiftType.GiftType_None, GiftType.GiftType_Coin, GiftType.GiftType_Jewel }, offered);
