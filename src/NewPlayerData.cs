@@ -80,7 +80,8 @@ public class NewPlayerData : NewSingletonBase<NewPlayerData>
         d.miaoBiNum = 0;
         d.boxNum = 40;
         d.lastOpenFreeTBTime = DateTime.MinValue;
-        d.hangonTBList = new List<HangonTBData>();
+        // One big box, not started, as GetTB queues it: the town tutorial opens it (SLGGuideUI step 19).
+        d.hangonTBList = new List<HangonTBData> { new HangonTBData { type = TBType.BigTB, beginTime = string.Empty } };
         d.noviceGiftBuy = 0;
         d.payPolicy = 0;
         d.dailyNumsStr = "0;0;0;0;0;0;0;0";

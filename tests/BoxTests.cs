@@ -112,7 +112,6 @@ namespace Game.Tests
         public void HangonBoxesAreBoughtOrWonStartedOpenedEarlyForDaiBiOrFreeWhenDone()
         {
             Save.SetCoinNum(1500);
-            Save.GetTB(TBType.BigTB); // a box got in a run
             Town();
             Assert.True(TB.beginHangonButton.activeSelf && !TB.BugTB.activeSelf && !TB.hangonTB2.gameObject.activeSelf);
             Click("TBWindowController.Button_BuyTBBox");

@@ -53,11 +53,10 @@ namespace Game.Tests
             Assert.Equal(3, Save.GetGuideState());
             Assert.True(JiaFeiSceneManager.Instance.loadingUI.gameObject.activeSelf);
 
-            // Back from the run with its boxes: the box steps, then the ability upgrade.
+            // Back from a run that got no box: the box steps open the new player's box, then the
+            // ability upgrade.
             Reset();
             Save.SetGuideState(3);
-            for (int i = 0; i < 3; i++)
-                Save.GetTB(TBType.BigTB);
             Town();
             g = SLGGuideUI.Instance;
             Assert.Equal(16, g.m_guideId);
@@ -65,9 +64,9 @@ namespace Game.Tests
             Assert.Equal(17, Next(0.6f));
             Assert.True(TBWindowController.Instance.showObj.activeSelf);
             Assert.Equal((18, 19), (Next(), Next()));
-            Assert.Equal(new[] { true, true, false }, g.g17BoxList.Select(b => b.activeSelf));
+            Assert.DoesNotContain(g.g17BoxList, b => b.activeSelf);
             Assert.Equal(5, Next());
-            Assert.Equal(2, Save.GetHangonTBList().Count);
+            Assert.Empty(Save.GetHangonTBList());
             Assert.True(TBWindowController.Instance.truelyOpenPanel.gameObject.activeSelf);
             Player.Program.Run("click GetObjectsShow.Button_CloseTruelyOpenPanel");
             Assert.Equal(20, g.m_guideId);
