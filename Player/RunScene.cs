@@ -90,7 +90,7 @@ namespace Player
         /// <summary>
         /// An item by GameItemData's UnitEx, "component/NewItemType" (or "CoinGroup/Coin/count"), with
         /// a trigger tagged Item: obstacles stand on the road (they are placed at y 0.8) as wide as
-        /// the lanes they cover, walls and ladders taller; child 0 is the model.
+        /// the lanes they cover; child 0 is the model.
         /// </summary>
         static void ItemPrefab(Transform holder, string name, string unitEx, int type, float length, int roadNum)
         {
@@ -114,10 +114,20 @@ namespace Player
                 ColliderBox(item, "Item", true, Vector3.zero, Vector3.one);
                 return;
             }
+            float width = 2 * roadNum - 0.2f;
+            if (type == 21 || type == 22)
+            {
+                HighObstacle(item, type == 21, width, length);
+                return;
+            }
             if (it is CollapseObstracle)
+            {
                 AppearTrigger(item.transform, length);
-            float h = type == 21 || type == 22 ? 3 : 2;
-            ColliderBox(item, "Item", true, new Vector3(0, h / 2 - 0.7f, 0), new Vector3(2 * roadNum - 0.2f, h, length));
+                // The pivot at its foot, and tall enough that, fallen, it lies across the next lane.
+                ColliderBox(item, "Item", true, new Vector3(0, 1.5f, 0), new Vector3(width, 3, length));
+                return;
+            }
+            ColliderBox(item, "Item", true, new Vector3(0, 0.3f, 0), new Vector3(width, 2, length));
         }
 
         static GameObject RunManagers()

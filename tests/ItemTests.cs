@@ -144,7 +144,7 @@ namespace Game.Tests
         public void ObstaclesKillExceptRollJumpBroleAndSideHitsAndTheMovingOnesStartNear()
         {
             PlayerController player = GoRun();
-            Transform cart = Place(19, 55, 2, 5, 0), grow = Place(54, 30, -2, 0, -2), collapse = Place(7, 35, -2, 1), rolling = Place(8, 60, 2, 6);
+            Transform cart = Place(19, 55, 2, 5, 0), grow = Place(54, 30, -2, 0, -2), collapse = Place(7, 35, -2, 2), rolling = Place(8, 60, 2, 6);
             float cartZ = cart.position.z, rollingZ = rolling.position.z;
             Wait(1);
             Assert.Equal(cartZ, cart.position.z);
@@ -157,7 +157,7 @@ namespace Game.Tests
             Assert.True(cart.position.z < cartZ - 2);
             Assert.Equal(rollingZ + 6, rolling.position.z, 1);
             Assert.Equal(0.8f, grow.position.y, 3);
-            Assert.Equal(270f, collapse.localEulerAngles.z, 1);
+            Assert.Equal(90f, collapse.localEulerAngles.z, 1);
 
             Place(2, 4);
             Player.Program.Run("key S");
@@ -186,6 +186,42 @@ namespace Game.Tests
             Wait(1);
             Assert.Equal(PlayerState.PlayerState_Dead, player.playerState);
             Assert.Equal(1, DeathCode(player));
+        }
+
+        [Fact]
+        public void ALadderIsClimbedAndAHighWallJumpedOntoTheirTopsRunAlongThenBackDownToTheRoad()
+        {
+            PlayerController player = GoRun();
+            Place(5, 15);
+            Until(() => player.inLadder && player.roadHeight == RoadHeight.RoadHeight_Ladder, 45);
+            Until(() => player.roadHeight == RoadHeight.RoadHeight_HighRoad, 30);
+            Assert.Equal(3f, player.transform.position.y, 3);
+            Assert.Equal(3f, player.curRoadHeight);
+            Wait(0.5f);
+            Assert.True(CameraFollower.Instance.mainCamera.transform.localPosition.y > CameraFollower.Instance.lowPos.y);
+            Until(() => player.roadHeight == RoadHeight.RoadHeight_Road, 45);
+            Assert.Equal((0f, 1), (player.transform.position.y, Data.downFormHigh));
+            Place(6, 25);
+            Wait(0.7f);
+            Player.Program.Run("key Q");
+            Until(() => player.roadHeight == RoadHeight.RoadHeight_HighRoad, 60);
+            Assert.Equal(3f, player.transform.position.y, 3);
+            Until(() => player.roadHeight == RoadHeight.RoadHeight_Road, 60);
+            Assert.Equal(PlayerState.PlayerState_Run, player.playerState);
+        }
+
+        [Fact]
+        public void ALaddersSideAHighWallUnjumpedAndACollapseFallenIntoTheLaneKill()
+        {
+            foreach (var (id, ahead, x, special, command, code) in new[] { (5, 3f, -2, 0, "key A", 3), (6, 10f, 0, 0, "key W", 3), (7, 25f, -2, 1, "wait 0", 2) })
+            {
+                Reset();
+                PlayerController player = GoRun();
+                Place(id, ahead, x, special);
+                Player.Program.Run(command);
+                Until(() => player.playerState == PlayerState.PlayerState_Dead, 90);
+                Assert.Equal(code, DeathCode(player));
+            }
         }
 
         [Fact]

@@ -1,5 +1,7 @@
-// Stands in for Unity's CharacterController: Move walks the object and stands it on the ground plane y = 0.
+// Stands in for Unity's CharacterController: Move walks the object and stands it on the solid tops under
+// its feet, or on the ground plane y = 0.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -11,36 +13,43 @@ namespace UnityEngine
 
         public bool isGrounded { get; private set; }
 
-        /// <summary>Moves by motion; below y = 0 it stops on the ground. Tells the controller's scripts
-        /// (OnControllerColliderHit) of each solid collider under its feet when it stands.</summary>
+        /// <summary>Moves by motion and stands on the highest solid top under the feet that a step of 0.3
+        /// or a slope up to 45 degrees (Unity's defaults) reaches from where they were; it never sinks
+        /// below y = 0. Tells the controller's scripts (OnControllerColliderHit) of each solid collider
+        /// under its feet when it stands.</summary>
         public CollisionFlags Move(Vector3 motion)
         {
             if (!enabled || !gameObject.activeInHierarchy)
                 return CollisionFlags.None;
-            Vector3 p = transform.position + motion;
-            if (p.y < 0f)
-                p.y = 0f;
-            isGrounded = p.y == 0f;
+            Vector3 from = transform.position, p = from + motion;
+            float reach = Mathf.Max(from.y, p.y) + 0.3f + new Vector2(motion.x, motion.z).magnitude;
+            float ground = 0f;
+            foreach (Collider c in Solids())
+            {
+                if (c.TopAt(p.x, p.z, out float top) && top > ground && top <= reach)
+                    ground = top;
+            }
+            if (p.y < ground)
+                p.y = ground;
+            isGrounded = p.y == ground;
             transform.position = p;
             if (isGrounded)
-                HitGround(p);
+            {
+                foreach (Collider c in Solids())
+                {
+                    if (c.TopAt(p.x, p.z, out float top) && Mathf.Abs(p.y - top) <= 0.05f)
+                        PhysicsWorld.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit(c));
+                }
+            }
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
 
-        void HitGround(Vector3 foot)
+        IEnumerable<Collider> Solids()
         {
-            const float tolerance = 0.05f;
             foreach (Collider c in PhysicsWorld.LiveColliders())
             {
-                if (c.isTrigger || c == this || c.gameObject == gameObject)
-                    continue;
-                c.WorldBox(out Vector3 min, out Vector3 max);
-                if (foot.x < min.x || foot.x > max.x || foot.z < min.z || foot.z > max.z)
-                    continue;
-                if (foot.y < min.y - tolerance || foot.y > max.y + tolerance)
-                    continue;
-                var hit = new ControllerColliderHit(c);
-                PhysicsWorld.SendToObject(gameObject, "OnControllerColliderHit", hit);
+                if (!c.isTrigger && c.gameObject != gameObject)
+                    yield return c;
             }
         }
 

@@ -23,6 +23,14 @@ namespace UnityEngine
         /// <summary>The world-space box as its corners.</summary>
         internal abstract void WorldBox(out Vector3 min, out Vector3 max);
 
+        /// <summary>The height of the collider's top over the world point (x, z), where it lies over it.</summary>
+        internal virtual bool TopAt(float x, float z, out float top)
+        {
+            WorldBox(out Vector3 min, out Vector3 max);
+            top = max.y;
+            return x >= min.x && x <= max.x && z >= min.z && z <= max.z;
+        }
+
         /// <summary>Takes part in triggers and queries: enabled, on a live active object that is no placeholder.</summary>
         internal bool Live
         {
@@ -42,6 +50,21 @@ namespace UnityEngine
         internal override void WorldBox(out Vector3 min, out Vector3 max)
         {
             PhysicsBox.Oriented(transform, center, Vector3.Scale(size, transform.lossyScale) * 0.5f, out min, out max);
+        }
+
+        /// <summary>Where a ray down from above meets the box, so a turned box is a slope.</summary>
+        internal override bool TopAt(float x, float z, out float top)
+        {
+            WorldBox(out Vector3 min, out Vector3 max);
+            Vector3 above = new Vector3(x, max.y + 1f, z);
+            Vector3 from = transform.InverseTransformPoint(above) - center;
+            Vector3 down = transform.InverseTransformPoint(above + Vector3.down) - center - from;
+            Vector3 half = size * 0.5f;
+            top = 0f;
+            if (!PhysicsBox.Ray(from, down, -half, half, false, out float t))
+                return false;
+            top = transform.TransformPoint(center + from + down * t).y;
+            return true;
         }
     }
 
