@@ -24,7 +24,8 @@ namespace UnityEngine
             Vector3 from = transform.position, p = from + motion;
             float reach = Mathf.Max(from.y, p.y) + 0.3f + new Vector2(motion.x, motion.z).magnitude;
             float ground = 0f;
-            foreach (Collider c in Solids())
+            List<Collider> solids = PhysicsWorld.LiveColliders().FindAll(c => !c.isTrigger && c.gameObject != gameObject);
+            foreach (Collider c in solids)
             {
                 if (c.TopAt(p.x, p.z, out float top) && top > ground && top <= reach)
                     ground = top;
@@ -35,22 +36,13 @@ namespace UnityEngine
             transform.position = p;
             if (isGrounded)
             {
-                foreach (Collider c in Solids())
+                foreach (Collider c in solids)
                 {
                     if (c.TopAt(p.x, p.z, out float top) && Mathf.Abs(p.y - top) <= 0.05f)
                         PhysicsWorld.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit(c));
                 }
             }
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
-        }
-
-        IEnumerable<Collider> Solids()
-        {
-            foreach (Collider c in PhysicsWorld.LiveColliders())
-            {
-                if (!c.isTrigger && c.gameObject != gameObject)
-                    yield return c;
-            }
         }
 
         internal override void WorldBox(out Vector3 min, out Vector3 max)
