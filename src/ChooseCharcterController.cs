@@ -240,13 +240,15 @@ public class ChooseCharcterController : MonoBehaviour
             if (NewSingletonBase<NewPlayerData>.Instance.GetScoreFactor() - 1 >= currentCharacter.BulidID)
             {
                 NewSingletonBase<NewPlayerData>.Instance.SetHadCharacters(currentCharacter);
-                
+                RefreshCharacter();
 
             }
             else//条件未完成  弹出警告界面
             {
                 SLGWarningController.instance.OpenWarningPanel(WarningType.Words, "条件未完成", null);
             }
+            // The condition does not depend on j, so it is checked and answered once.
+            break;
         }
     }
 

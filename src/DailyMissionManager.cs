@@ -214,12 +214,12 @@ public class DailyMissionManager : MonoBehaviour
             rate1 = 15;
         }
 
-        // r runs from 0 to 100. Below 10 picks a 3-star mission, below 35 a 2-star one, and
-        // anything else a 1-star one, so r 20 gives 2-star. An empty bucket throws when indexed.
+        // r runs from 0 to 100. Below 10 picks a 3-star mission, below 10 + 35 a 2-star one, and
+        // anything else a 1-star one, so r 40 gives 2-star. An empty bucket throws when indexed.
         int r = UnityEngine.Random.Range(0, 101);
 
         if (r < rate1) return Start3List[UnityEngine.Random.Range(0, Start3List.Count)];
-        else if (r < rate2) return Start2List[UnityEngine.Random.Range(0, Start2List.Count)];
+        else if (r < rate1 + rate2) return Start2List[UnityEngine.Random.Range(0, Start2List.Count)];
         else return Start1List[UnityEngine.Random.Range(0, Start1List.Count)];
     }
 

@@ -185,8 +185,8 @@ public class DailyMissionUI : MonoBehaviour
             }
         }
 
-        StopCoroutine(DelayCloseLianRewardPanel());
-        StartCoroutine(DelayCloseLianRewardPanel());
+        StopCoroutine("DelayCloseLianRewardPanel");
+        StartCoroutine("DelayCloseLianRewardPanel");
     }
 
     IEnumerator DelayCloseLianRewardPanel() {

@@ -103,8 +103,8 @@ public class NewIData
 
     public void SetPropertyToFile( string fileName)
     {
-        FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite);
-        StreamReader reader = new StreamReader(fs, System.Text.Encoding.UTF8);
+        using FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite);
+        using StreamReader reader = new StreamReader(fs, System.Text.Encoding.UTF8);
         List<string> gameItemCommonHead = new List<string>(reader.ReadLine().Split(','));
         int length = 0;
         foreach (string key in DataTable.Keys)

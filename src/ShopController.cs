@@ -127,10 +127,16 @@ public class ShopController : MonoBehaviour {
         holidayLeftDay = HolidayData.Instance.GetChineseHoliday();
         // Within six days of the first-play day, this window overrides the holiday value, and the
         // discount runs for 6 minus the days elapsed. Example: first day 100 and today 103 leaves
-        // 3 days.
-        if (DateTime.Now.DayOfYear - NewPlayerData.Instance.GetFirstDay() <= 6)
+        // 3 days. A first day later in the year than today was last year: first day 364 and today
+        // 2 in the next year is 3 days elapsed in a 365-day year.
+        int playedDays = DateTime.Now.DayOfYear - NewPlayerData.Instance.GetFirstDay();
+        if (playedDays < 0)
         {
-            holidayLeftDay = 6 - (DateTime.Now.DayOfYear - NewPlayerData.Instance.GetFirstDay());
+            playedDays += DateTime.IsLeapYear(DateTime.Now.Year - 1) ? 366 : 365;
+        }
+        if (playedDays <= 6)
+        {
+            holidayLeftDay = 6 - playedDays;
         }
         Debug.Log("holidayLeftDay: " + holidayLeftDay);
         List<float> zheStrs = new List<float>();
@@ -146,7 +152,6 @@ public class ShopController : MonoBehaviour {
         }
 
         bool tmpJ = holidayLeftDay >= 0;
-        tmpJ = false;
         if (tmpJ)
         {
             normalPrice[0].text = PayData.Instance.GetPrice(9) + "";

@@ -18,7 +18,7 @@ public class UIShowAnim : MonoBehaviour
     }
     public void HappyPlay()
     {
-        jiaFei.transform.localRotation = new Quaternion(0,0,0,0);
+        jiaFei.transform.localRotation = Quaternion.identity;
     }
      public void HappyEnd()
     {

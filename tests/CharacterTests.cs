@@ -104,6 +104,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheChosenCatsPoseTurnsItAwayAndBackToFacingFront()
+        {
+            Open();
+            Transform cat = SLGController.Instance.ChooseRoleJiafeiSuitChange.transform;
+            Player.Program.Run("click UIShowAnim.HappyEnd");
+            Assert.True(cat.localRotation != Quaternion.identity);
+            Player.Program.Run("click UIShowAnim.HappyPlay");
+            Assert.True(cat.localRotation == Quaternion.identity);
+        }
+
+        [Fact]
         public void EquipChoosesTheCatSavesItAndDressesTheTownCat()
         {
             Save.SetHadCharacters(CharacterData.Instance.GetCharacter(1003));

@@ -59,5 +59,12 @@ namespace Game.Tests
             Assert.Equal("", table.Get("Id", "1"));
             Assert.Equal("", table.Get("Name", "3"));
         }
+
+        [Fact]
+        public void ABlankLineBetweenRowsIsSkippedAndTheLastRowKept()
+        {
+            var table = new Table("Id,Name\r\n1,Sword\r\n\r\n2,Shield");
+            Assert.Equal((2, "Shield"), (table.GetDataRow(), table.Get("Name", "2")));
+        }
     }
 }

@@ -81,7 +81,7 @@ namespace Game.Tests
             Launch(DateTime.Now);
             Assert.Equal(drawn, Save.GetDailyMissoinInfo());
 
-            // New days draw by the code's odds: about 10% three-star, 25% two-star, the rest one-star.
+            // New days draw by the code's odds: about 10% three-star, 35% two-star, the rest one-star.
             int[] stars = new int[4];
             for (int day = 1; day <= 300; day++)
             {
@@ -90,8 +90,8 @@ namespace Game.Tests
                 stars[Data.GetMissionStar(Info[0])]++;
             }
             Assert.InRange(stars[3], 10, 55);
-            Assert.InRange(stars[2], 45, 110);
-            Assert.InRange(stars[1], 150, 240);
+            Assert.InRange(stars[2], 70, 140);
+            Assert.InRange(stars[1], 125, 210);
         }
 
         [Fact]

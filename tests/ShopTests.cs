@@ -68,10 +68,10 @@ namespace Game.Tests
             Player.Program.Run("click SLGController." + (from == null ? "Button_Shop" : "Button_TBShop"));
             Assert.StartsWith("panels: ShopPanel", Panels());
             Assert.Equal(("x60", "6 元", "x350", "30 元"), (Shop.lists[0].getNum.text, Shop.lists[0].RMBNum.text, Shop.lists[5].getNum.text, Shop.lists[5].RMBNum.text));
-            Assert.Equal(("6 元", "3000", "30", "6 元"), (Shop.GiftList[0].Price.text, Shop.GiftList[0].CoinNum.text, Shop.GiftList[0].JewelNum.text, Shop.GiftList[2].Price.text));
-            // A new player: six days of discount, ids 10 and 11 shown at the prices of 22 and 23.
+            Assert.Equal(("6 元", "3000", "30", "6 元"), (Shop.GiftList[0].Price.text, Shop.GiftList[0].CoinNum.text, Shop.GiftList[0].JewelNum.text, Shop.GiftList[1].Price.text));
+            // A new player: six days of discount, ids 9 to 11 discounted, 10 and 11 shown at the prices of 22 and 23.
             Assert.Equal(("18", "4 元", "30", "8 元"), (Shop.normalPrice[1].text, Shop.disPrice[1].text, Shop.normalPrice[2].text, Shop.disPrice[2].text));
-            Assert.True(Shop.disP[1].activeSelf && !Shop.normalP[1].activeSelf && Shop.normalP[0].activeSelf);
+            Assert.True(Shop.disP[1].activeSelf && !Shop.normalP[1].activeSelf && Shop.disP[0].activeSelf);
             Assert.StartsWith("剩余时间: 6天", Shop.disLeaveTime[1].text);
             Player.Program.Run("click ShopController.CloseShopWindow");
             Wait(1.5f);
@@ -103,6 +103,18 @@ namespace Game.Tests
             Assert.Equal((5000, 150, 5000), (Save.GetCoinNum(), Save.GetDaiBiNum(), Saved("coinNum")));
             Assert.Equal("购买成功", SLGWarningController.instance.wordsWarningText.text);
             Assert.False(On(Shop.mofashiBtn));
+        }
+
+        [Fact]
+        public void EachDiscountedGiftShowsThePriceOfTheIdItIsBoughtAt()
+        {
+            OpenShop();
+            for (int gift = 3; gift <= 5; gift++)
+            {
+                Pay("ShopController.ClickBuyGiftButton " + gift);
+                Assert.Equal((true, false), (Shop.disP[gift - 3].activeSelf, Shop.normalP[gift - 3].activeSelf));
+                Assert.Equal(PayData.Instance.GetPrice(PayManager.Instance.m_PayId) + " 元", Shop.disPrice[gift - 3].text);
+            }
         }
 
         [Fact]
@@ -165,10 +177,11 @@ namespace Game.Tests
         [InlineData("holiday", 4, 22)]
         [InlineData("first days", 4, 22)]
         [InlineData("none", -1, 10)]
+        [InlineData("first played a day later in last year", -1, 10)]
         public void DiscountWindowIsAHolidayOrTheFirstSixDays(string when, int daysLeft, int payId)
         {
             int today = DateTime.Now.DayOfYear;
-            FirstPlayed(when == "first days" ? today - 2 : today - 30);
+            FirstPlayed(when == "first days" ? today - 2 : when.EndsWith("last year") ? today + 1 : today - 30);
             // 3 October 2019: the fourth of seven holiday days.
             if (when == "holiday")
                 TimeServer.instance.offset = new DateTime(2019, 10, 3, 12, 0, 0) - DateTime.Now;
