@@ -182,7 +182,8 @@ public class BaseSLGBuilding : MonoBehaviour
     #region name提供地图点
     /// <summary>
     /// Only offsets closer than 100 units to pos can be chosen; the nearest is returned as a world
-    /// x-y point, and z is dropped.
+    /// x-y point, and z is dropped. With none that close, or no offsets, the building's own point
+    /// is returned.
     /// </summary>
     public Vector2 GetClosestPoint(Vector3 pos){
         Vector2 tempPos = new Vector2(pos.x,pos.y);
@@ -196,6 +197,8 @@ public class BaseSLGBuilding : MonoBehaviour
                 index = i;
             }
         }
+        if(index < 0)
+            return Vector2AddVector3(Vector2.zero,transform.position);
         return Vector2AddVector3(pointOffsets[index],transform.position);
     }
 

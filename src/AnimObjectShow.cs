@@ -101,6 +101,11 @@ public class AnimObjectShow : MonoBehaviour
     [PropertyOrder(-1)]
     public void ReTestOneByOne()
     {
+        // Before the first step there is nothing to undo; past the last one it steps back to it.
+        if (testId <= 0)
+            return;
+        if (testId > levelUpEvents.Count)
+            testId = levelUpEvents.Count;
         testId--;
         ReTest();
     }

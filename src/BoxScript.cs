@@ -83,6 +83,7 @@ public class BoxScript : MonoBehaviour
                 }
                 else if (ssT / FreeTime < 1)
                 {
+                    RefreshFree.SetActive(false);
                     FreeGuanBi.SetActive(true);
                     DaKai.SetActive(false);
                 }

@@ -47,6 +47,8 @@ public class RoadManager : SerializedMonoBehaviour
     {
         // 设置颜色
         Gizmos.color = Color.red;
+        if (mapArray == null)
+            return;
 
         // 通过数组
         for (int i = 0; i < mapArray.GetLength(0); i++)
@@ -74,7 +76,7 @@ public class RoadManager : SerializedMonoBehaviour
         bool[,] t = new bool[this.transform.childCount, this.transform.childCount];
 
         // 历史数据
-        for (int i = 0; i < mapArray.GetLength(0) && i < t.GetLength(0); i++)
+        for (int i = 0; mapArray != null && i < mapArray.GetLength(0) && i < t.GetLength(0); i++)
         {
             // Copies the overlap of the old and new matrices, so adding or removing children at
             // the end keeps existing links. For example, going from 5 to 6 children keeps the 5x5

@@ -165,6 +165,8 @@ public class SLGCameraZoom : MonoBehaviour
 
     public void Start()
     {
+        // An empty Camera means the main camera, found once here for the zooms.
+        Camera = Lean.Touch.LeanTouch.GetCamera(Camera, gameObject);
         // Half the screen height divided by 100. A height of 1080 gives 5.4.
         Zoom = Screen.height / 2f / 100f;
         zoomNormal = Zoom;

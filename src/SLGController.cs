@@ -80,9 +80,6 @@ public class SLGController : MonoBehaviour
 
         SetCoinText(NewSingletonBase<NewPlayerData>.Instance.GetCoinNum());
         SetDaiText(NewSingletonBase<NewPlayerData>.Instance.GetDaiBiNum());
-        // Subscribed once in Start, while OnEnable only refreshes the labels directly.
-        NewSingletonBase<NewPlayerData>.Instance.CoinChangeEvent += SetCoinText;
-        NewSingletonBase<NewPlayerData>.Instance.DaibiChangeEvent += SetDaiText;
 
         SettingWindow.Instance.Init();
         AudioManger.Instance.PlayMusic("slg_bkg", 0.5f, 0);
@@ -120,8 +117,10 @@ public class SLGController : MonoBehaviour
     {
         SetCoinText(NewSingletonBase<NewPlayerData>.Instance.GetCoinNum());
         SetDaiText(NewSingletonBase<NewPlayerData>.Instance.GetDaiBiNum());
-        // Subscribed here and removed in OnDisable, so taps reach this screen only while it is
-        // enabled.
+        // Subscribed here and removed in OnDisable, so taps and amount changes reach this screen
+        // only while it is enabled.
+        NewSingletonBase<NewPlayerData>.Instance.CoinChangeEvent += SetCoinText;
+        NewSingletonBase<NewPlayerData>.Instance.DaibiChangeEvent += SetDaiText;
         LeanTouch.OnFingerTap += FingerTap;
         Debug.Log("StartCoroutine(DelayAutoOpenBox())");
         StartCoroutine(DelayAutoOpenBox());
@@ -130,9 +129,9 @@ public class SLGController : MonoBehaviour
     private void OnDisable()
     {
         LeanTouch.OnFingerTap -= FingerTap;
-        // Calls ClearAllEvent on the player data when the screen is disabled, rather than removing
-        // the two handlers from Start one by one.
-        NewSingletonBase<NewPlayerData>.Instance.ClearAllEvent();
+        // Removes only this screen's two handlers, so other subscribers keep theirs.
+        NewSingletonBase<NewPlayerData>.Instance.CoinChangeEvent -= SetCoinText;
+        NewSingletonBase<NewPlayerData>.Instance.DaibiChangeEvent -= SetDaiText;
     }
 
     private void FingerTap(LeanFinger finger)

@@ -167,7 +167,7 @@ public class SLGRoleController : MonoBehaviour
 
     public void SetToIdle()
     {
-        anim.Play("Run");
+        anim.Play("Idle");
     }
 
     IEnumerator SLGRandomShow()

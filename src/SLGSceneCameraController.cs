@@ -1,9 +1,9 @@
 /*
  * Pans the camera to a point for a build or level-up moment and can put it back afterwards. MoveTo
  * and MoveToTarget turn off the move and zoom components, record the position and orthographic
- * size, tween the transform, and on arrival call SLGController based on task.time. EndMoveToTarget
- * either tweens back to the recorded values or re-enables the components at once. Start must run
- * before any move.
+ * size, tween the transform, and on arrival, given a task, call SLGController based on task.time.
+ * EndMoveToTarget either tweens back to the recorded values or re-enables the components at once.
+ * Start must run before any move.
  */
 using UnityEngine;
 using DG.Tweening;
@@ -36,9 +36,9 @@ public class SLGSceneCameraController : MonoBehaviour {
         sizeBeforeMove = cam.orthographicSize;
         transform.DOMove(pos, toTime).OnComplete(()=>
         {
-            // Arrival triggers PlayAndChangeLook only when task.time is zero or less. Otherwise it
-            // does nothing.
-            if (task.time <= 0)
+            // Arrival triggers PlayAndChangeLook only when there is a task and its time is zero or
+            // less. Otherwise it does nothing.
+            if (task != null && task.time <= 0)
             {
                 SLGController.Instance.PlayAndChangeLook(task);
             }
@@ -57,8 +57,11 @@ public class SLGSceneCameraController : MonoBehaviour {
         sizeBeforeMove = cam.orthographicSize;
         transform.DOMove(pos, toTime).OnComplete(() =>
         {
-            // A time of at least 1.5 plays the effect and the look change. Anything lower, zero
-            // included, shows levelupEffect and plays the build sound.
+            // Without a task the camera only moves. A time of at least 1.5 plays the effect and
+            // the look change. Anything lower, zero included, shows levelupEffect and plays the
+            // build sound.
+            if (task == null)
+                return;
             if (task.time >= 1.5f)
             {
                 SLGController.Instance.playEffectAndChangeLook(task);
@@ -73,7 +76,7 @@ public class SLGSceneCameraController : MonoBehaviour {
 
         });
         // This runs as soon as the pan starts, so the zoom-in tween plays alongside the move.
-        if (task.time <= 0)
+        if (task != null && task.time <= 0)
             transform.GetComponent<SLGCameraZoom>().CheckCameraOrSize();
 
     }

@@ -131,7 +131,8 @@ public class SLGWarningController : MonoBehaviour
                 DaiBiWarningPanel.SetActive(true);
                 DaiText.text = text;
                 DaiBiButton.gameObject.SetActive(true);
-                // This handler does not remove itself, so it stays on DaiBiButton after a click.
+                // Like the others, clears the button's listeners after running, so each opening's
+                // callback fires at most once.
                 DaiBiButton.onClick.AddListener(() =>
                 {
                     if (callback != null)
@@ -139,6 +140,7 @@ public class SLGWarningController : MonoBehaviour
                         monyeLessType = 0;
                         callback();
                     }
+                    DaiBiButton.onClick.RemoveAllListeners();
                 });
                 break;
 

@@ -195,7 +195,7 @@ public class SettingWindow : MonoBehaviour {
             }
             else
             {
-                QualitySettings.SetQualityLevel(1, true);//setQualityLevel  
+                QualitySettings.SetQualityLevel(0, true);//setQualityLevel  
             }
             NewPlayerData.Instance.SetIfUseHighQuality(isTrue);
         });

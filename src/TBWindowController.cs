@@ -172,7 +172,7 @@ public class TBWindowController : MonoBehaviour
             payIcon.sprite = (Resources.Load("PayType/mb", typeof(Sprite)) as Sprite);
 
         }
-        // GetNeedNum parses this text for non-BigTB boxes, so the number shown here is their price.
+        // The number shown here is the price the confirm button takes.
         payNum.text = payNumInt.ToString();
         tbIcon.sprite= (Resources.Load(newTB.path, typeof(Sprite)) as Sprite);
         tbName.text = newTB.name;
@@ -358,11 +358,16 @@ public class TBWindowController : MonoBehaviour
         {
             bigHangonTBParent.SetActive(true);
             HangonTBData newTBData = hangonList[0];
-            // Only BigTB sets the big sprites; other types keep whatever the images already show.
+            // BigTB shows the big sprites and every other type the small ones.
             if (newTBData.type == TBType.BigTB)
             {
                 chosenHangonTBBG.sprite = bigBG;
                 chosenHangonTB.sprite = bigTBIcon;
+            }
+            else
+            {
+                chosenHangonTBBG.sprite = smallBG;
+                chosenHangonTB.sprite = smallTBIcon;
             }
             // An empty beginTime means Button_BeginHangon has not yet been pressed for this box.
             if (newTBData.beginTime == string.Empty)
@@ -451,8 +456,12 @@ public class TBWindowController : MonoBehaviour
             hangonTB2.gameObject.SetActive(true);
             if (hangonList[1].type == TBType.BigTB)
             {
-                // Only BigTB entries get a sprite, so other types keep the slot's current one.
+                // BigTB entries get the big icon and other types the small one.
                 hangonTB2.gameObject.GetComponent<Image>().sprite = bigTBIcon;
+            }
+            else
+            {
+                hangonTB2.gameObject.GetComponent<Image>().sprite = smallTBIcon;
             }
         }
 
@@ -463,6 +472,10 @@ public class TBWindowController : MonoBehaviour
             {
                 hangonTB3.gameObject.GetComponent<Image>().sprite = bigTBIcon;
             }
+            else
+            {
+                hangonTB3.gameObject.GetComponent<Image>().sprite = smallTBIcon;
+            }
         }
 
         if (hangonList.Count > 3)
@@ -471,6 +484,10 @@ public class TBWindowController : MonoBehaviour
             if (hangonList[3].type == TBType.BigTB)
             {
                 hangonTB4.gameObject.GetComponent<Image>().sprite = bigTBIcon;
+            }
+            else
+            {
+                hangonTB4.gameObject.GetComponent<Image>().sprite = smallTBIcon;
             }
         }
     }
@@ -492,7 +509,7 @@ public class TBWindowController : MonoBehaviour
 
         if (hangonTbData.type == TBType.BigTB)
         {
-            // For BigTB, BoxNum is copied into payNum, the text GetNeedNum parses.
+            // For BigTB, BoxNum is copied into payNum.
             payNum.text = NewSingletonBase<NewPlayerData>.Instance.GetBoxNum().ToString();
         }
 
@@ -519,8 +536,8 @@ public class TBWindowController : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the early-open price: the current BoxNum for BigTB; for other types it parses
-    /// whatever payNum last showed.
+    /// Returns the early-open price: the current BoxNum, which RefreshBigHangonTB keeps in step
+    /// with the front box's elapsed time whatever its type.
     /// </summary>
     private int GetNeedNum()
     {
@@ -535,8 +552,7 @@ public class TBWindowController : MonoBehaviour
             return NewSingletonBase<NewPlayerData>.Instance.GetBoxNum();
         }
 
-        // int.Parse throws a FormatException if payNum does not hold a whole number.
-        int d = int.Parse(payNum.text);
+        int d = NewSingletonBase<NewPlayerData>.Instance.GetBoxNum();
         return d;
     }
 

@@ -255,13 +255,15 @@ public class TaskController : MonoBehaviour
         {
             Destroy(objC[i].gameObject);
         }
-        // GenerateTaskSlot runs once per available task id, and each call adds three slots.
+        // Each GenerateTaskSlot call adds the three slots of the whole area, so it runs once, for
+        // the first available task id.
         var targetTasks = GetTargetTasks();
         if (targetTasks != null)
         {
             foreach (var item in targetTasks)
             {
                 GenerateTaskSlot(item);
+                break;
             }
         }
     }

@@ -132,8 +132,7 @@ public class Test : MonoBehaviour
             if (item.name.Contains("YC"))
                 item.GetComponent<SkinnedMeshRenderer>().material = yongchi;
         }
-        // Needs an Animator on target; the controller goes to target on every call, whichever
-        // catParent was passed.
-        target.GetComponent<Animator>().runtimeAnimatorController = animController;
+        // Needs an Animator on catParent; the controller goes to the model being prepared.
+        catParent.GetComponent<Animator>().runtimeAnimatorController = animController;
     }
 }

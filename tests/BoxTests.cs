@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -152,10 +153,10 @@ namespace Game.Tests
         {
             Town();
             BoxScript b = Find<BoxScript>();
-            Assert.True(b.FreeGuanBi.activeSelf && !b.FreeOpen.activeSelf);
+            Assert.True(b.FreeGuanBi.activeSelf && !b.FreeOpen.activeSelf && !b.RefreshFree.activeSelf);
             Assert.Equal(TB.freeClockText.text, b.RefreshFreeText.text);
             Later(10 / 60.0);
-            Assert.True(b.FreeOpen.activeSelf && !b.FreeGuanBi.activeSelf);
+            Assert.True(b.FreeOpen.activeSelf && !b.FreeGuanBi.activeSelf && b.RefreshFree.activeSelf);
             Click("TBWindowController.Button_BuyTBBox");
             Click("TBWindowController.Button_BeginHangon");
             Wait(0.1f);
@@ -178,6 +179,40 @@ namespace Game.Tests
                 prices.Add(TB.atOnceNeedNum.text);
             }
             Assert.Equal(new[] { "40", "35", "30", "25", "20", "15", "10", "5" }, prices);
+        }
+
+        [Fact]
+        public void EarlyOpenPriceOfAnotherHangonBoxTypeFollowsTheHoursToo()
+        {
+            Save.SetHangonTBList(new List<HangonTBData> { new HangonTBData { type = TBType.CoinTB, beginTime = string.Empty } });
+            Town();
+            Click("TBWindowController.Button_BeginHangon");
+            Later(0.2);
+            Assert.Equal("40", TB.atOnceNeedNum.text);
+            Click("TBWindowController.Button_OpenAtOnceCoin");
+            Assert.Equal("40", TB.payNum.text);
+        }
+
+        [Fact]
+        public void OpeningPanelLaysOutItsActiveBagsInRowsEnoughForThem()
+        {
+            Town();
+            Click("TBWindowController.Button_OpenFreeTB");
+            GameObject[] bags = TB.truelyOpenPanel.m_boxAni;
+            var fit = bags[0].transform.parent.GetComponent<TruelyOpenSelfFit>();
+            fit.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 200);
+            Func<int, Vector2> at = i => ((RectTransform)bags[i].transform).anchoredPosition;
+            fit.coloum = 3;
+            bags[1].SetActive(false);
+            bags[2].SetActive(false);
+            Wait(0.1f);
+            Assert.Equal(new Vector2(-100, 0), at(0));
+            fit.coloum = 2;
+            bags[0].SetActive(false);
+            bags[1].SetActive(true);
+            bags[2].SetActive(true);
+            Wait(0.1f);
+            Assert.Equal((new Vector2(-75, 0), new Vector2(75, 0)), (at(1), at(2)));
         }
 
         [Fact]

@@ -162,6 +162,7 @@ namespace Game.Tests
             s.music.value = 3;
             s.sound.value = 7;
             s.ifHighQuality.isOn = false;
+            Assert.Equal(0, QualitySettings.GetQualityLevel());
             s.YuLuToggle.isOn = false;
             Assert.Equal((0.3f, 0.7f), (AudioManger.Instance.MusicVolume, AudioManger.Instance.SoundVolume));
             Assert.Equal((3, 7, false, false), (Save.GetMusic(), Save.GetSound(), Save.GetIfUseHightQuality(), Save.GetYuLu()));

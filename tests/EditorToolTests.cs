@@ -131,7 +131,7 @@ namespace Game.Tests
             var manager = roads.AddComponent<RoadManager>();
             Obj("p0", roads);
             Obj("p1", roads);
-            manager.mapArray = new bool[0, 0];
+            manager.mapArray = null;
             manager.SetArray();
             manager.mapArray[0, 1] = true;
             Obj("p2", roads);
@@ -157,12 +157,16 @@ namespace Game.Tests
             GameObject body = Obj("J_Body", target), hatHolder = Obj("XH_Hat", target), hat = Obj("XH_HatMesh", hatHolder);
             foreach (GameObject g in new[] { body, hatHolder, hat })
                 g.AddComponent<SkinnedMeshRenderer>();
+            GameObject pairOld = Obj("Cat2", town), pairNew = Obj("NewCat2");
+            pairNew.AddComponent<Animator>();
             GameObject slg = Obj("SLG");
             slg.SetActive(false);
             var test = Obj("Tools").AddComponent<global::Test>();
             test.original = original;
             test.target = target;
             test.slgController = slg.AddComponent<SLGController>();
+            test.ccoriginalJiafeimao = new List<GameObject> { pairOld };
+            test.cctargetJiafeimao = new List<GameObject> { pairNew };
             typeof(global::Test).GetMethod("Switch", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(test, null);
             Assert.Same(target, test.slgController.cat);
             Assert.Equal(new Vector3(3, 4, 0), target.transform.localPosition);
@@ -172,6 +176,9 @@ namespace Game.Tests
             Assert.Equal(LayerMask.NameToLayer("PlayerLayer"), body.layer);
             Assert.Equal(2, target.GetComponent<SLGRoleController>().moveSpeed);
             Assert.NotNull(target.GetComponent<SuitChange>());
+            Assert.NotNull(test.animController);
+            Assert.Same(test.animController, target.GetComponent<Animator>().runtimeAnimatorController);
+            Assert.Same(test.animController, pairNew.GetComponent<Animator>().runtimeAnimatorController);
         }
 
         [Fact]

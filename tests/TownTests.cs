@@ -59,6 +59,20 @@ namespace Game.Tests
             Save.SetCoinNum(50);
             Save.SetDaiBiNum(7);
             Assert.Equal(("50", "7"), (town.commonCoinText.text, town.commonDaibiText.text));
+            town.gameObject.SetActive(false);
+            town.gameObject.SetActive(true);
+            Save.SetCoinNum(60);
+            Save.SetDaiBiNum(8);
+            Assert.Equal(("60", "8"), (town.commonCoinText.text, town.commonDaibiText.text));
+        }
+
+        [Fact]
+        public void ClosestPointIsTheNearNavPointElseTheBuildingItself()
+        {
+            Town();
+            var b = Building(2).GetComponent<BaseSLGBuilding>();
+            Assert.Equal(0f, Vector2.Distance(Building(2).Find("NavPoint").position, b.GetClosestPoint(Building(2).position)), 3);
+            Assert.Equal(0f, Vector2.Distance(Building(2).position, b.GetClosestPoint(new Vector3(0f, 500f, 0f))), 3);
         }
 
         [Fact]
@@ -97,6 +111,17 @@ namespace Game.Tests
             Assert.Equal("200", tasks.upSlot.GetChild(0).GetComponent<TaskSlotController>().NeedCoin.text);
             var saved = new NewPlayerData();
             Assert.Equal((1, 1, 25), (saved.GetBuildLevelById(1), saved.GetFinishedTasks().Single(), saved.GetCurrentProgress()));
+        }
+
+        [Fact]
+        public void UpgradingAnotherBuildingOfTheAreaFirstStillShowsThreeSlots()
+        {
+            Town();
+            OpenTasks();
+            Upgrade(4);
+            Wait(7);
+            Assert.True(TaskController.Instance.showObj.activeSelf);
+            Assert.Equal(3, TaskController.Instance.upSlot.childCount);
         }
 
         [Fact]
@@ -171,6 +196,9 @@ namespace Game.Tests
                 button?.onClick.Invoke();
             }
             Assert.Equal(4, calls);
+            w.OpenWarningPanel(WarningType.DaiBiPop, "again", () => calls += 10);
+            w.DaiBiButton.onClick.Invoke();
+            Assert.Equal(14, calls);
             Player.Program.Run("click WordsWarning.TempCallBack");
             Assert.False(w.wordsWarningPanel.activeSelf);
         }
@@ -197,6 +225,32 @@ namespace Game.Tests
             Assert.True(cam.GetComponent<SLGCameraMove>().enabled);
             Player.Program.Swipe("right");
             Assert.True(cam.position.x < Building(1).position.x);
+        }
+
+        [Fact]
+        public void CameraMovesWithoutATaskOnlyMoveAndAnEmptyZoomCameraIsTheMainOne()
+        {
+            Town();
+            Transform cam = Camera.main.transform;
+            SLGSceneCameraController mover = SLGSceneCameraController.instance;
+            string log = Logged(() =>
+            {
+                mover.MoveTo(new Vector3(1f, 2f, -10f), 0.2f);
+                Wait(0.5f);
+                mover.MoveToTarget(new Vector3(-1f, 3f, -10f), 0.2f);
+                Wait(0.5f);
+            });
+            Assert.DoesNotContain("Exception", log);
+            Assert.Equal(new Vector3(-1f, 3f, -10f), cam.position);
+            Assert.False(SLGController.Instance.levelupEffect.activeSelf);
+            // A zoom whose Camera is left empty works on the main camera.
+            Object.DestroyImmediate(cam.GetComponent<SLGCameraZoom>());
+            cam.gameObject.AddComponent<SLGCameraZoom>().Camera = null;
+            Wait(0.1f);
+            Camera.main.orthographicSize = 6f;
+            SLGCameraZoom.intance.BuildZoomOut();
+            Wait(1);
+            Assert.InRange(Camera.main.orthographicSize, 6.5f, 6.55f);
         }
 
         [Fact]
