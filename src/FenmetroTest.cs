@@ -41,11 +41,14 @@ public class FenmetroTest : MonoBehaviour {
         MonoSingletonBase<GameData>.Instance.pauseRun = false;
         PlayerController.Instance.PlayerResumeAnimation();
 
-        // float.Parse throws on text that is not a number; by then the run has already resumed,
-        // and any field parsed before the bad one keeps its new value.
-        PlayerController.ACCELERATION_Y_GRAVITY = float.Parse(fieldG1.text);
-        PlayerController.ACCELERATION_Y_GRAVITY2 = float.Parse(fieldG2.text);
-        PlayerController.HEIGHT_SCALE_CHANGE_GRAVITY = float.Parse(fieldHScale.text);
+        // Text that is not a number in any field leaves all three values as they were.
+        float g1, g2, hScale;
+        if (float.TryParse(fieldG1.text, out g1) && float.TryParse(fieldG2.text, out g2) && float.TryParse(fieldHScale.text, out hScale))
+        {
+            PlayerController.ACCELERATION_Y_GRAVITY = g1;
+            PlayerController.ACCELERATION_Y_GRAVITY2 = g2;
+            PlayerController.HEIGHT_SCALE_CHANGE_GRAVITY = hScale;
+        }
     }
 
     public void Invoke_no()

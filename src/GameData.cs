@@ -206,8 +206,8 @@ public class GameData : MonoSingletonBase<GameData> {
     /// Raises m_doubleChangeCheck for one second through a coroutine.
     /// </summary>
     public void DoubleChangeCheck() {
-        StopCoroutine(DoubleChangeCheckTime());
-        StartCoroutine(DoubleChangeCheckTime());
+        StopCoroutine("DoubleChangeCheckTime");
+        StartCoroutine("DoubleChangeCheckTime");
     }
 
     IEnumerator DoubleChangeCheckTime() {

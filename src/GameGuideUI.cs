@@ -68,16 +68,16 @@ public class GameGuideUI : MonoBehaviour
             case 6:
                 hand.gameObject.SetActive(false);
                 arrow.gameObject.SetActive(false);
-                StopCoroutine(DelayHide());
-                StartCoroutine(DelayHide());
+                StopCoroutine("DelayHide");
+                StartCoroutine("DelayHide");
                 break;
             case 7:
                 
                 hand.gameObject.SetActive(false);
                 arrow.gameObject.SetActive(false);
                 NoviceGuideManager.Instance.mission1Finished = true;
-                StopCoroutine(DelayHide());
-                StartCoroutine(DelayHide());
+                StopCoroutine("DelayHide");
+                StartCoroutine("DelayHide");
                 break;
         }
     }

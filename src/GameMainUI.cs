@@ -155,8 +155,8 @@ public class GameMainUI : MonoBehaviour
 		// The label stays up for five seconds, after which DelayHideHuode hides it.
 		dailyCoinNum.text = "+" + num;
 		huodeObj.SetActive(true);
-		StopCoroutine(DelayHideHuode());
-		StartCoroutine(DelayHideHuode());
+		StopCoroutine("DelayHideHuode");
+		StartCoroutine("DelayHideHuode");
 	}
 	IEnumerator DelayHideHuode()
 	{
@@ -293,8 +293,8 @@ public class GameMainUI : MonoBehaviour
 		// The panel scales up over 0.5 s, and TreasureBoxHide scales it back to 0 three seconds
 		// later.
 		treasureBox.DOScale(1f, 0.5f);
-		StopCoroutine(TreasureBoxHide());
-		StartCoroutine(TreasureBoxHide());
+		StopCoroutine("TreasureBoxHide");
+		StartCoroutine("TreasureBoxHide");
 	}
 	IEnumerator TreasureBoxHide()
 	{

@@ -28,6 +28,7 @@ public class GamePauseUI : MonoBehaviour
 	public void Show()
 	{
 		this.gameObject.SetActive(true);
+		StopCoroutine("DelayClose");
 		MonoSingletonBase<GameData>.Instance.pauseRun = true;
 		PlayerController.Instance.PlayerPauseAnimation();
 
@@ -94,8 +95,8 @@ public class GamePauseUI : MonoBehaviour
 		pauseAnimator.Play("GamePauseUI_3");
 		// The 0.1 s delay lets the closing animation start before pauseRun is cleared and the
 		// object is hidden.
-		StopCoroutine(DelayClose());
-		StartCoroutine(DelayClose());
+		StopCoroutine("DelayClose");
+		StartCoroutine("DelayClose");
 
 		GameObject.Find("MainCamera (1)").GetComponent<AudioListener>().enabled = true;
 		GameMainUI.Instance.pause = false;

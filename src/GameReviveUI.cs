@@ -1,9 +1,10 @@
 /*
  * Offers a revive after the player dies, with an 8-second countdown that ends the game when it
  * runs out. The player can revive for free while GameData.reviveNum is above zero, for 10 tokens,
- * or by watching a video ad whose result arrives in WatchAdCallBack. Buying tokens pauses the
- * countdown through PauseTime, and ResumeTime restarts it and refreshes the shown balance. Every
- * revive path hides the screen, calls PlayerController.PlayerRevive and clears GameMainUI.pause.
+ * or by watching a video ad whose result arrives in WatchAdCallBack. Buying tokens or watching the
+ * ad pauses the countdown through PauseTime, and ResumeTime restarts it and refreshes the shown
+ * balance; each Show starts it unpaused. Every revive path hides the screen, calls
+ * PlayerController.PlayerRevive and clears GameMainUI.pause.
  */
 using UnityEngine;
 using System.Collections;
@@ -25,7 +26,7 @@ public class GameReviveUI : MonoBehaviour
 
     /// <summary>
     /// InCount runs the countdown until it ends, and pauseTime halts it while the token purchase
-    /// screen is open.
+    /// screen is open or the video ad plays.
     /// </summary>
     private bool InCount;
     private bool pauseTime;
@@ -42,6 +43,7 @@ public class GameReviveUI : MonoBehaviour
         m_pastTime = 0f;
         countTimeText.text = "" + m_TotalTime;
         InCount = true;
+        pauseTime = false;
         GameMainUI.Instance.pause = true;
 
         dbNum.text = "" + NewSingletonBase<NewPlayerData>.Instance.GetDaiBiNum();
@@ -152,8 +154,8 @@ public class GameReviveUI : MonoBehaviour
 
     public void ClickAdReviveBtn()
     {
-        // The countdown runs again and the balance refreshes before the video ad is requested.
-        ResumeTime();
+        // The countdown waits while the video ad plays; WatchAdCallBack resumes it if no revive comes.
+        PauseTime();
         AudioManger.Instance.PlaySound("se_101", 1f, 0);
 
         AdHelper.Instance.ShowVideoAd(AdHelper.Ad_CallBack.GameReviveUI);

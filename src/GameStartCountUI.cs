@@ -20,6 +20,7 @@ public class GameStartCountUI : MonoBehaviour
 
 	public void Init()
 	{
+		Instance = this;
 	}
 
 	IEnumerator DelayStartRun()
@@ -38,8 +39,8 @@ public class GameStartCountUI : MonoBehaviour
 		m_Count = 4;
 		this.gameObject.SetActive(true);
 		UpdateImgShow(m_Count);
-		StopCoroutine(StartCountDown());
-		StartCoroutine(StartCountDown());
+		StopCoroutine("StartCountDown");
+		StartCoroutine("StartCountDown");
 	}
 	/// <summary>
 	/// 3,2,1倒数
@@ -78,8 +79,8 @@ public class GameStartCountUI : MonoBehaviour
 		this.gameObject.SetActive(true);
 		m_NextCount = 4;
 		UpdateImgShow(m_NextCount);
-		StopCoroutine(NextLevelCountDown());
-		StartCoroutine(NextLevelCountDown());
+		StopCoroutine("NextLevelCountDown");
+		StartCoroutine("NextLevelCountDown");
 	}
 
 	/// <summary>
@@ -109,8 +110,8 @@ public class GameStartCountUI : MonoBehaviour
 		this.gameObject.SetActive(true);
 		m_RestartCount = 4;
 		UpdateImgShow(m_RestartCount);
-		StopCoroutine(RestartCountDown());
-		StartCoroutine(RestartCountDown());
+		StopCoroutine("RestartCountDown");
+		StartCoroutine("RestartCountDown");
 	}
 
 	/// <summary>

@@ -391,7 +391,7 @@ public class ItemsCreateManager : MonoBehaviour
             }
             // Otherwise a reward part follows each difficulty step, unless the part just handed
             // out was already a reward or transition.
-            if (!this.LastRewardOrTransGroup)
+            else if (!this.LastRewardOrTransGroup)
             {
                 this.needRewardGroup = true;
             }
@@ -991,6 +991,7 @@ public class ItemsCreateManager : MonoBehaviour
             GameItemPool.Despawn(FlyCoinsList[i]);
         }
         FlyCoinsList.Clear();
+        StopCoroutine("DelayRemoveFlyCoins");
         startPosZ = PlayerController.Instance.transform.localPosition.z - 64f;
         flyCoinsCoroutine = StartCoroutine(DelayCreateFlyCoins());
     }
@@ -1054,8 +1055,8 @@ public class ItemsCreateManager : MonoBehaviour
             StopCoroutine(flyCoinsCoroutine);
             flyCoinsCoroutine = null;
         }
-        StopCoroutine(DelayRemoveFlyCoins());
-        StartCoroutine(DelayRemoveFlyCoins());
+        StopCoroutine("DelayRemoveFlyCoins");
+        StartCoroutine("DelayRemoveFlyCoins");
     }
 
     private IEnumerator DelayRemoveFlyCoins()

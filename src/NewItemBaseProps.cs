@@ -194,8 +194,8 @@ public class NewItemBaseProps:NewItemBase
         }
         if (gameObject.activeInHierarchy)
         {
-            StopCoroutine(UseAbsorb(target));
-            StartCoroutine(UseAbsorb(target));
+            StopCoroutine("UseAbsorb");
+            StartCoroutine("UseAbsorb", target);
         }
     }
 

@@ -335,6 +335,7 @@ public class PlayerAnimationController : MonoBehaviour
     {
         transform.localEulerAngles = Vector3.zero;
         StopCoroutine("CorZRotate");
+        StopCoroutine("CorYRotate");
     }
 
     /// <summary>
@@ -345,7 +346,7 @@ public class PlayerAnimationController : MonoBehaviour
     {
         rotateZRight = rotateRight;
         StopCoroutine("CorZRotate");
-        StartCoroutine(CorZRotate());
+        StartCoroutine("CorZRotate");
     }
 
     IEnumerator CorZRotate()
@@ -388,7 +389,7 @@ public class PlayerAnimationController : MonoBehaviour
     {
         rotateYRight = rotateRight;
         StopCoroutine("CorYRotate");
-        StartCoroutine(CorYRotate());
+        StartCoroutine("CorYRotate");
     }
 
     // rotateYRight 往换路方向翻滚

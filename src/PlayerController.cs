@@ -711,7 +711,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void QuickGround(float endValue = 0, float time = 0)
     {
-        characterController.Move(new Vector3(0, (endValue - transform.position.y) - VELOCITY_Y_DEFAULT, 0));
+        characterController.Move(new Vector3(0, (endValue - transform.position.y) + VELOCITY_Y_DEFAULT, 0));
         transform.DOLocalMoveY(endValue, time);
         CameraFollower.Instance.dampingYFlag = false;
     }
@@ -1073,8 +1073,8 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void SetInvincible(float timer)
     {
-        StopCoroutine(InvincibleTimer(timer));
-        StartCoroutine(InvincibleTimer(timer));
+        StopCoroutine("InvincibleTimer");
+        StartCoroutine("InvincibleTimer", timer);
     }
 
     protected IEnumerator InvincibleTimer(float timer)
@@ -1327,8 +1327,8 @@ public class PlayerController : MonoBehaviour
     {
         ResetDoubleJump();
         if (isFlying) return;
-        StopCoroutine(DizzeCountTime());
-        StartCoroutine(DizzeCountTime());
+        StopCoroutine("DizzeCountTime");
+        StartCoroutine("DizzeCountTime");
     }
 
     IEnumerator DizzeCountTime()

@@ -104,13 +104,14 @@ public class RoadCreaterManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// After two seconds, recycles the oldest segment only when more than four are in the list.
+	/// After two seconds, recycles the oldest segment only when the runner is not dead and more than
+	/// four are in the list.
 	/// </summary>
 	IEnumerator DelayRemoveRoad()
 	{
 		yield return new WaitForSeconds(2);
 		if(PlayerController.Instance.playerState == PlayerState.PlayerState_Dead){
-			yield return null;
+			yield break;
 		}
 		if (RoadList.Count > 4)
 		{

@@ -107,6 +107,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCountdownWaitsWhileTheAdVideoPlaysAndRunsAgainAtTheNextDeath()
+        {
+            GoRun(character: 1002);
+            Die();
+            Click("GameReviveUI.ClickFreeReviveBtn");
+            Die();
+            Services.AdService.VideoSeconds = 9;    // longer than the countdown
+            try
+            {
+                Click("GameReviveUI.ClickAdReviveBtn", 9.2f);
+            }
+            finally
+            {
+                Services.AdService.VideoSeconds = 0;
+            }
+            AssertRunningAgain();
+            Assert.False(GameSuccessUI.Instance.panel.activeSelf);
+            Die();
+            Wait(2.1f);
+            Assert.Equal("6", Revive.countTimeText.text);
+        }
+
+        [Fact]
         public void GameOverKeepsTheBestSavesShowsTheResultAndTheCoinsReachTheTown()
         {
             Save.SetScore(5);

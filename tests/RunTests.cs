@@ -204,6 +204,42 @@ namespace Game.Tests
             Assert.InRange(top, 1.8f, 2f);
         }
 
+        /// <summary>The model's widest signed angle on the given axis (0 x, 1 y, 2 z) over the frames.</summary>
+        static float Widest(Transform model, int axis, int frames)
+        {
+            float widest = 0;
+            for (int i = 0; i < frames; i++)
+            {
+                Engine.Step();
+                float a = model.localEulerAngles[axis];
+                a = a > 180 ? a - 360 : a;
+                widest = Mathf.Abs(a) > Mathf.Abs(widest) ? a : widest;
+            }
+            return widest;
+        }
+
+        [Fact]
+        public void ANewTiltOrRollReplacesTheRunningOne()
+        {
+            PlayerController player = GoRun();
+            ItemsAside();
+            Transform model = player.animationController.transform;
+            player.PlayerJump(false);
+            Engine.Step();
+            player.animationController.YRotate(true);
+            Engine.Step();
+            player.animationController.YRotate(true);    // a roll again before the first ends
+            Assert.Equal(20f, Widest(model, 1, 12), 2);
+            Wait(1);
+            player.actionRoot.Fly();
+            Until(() => player.transform.position.y >= 18);
+            Player.Program.Run("key D");
+            Engine.Step();
+            Player.Program.Run("key A");    // the right tilt gives way to the left one
+            Assert.Equal(15f, Widest(model, 2, 12), 2);
+            Assert.Equal(Vector3.zero, model.localEulerAngles);
+        }
+
         [Fact]
         public void TheTargetSpeedRisesWithDifficulty()
         {
