@@ -41,6 +41,11 @@ public class BoxScript : MonoBehaviour
         TB FreeTB = TreasureBoxData.Instance.GetTB(TBType.FreeTB);
         int FreeTime = FreeTB.time;
 
+        // An unset time is seeded here too, as in ButtonBox, since BoxTime runs first.
+        if (NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime() == DateTime.MinValue)
+        {
+            NewSingletonBase<NewPlayerData>.Instance.SetLastOpenFreeTBTime(TimeServer.instance.Now);
+        }
         //上一次领取免费时间
         DateTime opt = NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime();
         TimeSpan ss = TimeServer.instance.Now - opt;

@@ -87,6 +87,12 @@ public class GameMainUI : MonoBehaviour
 		Show();
 	}
 
+	void OnDisable()
+	{
+		MonoSingletonBase<GameData>.Instance.CoinEvent -= SetCoinNum;
+		MonoSingletonBase<GameData>.Instance.ScoreEvent -= SetScoreNum;
+	}
+
 	public void Init()
 	{
 		Instance = this;

@@ -224,6 +224,8 @@ public class NewItemBaseProps:NewItemBase
             if ((Vector3.Distance(transform.position, target.position+new Vector3(0f,0.5f,0f)) < 0.3f) || (magnetCountTime > maxMagnetMoveTime))
             {
                 isLoop = false;
+                // GetItem may hide the object, which stops this coroutine before the Reset below.
+                Reset();
                 GetItem(PlayerController.Instance.transform);
 
 				//对金币计数

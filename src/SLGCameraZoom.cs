@@ -2,8 +2,8 @@
  * Sets the camera's starting size from the screen height and offers two build zooms. BuildZoomIn
  * tweens the orthographic size down toward a floor of 5. BuildZoomOut only sets targetOSize and
  * startZoomIn. Update then grows the size each frame until it reaches that target, and after each
- * step clamps the position into the width and height ranges read from SLGCameraMove on the same
- * object.
+ * step clamps the position into the width and height ranges of SLGCameraMove on the same object,
+ * worked out again for the current size.
  */
 using UnityEngine;
 using DG.Tweening;
@@ -94,6 +94,11 @@ public class SLGCameraZoom : MonoBehaviour
         // When both width limits are zero, neither axis is clamped, including height.
         if (widthClamp.x == 0 && widthClamp.y == 0)
             return;
+        // The ranges from the last drag were for a smaller size, so they follow the current one,
+        // with the same math as SLGCameraMove.
+        float camWidth = Camera.orthographicSize / Screen.height * Screen.width;
+        widthClamp = new Vector2(scripts.leftButtomPivot.position.x + camWidth, scripts.rightTopPivot.position.x - camWidth);
+        heightClamp = new Vector2(scripts.leftButtomPivot.position.y + Camera.orthographicSize, scripts.rightTopPivot.position.y - Camera.orthographicSize);
 
         // Each axis is clamped on its own. With widthClamp (-10, 10) and x = 12, x becomes 10.
         if (transform.position.x >= widthClamp.y)
