@@ -41,7 +41,8 @@ public class BoxScript : MonoBehaviour
         TB FreeTB = TreasureBoxData.Instance.GetTB(TBType.FreeTB);
         int FreeTime = FreeTB.time;
 
-        // An unset time is seeded here too, as in ButtonBox, since BoxTime runs first.
+        // DateTime.MinValue marks a free chest that was never opened; seeding it with the current
+        // time starts the first countdown at a full period. BoxTime runs first, so it seeds.
         if (NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime() == DateTime.MinValue)
         {
             NewSingletonBase<NewPlayerData>.Instance.SetLastOpenFreeTBTime(TimeServer.instance.Now);
@@ -159,13 +160,6 @@ public class BoxScript : MonoBehaviour
 
         TB FreeTB = TreasureBoxData.Instance.GetTB(TBType.FreeTB);
         int FreeTime = FreeTB.time;
-        // DateTime.MinValue marks a free chest that was never opened; seeding it with the current
-        // time starts the first countdown at a full period.
-        if (NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime() == DateTime.MinValue)
-        {
-            NewSingletonBase<NewPlayerData>.Instance.SetLastOpenFreeTBTime(TimeServer.instance.Now);
-        }
-
 
         DateTime opt = NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime();
         TimeSpan ss = TimeServer.instance.Now - opt;

@@ -224,7 +224,7 @@ public class NewItemBaseProps:NewItemBase
             if ((Vector3.Distance(transform.position, target.position+new Vector3(0f,0.5f,0f)) < 0.3f) || (magnetCountTime > maxMagnetMoveTime))
             {
                 isLoop = false;
-                // GetItem may hide the object, which stops this coroutine before the Reset below.
+                // Reset comes before GetItem, which may hide the object and so stop this coroutine.
                 Reset();
                 GetItem(PlayerController.Instance.transform);
 
@@ -237,7 +237,6 @@ public class NewItemBaseProps:NewItemBase
 
             yield return 0;
         }
-        Reset();
         StopCoroutine("UseAbsorb");
         yield return 0;
     }
