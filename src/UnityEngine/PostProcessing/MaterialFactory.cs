@@ -18,7 +18,7 @@ namespace UnityEngine.PostProcessing
 
 		public Material Get(string shaderName)
 		{
-			if (!m_Materials.TryGetValue(shaderName, out var value))
+			if (!m_Materials.TryGetValue(shaderName, out var material))
 			{
 				Shader shader = Shader.Find(shaderName);
 				if (shader == null)
@@ -27,14 +27,14 @@ namespace UnityEngine.PostProcessing
 				}
 				// A shader named "Hidden/Foo" gives a material named "PostFX - Foo". DontSave
 				// keeps it out of saved scenes.
-				value = new Material(shader)
+				material = new Material(shader)
 				{
 					name = $"PostFX - {shaderName.Substring(shaderName.LastIndexOf("/") + 1)}",
 					hideFlags = HideFlags.DontSave
 				};
-				m_Materials.Add(shaderName, value);
+				m_Materials.Add(shaderName, material);
 			}
-			return value;
+			return material;
 		}
 
 		public void Dispose()
