@@ -36,10 +36,10 @@ public class ExampleWheelController : MonoBehaviour
 		}
 		// The spin about local X is negated and divided by the 100 rad/s limit. An angular
 		// velocity x of -40 gives 0.4, which the clamp below cuts to 0.25.
-		float value = (0f - m_Rigidbody.angularVelocity.x) / 100f;
-		if ((bool)motionVectorRenderer)
+		float motionAmount = (0f - m_Rigidbody.angularVelocity.x) / 100f;
+		if (motionVectorRenderer)
 		{
-			motionVectorRenderer.material.SetFloat(Uniforms._MotionAmount, Mathf.Clamp(value, -0.25f, 0.25f));
+			motionVectorRenderer.material.SetFloat(Uniforms._MotionAmount, Mathf.Clamp(motionAmount, -0.25f, 0.25f));
 		}
 	}
 }
