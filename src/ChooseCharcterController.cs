@@ -779,10 +779,7 @@ public class ChooseCharcterController : MonoBehaviour
     public int GetMaterial1Need(Character currentCharacter)
     {
         
-        int material1Need =
-            ((int)(currentCharacter.originalAndMax[0].x + currentCharacter.upgrateTimes[0] + 1f) * currentCharacter.costEachUpgrade);
-
-        return material1Need;
+        return ((int)(currentCharacter.originalAndMax[0].x + currentCharacter.upgrateTimes[0] + 1f) * currentCharacter.costEachUpgrade);
     }
 
     /// <summary>
@@ -791,9 +788,7 @@ public class ChooseCharcterController : MonoBehaviour
     public int GetMaterial2Need(Character currentCharacter)
     {
 
-        int material2Need =
-            ((int)(currentCharacter.originalAndMax[1].x + currentCharacter.upgrateTimes[1] + 1f) * currentCharacter.costEachUpgrade);
-        return material2Need;
+        return ((int)(currentCharacter.originalAndMax[1].x + currentCharacter.upgrateTimes[1] + 1f) * currentCharacter.costEachUpgrade);
 
     }
 
@@ -804,9 +799,7 @@ public class ChooseCharcterController : MonoBehaviour
     {
  
 
-        int material3Need =
-             ((int)(currentCharacter.originalAndMax[2].x + currentCharacter.upgrateTimes[2] + 1f) * currentCharacter.costEachUpgrade);
-        return material3Need;
+        return ((int)(currentCharacter.originalAndMax[2].x + currentCharacter.upgrateTimes[2] + 1f) * currentCharacter.costEachUpgrade);
     }
 
     /// <summary>
@@ -815,10 +808,7 @@ public class ChooseCharcterController : MonoBehaviour
     public int GetMaterial4Need(Character currentCharacter)
     {
 
-        int material4Need =
-            ((int)(currentCharacter.originalAndMax[3].x + currentCharacter.upgrateTimes[3] + 1f) * currentCharacter.costEachUpgrade);
-        
-        return material4Need;
+        return ((int)(currentCharacter.originalAndMax[3].x + currentCharacter.upgrateTimes[3] + 1f) * currentCharacter.costEachUpgrade);
     }
 
     /// <summary>

@@ -300,8 +300,7 @@ public class DailyMissionManager : MonoBehaviour
         //重新整理成一个明天的0点
         targetTime = new DateTime(targetTime.Year, targetTime.Month, targetTime.Day, 00, 00, 00);
         // At 22:30 this returns 1:30, the time left until the next local midnight.
-        TimeSpan timeSpray = targetTime.Subtract(nowTime);
-        return timeSpray;
+        return targetTime.Subtract(nowTime);
     }
 
     /// <summary>
@@ -333,8 +332,7 @@ public class DailyMissionManager : MonoBehaviour
         {
             // On the same day after the reward was claimed, the mission info stays empty and the
             // counters stay at zero.
-            int t = NewPlayerData.Instance.GetTodayGet();
-            if (t == 1)
+            if (NewPlayerData.Instance.GetTodayGet() == 1)
             {
                 NewPlayerData.Instance.SetDailyMissionInfo(string.Empty);
                 ClearAllDailyNums();

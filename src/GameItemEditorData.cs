@@ -46,8 +46,7 @@ public class GameItemEditorData : NewIData
 
     public int GetPartId (int Id)
     {
-        int a = int.Parse(GetProperty("Id", Id));
-        return a;
+        return int.Parse(GetProperty("Id", Id));
 
     }
 
@@ -55,8 +54,7 @@ public class GameItemEditorData : NewIData
     public string GetContent( int Id )
     {
 
-        string a = GetProperty("Content", Id);
-        return a;
+        return GetProperty("Content", Id);
 
     }
 

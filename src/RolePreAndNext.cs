@@ -211,10 +211,9 @@ public class RolePreAndNext : MonoBehaviour
     {
         transform.GetChild(0).GetComponent<ShowAnim>().anim.Play("Idle");
         transform.GetChild(1).GetComponent<ShowAnim>().anim.Play("Idle");
-        // Integer Random.Range excludes 5, so ii is 0 to 4 with equal chance; 4 plays Show1 and
+        // Integer Random.Range excludes 5, so it is 0 to 4 with equal chance; 4 plays Show1 and
         // any other n plays Show(n+2).
-        int ii = UnityEngine.Random.Range(0, 5);
-        switch (ii)
+        switch (UnityEngine.Random.Range(0, 5))
         {
             case 4:
                 transform.GetChild(2).GetComponent<ShowAnim>().anim.Play("Show1");

@@ -151,8 +151,7 @@ public class ShopController : MonoBehaviour {
             disTip[i].text = zheStrs[i] + "折";
         }
 
-        bool tmpJ = holidayLeftDay >= 0;
-        if (tmpJ)
+        if (holidayLeftDay >= 0)
         {
             normalPrice[0].text = PayData.Instance.GetPrice(9) + "";
             disPrice[0].text = PayData.Instance.GetPrice(21) + " 元";

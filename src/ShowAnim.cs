@@ -30,8 +30,7 @@ public class ShowAnim : MonoBehaviour
     }
 
     public void PlayRandomShow() {
-        int ii= UnityEngine.Random.Range(0, 5);
-        switch (ii)
+        switch (UnityEngine.Random.Range(0, 5))
         {
             case 4:
                 anim.Play("Show1");

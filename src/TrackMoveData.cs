@@ -48,10 +48,10 @@ public class TrackMoveData : NewIData
 		return int.Parse(GetProperty ("FarY", Id).ToString());
 	}
 	public Vector4 GetNearVec(int Id){
-		return new Vector4 ((float)GetNearX (Id), (float)GetNearY (Id), 0,0);
+		return new Vector4 (GetNearX (Id), GetNearY (Id), 0,0);
 	}
 	public Vector4 GetFarVec(int Id){
-		return new Vector4 ((float)GetFarX (Id), (float)GetFarY (Id), 0,0);
+		return new Vector4 (GetFarX (Id), GetFarY (Id), 0,0);
 	}
 	/// <summary>
 	/// While CurverControl is already resetting, the call returns early and the rotation does not
