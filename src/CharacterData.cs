@@ -47,18 +47,18 @@ public class CharacterData : NewIData
         c.fbxList = GetProperty("ShowFbx", id).ToString();
         c.name = GetProperty("Name", id).ToString();
         c.costEachUpgrade = int.Parse(GetProperty("Cost", id).ToString());
-        Vector2 bung = new Vector2(int.Parse(GetProperty("BroleOriginal", id)), int.Parse(GetProperty("BroleMax", id)));
-        Vector2 double_ = new Vector2(int.Parse(GetProperty("DoubleCoinOriginal", id)), int.Parse(GetProperty("DoubleCoinMax", id)));
+        Vector2 brole = new Vector2(int.Parse(GetProperty("BroleOriginal", id)), int.Parse(GetProperty("BroleMax", id)));
+        Vector2 doubleCoin = new Vector2(int.Parse(GetProperty("DoubleCoinOriginal", id)), int.Parse(GetProperty("DoubleCoinMax", id)));
         Vector2 plane = new Vector2(int.Parse(GetProperty("PlaneOriginal", id)), int.Parse(GetProperty("PlaneMax", id)));
         Vector2 magnet = new Vector2(int.Parse(GetProperty("MagnetOrigianl", id)), int.Parse(GetProperty("MagnetMax", id)));
         // Each Vector2 holds the original value in x and the max in y, in the order brole, double
         // coin, plane, magnet.
-        List<Vector2> players = new List<Vector2>();
-        players.Add(bung);
-        players.Add(double_);
-        players.Add(plane);
-        players.Add(magnet);
-        c.originalAndMax = players;
+        List<Vector2> originalAndMax = new List<Vector2>();
+        originalAndMax.Add(brole);
+        originalAndMax.Add(doubleCoin);
+        originalAndMax.Add(plane);
+        originalAndMax.Add(magnet);
+        c.originalAndMax = originalAndMax;
         return c;
     }
 

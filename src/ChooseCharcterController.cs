@@ -874,10 +874,10 @@ public class ChooseCharcterController : MonoBehaviour
         }
 
         //UI属性值
-        string a = had < need ? "<color=#ff0000>" + had.ToString() + "</color>" : had.ToString();
+        string hadText = had < need ? "<color=#ff0000>" + had.ToString() + "</color>" : had.ToString();
         // Uses a rich-text color tag, so 18 held against 30 needed renders a red "18" followed by
         // "/30".
-        hadNeed.text = a+ "/" + need.ToString();
+        hadNeed.text = hadText+ "/" + need.ToString();
 
         // This block runs after the loop and sets the final visibility. Both capped branches show
         // only leve and hide the text, while below the cap abile1, abile3 and the text are shown

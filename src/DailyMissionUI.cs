@@ -109,27 +109,27 @@ public class DailyMissionUI : MonoBehaviour
             hasMisson.SetActive(true);
 
             List<int> curList = ConvertTool.StringToAnyTypeList<int>(curStr, ';');
-            int curMyId = curList[0];
-            int curPicId = DailyMissionData.Instance.GetPictureId(curMyId);
+            int missionId = curList[0];
+            int curPicId = DailyMissionData.Instance.GetPictureId(missionId);
             // A sprite missing from Resources/Picture leaves the Image with no sprite.
             missionIcon.sprite = Resources.Load("Picture/" + curPicId, typeof(Sprite)) as Sprite;
-            missionName.text = DailyMissionData.Instance.GetExplain(curMyId);
-            missionNum.text = "" + DailyMissionData.Instance.GetMissonNeedNum(curMyId);
-            missionName2.text = DailyMissionData.Instance.GetExplain2(curMyId);
+            missionName.text = DailyMissionData.Instance.GetExplain(missionId);
+            missionNum.text = "" + DailyMissionData.Instance.GetMissonNeedNum(missionId);
+            missionName2.text = DailyMissionData.Instance.GetExplain2(missionId);
 
             //显示三星任务
             for (int i = 0; i < statList.Count; i++)
             {
                 // Only the star object at position star count minus one is shown, e.g. a 2-star
                 // mission activates statList[1] alone.
-                statList[i].gameObject.SetActive(((i + 1) == DailyMissionData.Instance.GetMissionStar(curMyId)));
+                statList[i].gameObject.SetActive(((i + 1) == DailyMissionData.Instance.GetMissionStar(missionId)));
             }
 
 
             if (DailyMissionManager.Instance != null)
             {
                 // Reads as (done/needed), e.g. (3/10); without a manager the old text stays.
-                missionHint.text = "(" + DailyMissionManager.Instance.GetDailyNumsByType(DailyMissionData.Instance.GetDailyMissionType(curMyId)) + "/" + DailyMissionData.Instance.GetMissonNeedNum(curMyId) + ")";
+                missionHint.text = "(" + DailyMissionManager.Instance.GetDailyNumsByType(DailyMissionData.Instance.GetDailyMissionType(missionId)) + "/" + DailyMissionData.Instance.GetMissonNeedNum(missionId) + ")";
             }
 
             rewardCoinNum.text ="X"+ curList[3];
@@ -162,12 +162,12 @@ public class DailyMissionUI : MonoBehaviour
         // advances.
         int LianjID = 10001 + NewSingletonBase<NewPlayerData>.Instance.GetLianjiReward();
 
-        string newStrTemp = DailyMissionManager.Instance.GetRewardPropsStr(LianjID);
+        string rewardStr = DailyMissionManager.Instance.GetRewardPropsStr(LianjID);
 
         // Entries are '#'-separated 'type;amount' pairs: type 1 goes to the coin label, 2 to
         // jewels and 3 to the third label, while other types are ignored. '1;12#2;3' gives X12 and
         // X3, and labels for absent types keep their older text.
-        List<string> curStrList = ConvertTool.StringToAnyTypeList<string>(newStrTemp, '#');
+        List<string> curStrList = ConvertTool.StringToAnyTypeList<string>(rewardStr, '#');
         for (int i = 0; i < curStrList.Count; i++)
         {
             List<int> tempList = ConvertTool.StringToAnyTypeList<int>(curStrList[i], ';');

@@ -61,15 +61,15 @@ public class HolidayData : NewIData
             for (int i = 1; i <=GetDataRow(); i++)
             {
                 string yearStr = GetYearHolidayStr(i, "Y" + year);
-                List<int> testCloseListInt = ConvertTool.StringToAnyTypeList<int>(yearStr, '/');
-                if (testCloseListInt != null&&testCloseListInt.Count==2)
+                List<int> monthAndDay = ConvertTool.StringToAnyTypeList<int>(yearStr, '/');
+                if (monthAndDay != null&&monthAndDay.Count==2)
                 {
 
                         // Example: start day 1, ContinueDay 7, and today the 3rd of that month. 3
                         // lies in 1..7, so the result is 1+7-3-1 = 4; on the 7th it returns 0.
-                        if (month == testCloseListInt[0] && day >=testCloseListInt[1] && day<= testCloseListInt[1]+ GetContinueDay(i) - 1)
+                        if (month == monthAndDay[0] && day >=monthAndDay[1] && day<= monthAndDay[1]+ GetContinueDay(i) - 1)
                         {
-                        return testCloseListInt[1] + GetContinueDay(i) - day - 1;
+                        return monthAndDay[1] + GetContinueDay(i) - day - 1;
 
                         }
                 }

@@ -49,11 +49,11 @@ public class NewIData
             }
             else
             {
-                string temp = data[i][0].Trim();
+                string id = data[i][0].Trim();
                 for (int j = 1; j < col; j++)
                 {
                     // The first column only forms the key; its cells are never stored as values.
-                    DataTable.Add(data[0][j] + "_" + temp, data[i][j]);
+                    DataTable.Add(data[0][j] + "_" + id, data[i][j]);
                 }
             }
         }
@@ -105,7 +105,7 @@ public class NewIData
     {
         using FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite);
         using StreamReader reader = new StreamReader(fs, System.Text.Encoding.UTF8);
-        List<string> gameItemCommonHead = new List<string>(reader.ReadLine().Split(','));
+        List<string> header = new List<string>(reader.ReadLine().Split(','));
         int length = 0;
         foreach (string key in DataTable.Keys)
         {
@@ -120,7 +120,7 @@ public class NewIData
         string[][] DataArray = new string[length][];
         for (int m = 0; m < DataArray.Length; m++)
         {
-            DataArray[m] = new string[gameItemCommonHead.Count];
+            DataArray[m] = new string[header.Count];
             // Ids without values still get a row, e.g. keys Name_1 and Name_3 write rows 1, 2 and
             // 3.
             DataArray[m][0] = (m + 1).ToString();
@@ -132,7 +132,7 @@ public class NewIData
             string value = (string)item.Value;
             // Every column name in DataTable must be in the file's header; otherwise the index is
             // -1 and the write throws here, before the file is truncated.
-            int headIndex = gameItemCommonHead.IndexOf(key);
+            int headIndex = header.IndexOf(key);
             int row = int.Parse(id) - 1;
             DataArray[row][headIndex] = value;
         }
@@ -143,10 +143,10 @@ public class NewIData
         FileStream fs1 = new FileStream(fileName, FileMode.Truncate, FileAccess.ReadWrite);
         StreamWriter streamWriter = new StreamWriter(fs1, System.Text.Encoding.UTF8);//写入文件指针
         string headLine = "";
-        for (int i = 0; i < gameItemCommonHead.Count; i++)
+        for (int i = 0; i < header.Count; i++)
         {
-            headLine += gameItemCommonHead[i];
-            if(i != gameItemCommonHead.Count-1)
+            headLine += header[i];
+            if(i != header.Count-1)
             {
                 headLine += ",";
             }
@@ -158,10 +158,10 @@ public class NewIData
         for (int i = 0; i < DataArray.Length; i++)
         {
             string oneLine = string.Empty;
-            for (int j = 0; j < gameItemCommonHead.Count; j++)
+            for (int j = 0; j < header.Count; j++)
             {
                 oneLine+= DataArray[i][j] == null ? string.Empty : DataArray[i][j];
-                if(j!= gameItemCommonHead.Count-1)
+                if(j!= header.Count-1)
                 {
                     oneLine += ',';
                 }

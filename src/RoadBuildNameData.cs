@@ -60,19 +60,19 @@ public class RoadBuildNameData : NewIData
 		}else if (roadType == 9) {
 			return "Straight2to1";
 		}
-		string retList = string.Empty;
+		string prefabName = string.Empty;
 		for(int i=0; i< GetDataRow(); i++){
 			if (GetSubjectId (i + 1) == subjectId) {
 				 List<string> tempList=  ConvertTool.StringToAnyTypeList<string> (GetRoadNameList (i + 1),';');
 				if (roadType > 0 && roadType <= tempList.Count) {
-					retList=tempList [roadType-1];
+					prefabName=tempList [roadType-1];
 				}
 			}
 		}
-		return retList;
+		return prefabName;
 	}
 	public  string GetBuildPrefabName(int subjectId,int roadType){
-		string retList = string.Empty;
+		string prefabName = string.Empty;
 		for(int i=0; i< GetDataRow(); i++){
 			if (GetSubjectId (i + 1) == subjectId) {
 				List<string> tempList=  ConvertTool.StringToAnyTypeList<string> (GetBuildNameList (i + 1),';');
@@ -85,25 +85,25 @@ public class RoadBuildNameData : NewIData
 					if (tempS.Contains ("|")) {
 //					[0]:high [1]:low
 						List<string> tempSList= ConvertTool.StringToAnyTypeList<string> (tempS,'|');
-						int tempInt=UnityEngine.Random.Range(0,100);
-						if (tempInt <= 25) {
-							retList = tempSList [UnityEngine.Random.Range(0, tempSList.Count)];
+						int roll=UnityEngine.Random.Range(0,100);
+						if (roll <= 25) {
+							prefabName = tempSList [UnityEngine.Random.Range(0, tempSList.Count)];
 							if (PlayerController.Instance.isFlying 
 								|| ItemsCreateManager.Instance.HasPlaneItems()
                                 || NoviceGuideManager.Instance.InRunGuide ()
 								|| MonoSingletonBase<GameData>.Instance.m_RunDistance <=100) {
-								retList = tempSList [0];
+								prefabName = tempSList [0];
 							}
 						} else {
-							retList = tempSList [0];
+							prefabName = tempSList [0];
 						}
 
 					} else {
-						retList = tempList [roadType - 1];
+						prefabName = tempList [roadType - 1];
 					}
 				}
 			}
 		}
-		return retList;
+		return prefabName;
 	}
 }

@@ -28,12 +28,12 @@ public class TaskData : NewIData
 		task.day = int.Parse(GetProperty ("Day", id));
 		task.name = GetProperty ("Name", id);
 		task.time = int.Parse (GetProperty ("Time", id));
-		string tempString = GetProperty ("StartConversationId", id).ToString ();
+		string startConversation = GetProperty ("StartConversationId", id).ToString ();
 		// A blank conversation cell becomes -1, which stands for no conversation, instead of
 		// failing to parse.
-		task.startConversationId = string.IsNullOrEmpty (tempString)? -1 : int.Parse(tempString);
-		string tempString1 = GetProperty ("FinishConversationId", id).ToString ();
-		task.finishConversationId =string.IsNullOrEmpty (tempString1)? -1 : int.Parse(tempString1);
+		task.startConversationId = string.IsNullOrEmpty (startConversation)? -1 : int.Parse(startConversation);
+		string finishConversation = GetProperty ("FinishConversationId", id).ToString ();
+		task.finishConversationId =string.IsNullOrEmpty (finishConversation)? -1 : int.Parse(finishConversation);
 		task.needStar = int.Parse(GetProperty ("NeedStar", id));
         task.needStar = 0;
 		task.buildingId = int.Parse(GetProperty ("BuildingId", id));
