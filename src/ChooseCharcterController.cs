@@ -779,10 +779,7 @@ public class ChooseCharcterController : MonoBehaviour
     public int GetMaterial1Need(Character currentCharacter)
     {
         
-        int material1Need =
-            ((int)(currentCharacter.originalAndMax[0].x + currentCharacter.upgrateTimes[0] + 1f) * currentCharacter.costEachUpgrade);
-
-        return material1Need;
+        return ((int)(currentCharacter.originalAndMax[0].x + currentCharacter.upgrateTimes[0] + 1f) * currentCharacter.costEachUpgrade);
     }
 
     /// <summary>
@@ -791,9 +788,7 @@ public class ChooseCharcterController : MonoBehaviour
     public int GetMaterial2Need(Character currentCharacter)
     {
 
-        int material2Need =
-            ((int)(currentCharacter.originalAndMax[1].x + currentCharacter.upgrateTimes[1] + 1f) * currentCharacter.costEachUpgrade);
-        return material2Need;
+        return ((int)(currentCharacter.originalAndMax[1].x + currentCharacter.upgrateTimes[1] + 1f) * currentCharacter.costEachUpgrade);
 
     }
 
@@ -804,9 +799,7 @@ public class ChooseCharcterController : MonoBehaviour
     {
  
 
-        int material3Need =
-             ((int)(currentCharacter.originalAndMax[2].x + currentCharacter.upgrateTimes[2] + 1f) * currentCharacter.costEachUpgrade);
-        return material3Need;
+        return ((int)(currentCharacter.originalAndMax[2].x + currentCharacter.upgrateTimes[2] + 1f) * currentCharacter.costEachUpgrade);
     }
 
     /// <summary>
@@ -815,10 +808,7 @@ public class ChooseCharcterController : MonoBehaviour
     public int GetMaterial4Need(Character currentCharacter)
     {
 
-        int material4Need =
-            ((int)(currentCharacter.originalAndMax[3].x + currentCharacter.upgrateTimes[3] + 1f) * currentCharacter.costEachUpgrade);
-        
-        return material4Need;
+        return ((int)(currentCharacter.originalAndMax[3].x + currentCharacter.upgrateTimes[3] + 1f) * currentCharacter.costEachUpgrade);
     }
 
     /// <summary>
@@ -884,10 +874,10 @@ public class ChooseCharcterController : MonoBehaviour
         }
 
         //UI属性值
-        string a = had < need ? "<color=#ff0000>" + had.ToString() + "</color>" : had.ToString();
+        string hadText = had < need ? "<color=#ff0000>" + had.ToString() + "</color>" : had.ToString();
         // Uses a rich-text color tag, so 18 held against 30 needed renders a red "18" followed by
         // "/30".
-        hadNeed.text = a+ "/" + need.ToString();
+        hadNeed.text = hadText+ "/" + need.ToString();
 
         // This block runs after the loop and sets the final visibility. Both capped branches show
         // only leve and hide the text, while below the cap abile1, abile3 and the text are shown
