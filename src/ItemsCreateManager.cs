@@ -189,44 +189,44 @@ public class ItemsCreateManager : MonoBehaviour
         {
             return GetFixedItemIDByIDAndSubject(CustomsGroupData.Instance.GetFixedItemId(cid), roadSubject);
         }
-        List<int> list = new List<int>();
+        List<int> candidateIds = new List<int>();
         for (int i = 1; i <= GameItemData.Instance.GetDataRow(); i++)
         {
             if (GameItemData.Instance.GetDifficulty(i) <= partHard && GameItemData.Instance.GetItemType(i) == unitType 
                 && (GameItemData.Instance.GetAppearScene(i) == roadSubject || GameItemData.Instance.GetAppearScene(i) == 0))
             {
-                list.Add(i);
+                candidateIds.Add(i);
             }
         }
         // The candidate list only decides whether types 15 and 23 get their special picks; with no
         // candidate at all, item 1 is returned.
-        if (list.Count > 0)
+        if (candidateIds.Count > 0)
         {
             if (unitType == 15)
             {
-                List<int> list2 = new List<int>
+                List<int> otherIds = new List<int>
                 {
                     46,
                     45,
                     48,
                     49
                 };
-                // Random.Range(0, 100) gives 0 to 99, so num <= 16 holds for 17 of 100 values:
+                // Random.Range(0, 100) gives 0 to 99, so percent <= 16 holds for 17 of 100 values:
                 // item 47 comes about 17% of the time, and otherwise one of the four others comes
                 // with equal chance.
-                int num = Random.Range(0, 100);
-                if (num <= 16)
+                int percent = Random.Range(0, 100);
+                if (percent <= 16)
                 {
                     return 47;
                 }
-                return list2[Random.Range(0, list2.Count)];
+                return otherIds[Random.Range(0, otherIds.Count)];
             }
             else if (unitType == 23)
             {
                 // The values 0 to 10 are 11 of 100, so item 51 comes about 11% of the time and 60
                 // otherwise.
-                int num2 = Random.Range(0, 100);
-                if (num2 <= 10)
+                int percent = Random.Range(0, 100);
+                if (percent <= 10)
                 {
                     return 51;
                 }
@@ -234,13 +234,13 @@ public class ItemsCreateManager : MonoBehaviour
             }
             else
             {
-                 int num3 = list[Random.Range(0, list.Count)];
+                 int itemId = candidateIds[Random.Range(0, candidateIds.Count)];
                  // Item 47 becomes 49 whenever RoadCreaterManager reports a cave building.
-                 if (num3 == 47 && RoadCreaterManager.Instance.HasCaveBuilding())
+                 if (itemId == 47 && RoadCreaterManager.Instance.HasCaveBuilding())
                  {
-                     num3 = 49;
+                     itemId = 49;
                  }
-                 return num3;
+                 return itemId;
             }
         }
         return 1;
@@ -269,16 +269,16 @@ public class ItemsCreateManager : MonoBehaviour
         {
             return GetFixedItemIDByIDAndSubject(fixedId, roadSubject);
         }
-        List<int> list = new List<int>();
+        List<int> candidateIds = new List<int>();
         for (int i = 1; i <= GameItemData.Instance.GetDataRow(); i++)
         {
             if (GameItemData.Instance.GetItemType(i) == type && 
                 (GameItemData.Instance.GetAppearScene(i) == roadSubject || GameItemData.Instance.GetAppearScene(i) == 0))
             {
-                list.Add(i);
+                candidateIds.Add(i);
             }
         }
-        if (list.Count > 0)
+        if (candidateIds.Count > 0)
         {
             if (type == 15)
             {
@@ -296,10 +296,9 @@ public class ItemsCreateManager : MonoBehaviour
                 // GetRandomPops returns an index into the weights after they are sorted largest
                 // first, and 45 is added to it. For example, the sorted weights 23, 21, 20, 19,
                 // 11, 4, 2, 0 with an index of 2 give item 47.
-                int randomPops = GetRandomPops(propList);
-                return 45 + randomPops;
+                return 45 + GetRandomPops(propList);
             }
-            return list[Random.Range(0, list.Count)];
+            return candidateIds[Random.Range(0, candidateIds.Count)];
         }
         return 1;
     }
@@ -315,19 +314,19 @@ public class ItemsCreateManager : MonoBehaviour
     {
         // The caller's list is reordered by this comparer, not a copy.
         propList.Sort(((float x, float y) => { return -x.CompareTo(y); }));
-        float num = 0f;
+        float total = 0f;
         for (int i = 0; i < propList.Count; i++)
         {
-            num += propList[i];
+            total += propList[i];
         }
-        float num2 = Random.value * num;
+        float point = Random.value * total;
         for (int j = 0; j < propList.Count; j++)
         {
-            if (num2 < propList[j])
+            if (point < propList[j])
             {
                 return j;
             }
-            num2 -= propList[j];
+            point -= propList[j];
         }
         return propList.Count - 1;
     }
@@ -356,8 +355,8 @@ public class ItemsCreateManager : MonoBehaviour
     /// </summary>
     public void CheckNextIsRewardGroup()
     {
-        int num = (int) GameData.Instance.m_RunDistance;
-        List<int> list = new List<int>()
+        int runDistance = (int) GameData.Instance.m_RunDistance;
+        List<int> thresholds = new List<int>()
         {
             0,
             200,
@@ -368,15 +367,15 @@ public class ItemsCreateManager : MonoBehaviour
             2700
         };
         int roadDifficulty = GameData.Instance.roadDifficulty;
-        int num2 = 0;
-        for (int i = 0; i < list.Count; i++)
+        int distanceDifficulty = 0;
+        for (int i = 0; i < thresholds.Count; i++)
         {
-            if (num >= list[i])
+            if (runDistance >= thresholds[i])
             {
-                num2 = i + 1;
+                distanceDifficulty = i + 1;
             }
         }
-        if (num2 > roadDifficulty)
+        if (distanceDifficulty > roadDifficulty)
         {
             GameData.Instance.roadDifficulty++;
             // On the step that reaches 7, a reward part is added only when the number of started
@@ -453,17 +452,17 @@ public class ItemsCreateManager : MonoBehaviour
         {
             LastRewardOrTransGroup = true;
             needRewardGroup = false;
-            List<int> list = new List<int>()
+            List<int> rewardIds = new List<int>()
             {
                 66001,
                 66002,
                 66003,
                 66004
             };
-            int num = list[Random.Range(0, list.Count)];
-            if (CustomsGroupDic.ContainsKey(num))
+            int partId = rewardIds[Random.Range(0, rewardIds.Count)];
+            if (CustomsGroupDic.ContainsKey(partId))
             {
-                return num;
+                return partId;
             }
             return CustomsGroupData.Instance.GetPartId(1);
         }
@@ -471,16 +470,16 @@ public class ItemsCreateManager : MonoBehaviour
         {
             LastRewardOrTransGroup = true;
             needTransGroup = false;
-            List<int> list2 = new List<int>()
+            List<int> transIds = new List<int>()
             {
                 33001,
                 33002
             };
-            int num2 = list2[Random.Range(0, list2.Count)];
-            Debug.Log("Trans ID  transId : " + num2);
-            if (CustomsGroupDic.ContainsKey(num2))
+            int transId = transIds[Random.Range(0, transIds.Count)];
+            Debug.Log("Trans ID  transId : " + transId);
+            if (CustomsGroupDic.ContainsKey(transId))
             {
-                return num2;
+                return transId;
             }
             return CustomsGroupData.Instance.GetPartId(1);
         }
@@ -491,27 +490,27 @@ public class ItemsCreateManager : MonoBehaviour
             roadDifficulty = 6 + Random.Range(0, 2);
             roadDifficulty = 7;
         }
-        List<int> list3 = new List<int>();
+        List<int> candidateIds = new List<int>();
         // A part's hardness is read from its first row only.
-        foreach (int num3 in CustomsGroupDic.Keys)
+        foreach (int partId in CustomsGroupDic.Keys)
         {
-            if (CustomsGroupData.Instance.GetPartHard(CustomsGroupDic[num3][0]) == roadDifficulty)
+            if (CustomsGroupData.Instance.GetPartHard(CustomsGroupDic[partId][0]) == roadDifficulty)
             {
-                list3.Add(num3);
+                candidateIds.Add(partId);
             }
         }
         // Removing the current part means that, when other parts of that hardness exist, the same
         // part is not picked twice in a row.
-        for (int i = list3.Count - 1; i >= 0; i--)
+        for (int i = candidateIds.Count - 1; i >= 0; i--)
         {
-            if (list3[i] == nowPartId)
+            if (candidateIds[i] == nowPartId)
             {
-                list3.Remove(nowPartId);
+                candidateIds.Remove(nowPartId);
             }
         }
-        if (list3.Count > 0)
+        if (candidateIds.Count > 0)
         {
-            return list3[Random.Range(0, list3.Count)];
+            return candidateIds[Random.Range(0, candidateIds.Count)];
         }
         // With no part of this hardness other than the current one, the first row's part id is
         // used.
@@ -529,94 +528,93 @@ public class ItemsCreateManager : MonoBehaviour
     {
         if (CustomsGroupDic.ContainsKey(roadId))
         {
-            List<int> list = CustomsGroupDic[roadId];
-            int num = roadPartIndex;
-            for (int i = num; i < list.Count; i++)
+            List<int> rows = CustomsGroupDic[roadId];
+            for (int i = roadPartIndex; i < rows.Count; i++)
             {
                 // For example, a lastPos of 20 and a gap of 3 give 23, which is checked against
                 // nowMaxPosz before anything is spawned.
-                float num2 = lastPos + GetDeltaSpace(list[i]);
-                if (num2 > nowMaxPosz)
+                float startZ = lastPos + GetDeltaSpace(rows[i]);
+                if (startZ > nowMaxPosz)
                 {
                     return nowMaxPosz;
                 }
-                int itemIdByCustomID = GetItemIdByCustomID(list[i]);
+                int itemIdByCustomID = GetItemIdByCustomID(rows[i]);
                 float itemLength = GameItemData.Instance.GetItemLength(itemIdByCustomID);
                 float pivot = GameItemData.Instance.GetPivot(itemIdByCustomID);
                 // Spawned by the prefab name from the item table; a null result leaves the row
                 // unplaced and goes on to the next one.
-                Transform transform = GameItemPool.Spawn(GameItemData.Instance.GetItemPrefabName(itemIdByCustomID), parentT);
-                if (transform == null)
+                Transform item = GameItemPool.Spawn(GameItemData.Instance.GetItemPrefabName(itemIdByCustomID), parentT);
+                if (item == null)
                 {
                     continue;
                 }
                 // m_ItemId is stored so CheckStartMove can later look up the obstacle's length and
                 // pivot.
-                if (transform.GetComponent<NewItemBaseObstracle>() != null)
+                if (item.GetComponent<NewItemBaseObstracle>() != null)
                 {
-                    transform.GetComponent<NewItemBaseObstracle>().m_ItemId = itemIdByCustomID;
+                    item.GetComponent<NewItemBaseObstracle>().m_ItemId = itemIdByCustomID;
                 }
                 // Height is 0.8 by default, 3.8 for levitating rows, 0 for items 19 and 40, and -2
                 // for items 54 to 57; later checks override earlier ones.
-                var num3 = 0.8f;
-                if (CustomsGroupData.Instance.GetLevitate(list[i]) > 0)
+                var height = 0.8f;
+                if (CustomsGroupData.Instance.GetLevitate(rows[i]) > 0)
                 {
-                    num3 = 3.8f;
+                    height = 3.8f;
                 }
                 if (itemIdByCustomID == 19 || itemIdByCustomID == 40)
                 {
-                    num3 = 0f;
+                    height = 0f;
                 }
                 if (itemIdByCustomID >= 54 & itemIdByCustomID <= 57)
                 {
-                    num3 = -2f;
+                    height = -2f;
                 }
                 // x comes from the row's lane, and z is moved forward by length times pivot; for
                 // example, a start of 23, a length of 4 and a pivot of 0.5 put the transform at z
                 // 25.
-                transform.localPosition = new Vector3(CustomsGroupData.Instance.GetUnitWay(list[i]), num3, num2 + itemLength * pivot);
-                ResetCoinGroupsLocalPosition(itemIdByCustomID, transform);
-                transform.localEulerAngles = ConvertTool.StringToVector3(GameItemData.Instance.GetLocalRotation(itemIdByCustomID), ';');
+                item.localPosition = new Vector3(CustomsGroupData.Instance.GetUnitWay(rows[i]), height, startZ + itemLength * pivot);
+                ResetCoinGroupsLocalPosition(itemIdByCustomID, item);
+                item.localEulerAngles = ConvertTool.StringToVector3(GameItemData.Instance.GetLocalRotation(itemIdByCustomID), ';');
                 int roadNum = GameItemData.Instance.GetRoadNum(itemIdByCustomID);
                 // Items the table marks as spanning 2 lanes are snapped to x = 1 or -1 by the sign
                 // of the row's lane, and 3-lane items are centered at x = 0.
                 if (roadNum == 2)
                 {
-                    if (CustomsGroupData.Instance.GetUnitWay(list[i]) > 0)
+                    if (CustomsGroupData.Instance.GetUnitWay(rows[i]) > 0)
                     {
-                        transform.localPosition = new Vector3(1f, num3, num2 + itemLength * pivot);
+                        item.localPosition = new Vector3(1f, height, startZ + itemLength * pivot);
                     }
                     else
                     {
-                        transform.localPosition = new Vector3(-1f, num3, num2 + itemLength * pivot);
+                        item.localPosition = new Vector3(-1f, height, startZ + itemLength * pivot);
                     }
                 }
                 if (roadNum == 3)
                 {
-                    transform.localPosition = new Vector3(0f, num3, num2 + itemLength * pivot);
+                    item.localPosition = new Vector3(0f, height, startZ + itemLength * pivot);
                 }
                 // The row's special value makes the item move or sets its collapse direction, and
                 // zero resets those flags on the recycled instance.
-                float unitSpecial = CustomsGroupData.Instance.GetUnitSpecial(list[i]);
-                SetSpecialPro(transform, unitSpecial);
+                float unitSpecial = CustomsGroupData.Instance.GetUnitSpecial(rows[i]);
+                SetSpecialPro(item, unitSpecial);
                 // Items 19 and 40 with a special value are turned 180° on Y from their table
                 // rotation, and all their children are switched on.
                 if(unitSpecial != 0f && (itemIdByCustomID == 19 || itemIdByCustomID == 40)){
-                    transform.localEulerAngles = ConvertTool.StringToVector3(GameItemData.Instance.GetLocalRotation(itemIdByCustomID), ';');
-                    transform.localEulerAngles += new Vector3(0f, 180f, 0f);
+                    item.localEulerAngles = ConvertTool.StringToVector3(GameItemData.Instance.GetLocalRotation(itemIdByCustomID), ';');
+                    item.localEulerAngles += new Vector3(0f, 180f, 0f);
                             
-                    for(int iii = 0; iii < transform.childCount; iii++){
-                        transform.GetChild(iii).gameObject.SetActive(true);
+                    for(int iii = 0; iii < item.childCount; iii++){
+                        item.GetChild(iii).gameObject.SetActive(true);
                     }
                 }
                 
-                transform.gameObject.SetActive(true);
+                item.gameObject.SetActive(true);
                 // lastPos moves to this item's start, not its end, so the next gap is measured
                 // from here.
-                lastPos = num2;
-                RoadItemsList.Add(transform);
+                lastPos = startZ;
+                RoadItemsList.Add(item);
                 roadPartIndex++;
-                if (i == list.Count - 1)
+                if (i == rows.Count - 1)
                 {
                     return lastPos + itemLength;
                 }
@@ -743,21 +741,21 @@ public class ItemsCreateManager : MonoBehaviour
     /// </summary>
     public void RemoveItemsInRoad(float maxPos)
     {
-        List<Transform> list = new List<Transform>();
-        list.Clear();
+        List<Transform> toRemove = new List<Transform>();
+        toRemove.Clear();
         for (int i = 0; i < RoadItemsList.Count; i++)
         {
             if (RoadItemsList[i].localPosition.z < maxPos)
             {
-                list.Add(RoadItemsList[i]);
+                toRemove.Add(RoadItemsList[i]);
             }
         }
-        for (int j = 0; j < list.Count; j++)
+        for (int j = 0; j < toRemove.Count; j++)
         {
-            GameItemPool.Despawn(list[j]);
-            RoadItemsList.Remove(list[j]);
+            GameItemPool.Despawn(toRemove[j]);
+            RoadItemsList.Remove(toRemove[j]);
         }
-        list.Clear();
+        toRemove.Clear();
     }
     /// <summary>
     /// Despawns every road item and resets the part state; nowPartId 0 forces a new part on the
@@ -790,19 +788,19 @@ public class ItemsCreateManager : MonoBehaviour
                 for (int i = 0; i < coinParent.childCount; i++)
                 {
                     coinParent.GetChild(i).gameObject.SetActive(true);
-                    coinParent.GetChild(i).localPosition = new Vector3(0f, 0.4f, 1.5f * (float)i);
+                    coinParent.GetChild(i).localPosition = new Vector3(0f, 0.4f, 1.5f * i);
                 }
                 break;
             case 42:
                 // Item 42 follows the player's jump arc, and the layout is applied only when the
                 // group has exactly as many children as points (nine).
-                List<Vector3> list = GenerateJumpCoinPosVec();
-                if (list.Count == coinParent.childCount)
+                List<Vector3> arcPoints = GenerateJumpCoinPosVec();
+                if (arcPoints.Count == coinParent.childCount)
                 {
                     for (int j = 0; j < coinParent.childCount; j++)
                     {
                         coinParent.GetChild(j).gameObject.SetActive(true);
-                        coinParent.GetChild(j).localPosition = list[j];
+                        coinParent.GetChild(j).localPosition = arcPoints[j];
                     }
                 }
                 break;
@@ -812,16 +810,16 @@ public class ItemsCreateManager : MonoBehaviour
                 for (int k = 0; k < coinParent.childCount; k++)
                 {
                     coinParent.GetChild(k).gameObject.SetActive(true);
-                    float num = 0f;
+                    float x = 0f;
                     if (k == 1)
                     {
-                        num = -0.95f;
+                        x = -0.95f;
                     }
                     if (k == 2)
                     {
-                        num = -2f;
+                        x = -2f;
                     }
-                    coinParent.GetChild(k).localPosition = new Vector3(num, 0.4f, 1.5f * (float)k);
+                    coinParent.GetChild(k).localPosition = new Vector3(x, 0.4f, 1.5f * k);
                 }
                 break;
             case 44:
@@ -829,23 +827,23 @@ public class ItemsCreateManager : MonoBehaviour
                 for (int l = 0; l < coinParent.childCount; l++)
                 {
                     coinParent.GetChild(l).gameObject.SetActive(true);
-                    float num2 = 0f;
+                    float x = 0f;
                     if (l == 1)
                     {
-                        num2 = 0.95f;
+                        x = 0.95f;
                     }
                     if (l == 2)
                     {
-                        num2 = 2f;
+                        x = 2f;
                     }
-                    coinParent.GetChild(l).localPosition = new Vector3(num2, 0.4f, 1.5f * (float)l);
+                    coinParent.GetChild(l).localPosition = new Vector3(x, 0.4f, 1.5f * l);
                 }
                 break;
             case 58:
                 // Item 58 has three columns of four coins, 1.5 apart: two at x = 0.46 and -0.46,
                 // and a higher one at the center. Child k takes entry k, which covers twelve
                 // children.
-                List<Vector3> list3 = new List<Vector3>()
+                List<Vector3> threeColumns = new List<Vector3>()
                 {
                     new Vector3(0.46f,0.42f,0),
                     new Vector3(0.46f,0.42f,1.5f),
@@ -865,14 +863,14 @@ public class ItemsCreateManager : MonoBehaviour
                 {
                     coinParent.GetChild(k).gameObject.SetActive(true);
                     
-                    coinParent.GetChild(k).localPosition = list3[k];
+                    coinParent.GetChild(k).localPosition = threeColumns[k];
                 }
-                list3.Clear();
+                threeColumns.Clear();
                 break;
             case 59:
                 // Item 59 has four columns of four: a low center column, two higher side columns,
                 // and a top center column; child k takes entry k, which covers sixteen children.
-                List<Vector3> list4 = new List<Vector3>()
+                List<Vector3> fourColumns = new List<Vector3>()
                 {
                     new Vector3(0,0.35f,0),
                     new Vector3(0,0.35f,1.5f),
@@ -896,88 +894,87 @@ public class ItemsCreateManager : MonoBehaviour
                 for (int k = 0; k < coinParent.childCount; k++)
                 {
                     coinParent.GetChild(k).gameObject.SetActive(true);
-                    coinParent.GetChild(k).localPosition = list4[k];
+                    coinParent.GetChild(k).localPosition = fourColumns[k];
                 }
-                list4.Clear();
+                fourColumns.Clear();
                 break;
         }
     }
 
     /// <summary>
     /// Samples nine points along the player's jump so the coins trace its arc. The jump rises to
-    /// height num2 under ACCELERATION_Y_GRAVITY and switches to ACCELERATION_Y_GRAVITY2 for the top
+    /// height jumpHeight under ACCELERATION_Y_GRAVITY and switches to ACCELERATION_Y_GRAVITY2 for the top
     /// fraction HEIGHT_SCALE_CHANGE_GRAVITY of that height, then lands symmetrically. Forward
     /// spacing uses the run speed, or the target speed while flying, and never drops below 12.
     /// </summary>
     public List<Vector3> GenerateJumpCoinPosVec()
     {
-        int num = 9;
-        float aCCELERATION_Y_GRAVITY = PlayerController.ACCELERATION_Y_GRAVITY;
-        float aCCELERATION_Y_GRAVITY2 = PlayerController.ACCELERATION_Y_GRAVITY2;
-        float hEIGHT_SCALE_CHANGE_GRAVITY = PlayerController.HEIGHT_SCALE_CHANGE_GRAVITY;
-        float num2 = 1.1999999f;
-        float num3 = PlayerController.Instance.runSpeed;
+        int pointCount = 9;
+        float gravity = PlayerController.ACCELERATION_Y_GRAVITY;
+        float bandGravity = PlayerController.ACCELERATION_Y_GRAVITY2;
+        float bandShare = PlayerController.HEIGHT_SCALE_CHANGE_GRAVITY;
+        float jumpHeight = 1.1999999f;
+        float speed = PlayerController.Instance.runSpeed;
         if (PlayerController.Instance.isFlying)
         {
-            num3 = PlayerController.Instance.GetPlayerTargetSpeed();
+            speed = PlayerController.Instance.GetPlayerTargetSpeed();
         }
-        if (num3 <= 12f)
+        if (speed <= 12f)
         {
-            num3 = 12f;
+            speed = 12f;
         }
-        List<Vector3> list = new List<Vector3>();
-        Vector3[] array = new Vector3[]
+        List<Vector3> points = new List<Vector3>();
+        Vector3[] axes = new Vector3[]
         {
             Vector3.right,
             Vector3.up,
             Vector3.forward
         };
-        List<float> list2 = new List<float>();
-        List<float> list3 = new List<float>();
-        // num4 is the upper height band, num5 the time to fall through it under the second
-        // gravity, num6 the speed at the band's edge, num7 the take-off speed, num8 the time to
-        // reach the band, and num9 the time to the peak.
-        float num4 = num2 * hEIGHT_SCALE_CHANGE_GRAVITY;
-        float num5 = Mathf.Sqrt(2f * num4 / aCCELERATION_Y_GRAVITY2);
-        float num6 = Mathf.Sqrt(2f * num4 * aCCELERATION_Y_GRAVITY2);
-        float num7 = Mathf.Sqrt(num6 * num6 + 2f * (num2 - num4) * aCCELERATION_Y_GRAVITY);
-        float num8 = (num7 - num6) / aCCELERATION_Y_GRAVITY;
-        float num9 = num8 + num5;
+        List<float> forwardOffsets = new List<float>();
+        List<float> heights = new List<float>();
+        // bandHeight is the upper height band, bandTime the time to fall through it under the
+        // second gravity, bandSpeed the speed at the band's edge, launchSpeed the take-off speed,
+        // bandStartTime the time to reach the band, and peakTime the time to the peak.
+        float bandHeight = jumpHeight * bandShare;
+        float bandTime = Mathf.Sqrt(2f * bandHeight / bandGravity);
+        float bandSpeed = Mathf.Sqrt(2f * bandHeight * bandGravity);
+        float launchSpeed = Mathf.Sqrt(bandSpeed * bandSpeed + 2f * (jumpHeight - bandHeight) * gravity);
+        float bandStartTime = (launchSpeed - bandSpeed) / gravity;
+        float peakTime = bandStartTime + bandTime;
         // This is the forward distance over the whole jump, up and down. For example, a speed of
         // 12 and a rise time of 0.5 give 12 × 0.5 × 2 = 12, so the nine coins sit 1.5 apart.
-        float num10 = num3 * num9 * 2f;
-        for (int i = 0; i < num; i++)
+        float jumpLength = speed * peakTime * 2f;
+        for (int i = 0; i < pointCount; i++)
         {
-            // Sample times split 0 to 2 × num9 into eight steps. Samples up to num8 use the
-            // take-off arc, samples before num9 + num5 use the upper-band arc around the peak, and
-            // later ones mirror the take-off arc about 2 × num9.
-            float num11 = num9 * 2f / (num - 1) * (float)i;
-            if (num11 <= num8)
+            // Sample times split 0 to 2 × peakTime into eight steps. Samples up to bandStartTime
+            // use the take-off arc, samples before peakTime + bandTime use the upper-band arc
+            // around the peak, and later ones mirror the take-off arc about 2 × peakTime.
+            float t = peakTime * 2f / (pointCount - 1) * i;
+            if (t <= bandStartTime)
             {
-                list3.Add(num7 * num11 - aCCELERATION_Y_GRAVITY * num11 * num11 / 2f);
+                heights.Add(launchSpeed * t - gravity * t * t / 2f);
             }
-            else if (num11 > num8 && num11 < num9 + num5)
+            else if (t > bandStartTime && t < peakTime + bandTime)
             {
-                float num12 = num2 * (1f - hEIGHT_SCALE_CHANGE_GRAVITY);
-                num12 += num6 * (num11 - num8) - aCCELERATION_Y_GRAVITY2 * (num11 - num8) * (num11 - num8) / 2f;
-                list3.Add(num12);
+                float height = jumpHeight * (1f - bandShare);
+                height += bandSpeed * (t - bandStartTime) - bandGravity * (t - bandStartTime) * (t - bandStartTime) / 2f;
+                heights.Add(height);
             }
             else
             {
-                list3.Add(num7 * (num9 * 2f - num11) - aCCELERATION_Y_GRAVITY * (num9 * 2f - num11) * (num9 * 2f - num11) / 2f);
+                heights.Add(launchSpeed * (peakTime * 2f - t) - gravity * (peakTime * 2f - t) * (peakTime * 2f - t) / 2f);
             }
         }
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < pointCount; j++)
         {
-            list2.Add(num10 / (num - 1) * (float)j);
+            forwardOffsets.Add(jumpLength / (pointCount - 1) * j);
         }
-        for (int k = 0; k < num; k++)
+        for (int k = 0; k < pointCount; k++)
         {
             // Each point is lifted 1.2 above the group's origin.
-            Vector3 item = new Vector3(0f, 1.2f, 0f) + (array[2] * list2[k] + new Vector3(0f, list3[k], 0f));
-            list.Add(item);
+            points.Add(new Vector3(0f, 1.2f, 0f) + (axes[2] * forwardOffsets[k] + new Vector3(0f, heights[k], 0f)));
         }
-        return list;
+        return points;
     }
 
     /// <summary>
@@ -1077,8 +1074,8 @@ public class ItemsCreateManager : MonoBehaviour
     /// </summary>
     public void RemoveItemsLength(float startPos, float len)
     {
-        List<Transform> list = new List<Transform>();
-        list.Clear();
+        List<Transform> toRemove = new List<Transform>();
+        toRemove.Clear();
         for (int i = 0; i < RoadItemsList.Count; i++)
         {
             if (RoadItemsList[i].localPosition.z >= startPos && RoadItemsList[i].localPosition.z <= startPos + len)
@@ -1086,7 +1083,7 @@ public class ItemsCreateManager : MonoBehaviour
                 if (RoadItemsList[i].GetComponent<NewItemBaseObstracle>() != null || RoadItemsList[i].GetComponent<CollapseObstracle>() != null ||
                     RoadItemsList[i].GetComponent<GrowObstracle>() != null || RoadItemsList[i].GetComponent<RollingObstracle>() != null)
                 {
-                    list.Add(RoadItemsList[i]);
+                    toRemove.Add(RoadItemsList[i]);
                 }
                 else
                 {
@@ -1094,12 +1091,12 @@ public class ItemsCreateManager : MonoBehaviour
                 }
             }
         }
-        for (int j = 0; j < list.Count; j++)
+        for (int j = 0; j < toRemove.Count; j++)
         {
-            GameItemPool.Despawn(list[j]);
-            RoadItemsList.Remove(list[j]);
+            GameItemPool.Despawn(toRemove[j]);
+            RoadItemsList.Remove(toRemove[j]);
         }
-        list.Clear();
+        toRemove.Clear();
     }
 
     /// <summary>
@@ -1184,12 +1181,12 @@ public class ItemsCreateManager : MonoBehaviour
     {
         for (int i = 0; i < RoadItemsList.Count; i++)
         {
-            CoinGroup component = RoadItemsList[i].GetComponent<CoinGroup>();
-            if (!(component == null) && component.isMovingCoin)
+            CoinGroup coinGroup = RoadItemsList[i].GetComponent<CoinGroup>();
+            if (!(coinGroup == null) && coinGroup.isMovingCoin)
             {
-                if (component.transform.position.z >= startPos && component.transform.position.z <= endPos)
+                if (coinGroup.transform.position.z >= startPos && coinGroup.transform.position.z <= endPos)
                 {
-                    component.CoinStartMove();
+                    coinGroup.CoinStartMove();
                 }
             }
         }
@@ -1202,20 +1199,20 @@ public class ItemsCreateManager : MonoBehaviour
     {
         for (int i = 0; i < RoadItemsList.Count; i++)
         {
-            NewItemBaseProps component = RoadItemsList[i].GetComponent<NewItemBaseProps>();
-            if (component != null && component.isMovingObstacle)
+            NewItemBaseProps props = RoadItemsList[i].GetComponent<NewItemBaseProps>();
+            if (props != null && props.isMovingObstacle)
             {
-                if (component.transform.position.z >= startPos && component.transform.position.z <= endPos)
+                if (props.transform.position.z >= startPos && props.transform.position.z <= endPos)
                 {
-                    component.PlayItemAnimation();
+                    props.PlayItemAnimation();
                 }
             }
-            NewItemBaseObstracle component2 = RoadItemsList[i].GetComponent<NewItemBaseObstracle>();
-            if (component2 != null && component2.isMovingObstacle)
+            NewItemBaseObstracle obstacle = RoadItemsList[i].GetComponent<NewItemBaseObstracle>();
+            if (obstacle != null && obstacle.isMovingObstacle)
             {
-                if (component2.transform.position.z >= startPos && component2.transform.position.z <= endPos)
+                if (obstacle.transform.position.z >= startPos && obstacle.transform.position.z <= endPos)
                 {
-                    component2.PlayItemAnimation();
+                    obstacle.PlayItemAnimation();
                 }
             }
         }
@@ -1238,26 +1235,26 @@ public class ItemsCreateManager : MonoBehaviour
         }
         float itemLength = GameItemData.Instance.GetItemLength(firstT.GetComponent<NewItemBaseObstracle>().m_ItemId);
         float pivot = GameItemData.Instance.GetPivot(firstT.GetComponent<NewItemBaseObstracle>().m_ItemId);
-        float num = firstT.position.z - pivot * itemLength;
-        float num2 = firstT.position.z + pivot * itemLength;
+        float spanStart = firstT.position.z - pivot * itemLength;
+        float spanEnd = firstT.position.z + pivot * itemLength;
         if (firstT.GetComponent<NewItemBaseObstracle>().isMovingObstacle)
         {
-            CheckCoinGroupMove(num, num2);
-            CheckPropsAndObstracleInCarMove(num, num2);
+            CheckCoinGroupMove(spanStart, spanEnd);
+            CheckPropsAndObstracleInCarMove(spanStart, spanEnd);
             for (int i = 0; i < RoadItemsList.Count; i++)
             {
-                Transform transform = RoadItemsList[i];
-                if (!(transform.GetComponent<NewItemBaseObstracle>() == null) && transform.GetComponent<NewItemBaseObstracle>().m_ItemId != 0)
+                Transform item = RoadItemsList[i];
+                if (!(item.GetComponent<NewItemBaseObstracle>() == null) && item.GetComponent<NewItemBaseObstracle>().m_ItemId != 0)
                 {
-                    float itemLength2 = GameItemData.Instance.GetItemLength(transform.GetComponent<NewItemBaseObstracle>().m_ItemId);
-                    float pivot2 = GameItemData.Instance.GetPivot(transform.GetComponent<NewItemBaseObstracle>().m_ItemId);
-                    float num3 = transform.position.z - pivot2 * itemLength2;
-                    if (num3 == num2)
+                    float otherLength = GameItemData.Instance.GetItemLength(item.GetComponent<NewItemBaseObstracle>().m_ItemId);
+                    float otherPivot = GameItemData.Instance.GetPivot(item.GetComponent<NewItemBaseObstracle>().m_ItemId);
+                    float otherBackEdge = item.position.z - otherPivot * otherLength;
+                    if (otherBackEdge == spanEnd)
                     {
-                        if (transform.position.x == firstT.position.x && transform.GetComponent<NewItemBaseObstracle>().isMovingObstacle)
+                        if (item.position.x == firstT.position.x && item.GetComponent<NewItemBaseObstracle>().isMovingObstacle)
                         {
-                            transform.GetComponent<NewItemBaseObstracle>().PlayItemAnimation();
-                            CheckStartMove(transform);
+                            item.GetComponent<NewItemBaseObstracle>().PlayItemAnimation();
+                            CheckStartMove(item);
                         }
                     }
                 }
