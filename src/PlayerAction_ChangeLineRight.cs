@@ -9,7 +9,7 @@ public class PlayerAction_ChangeLineRight : PlayerAction
 	public override void Init(PlayerActionRoot actoinRoot)
 	{
 		base.Init(actoinRoot);
-		groupId = 2;
+		groupId = PlayerActionRoot.ACTION_GROUP_XZ;
 		priority = 0;
 		interrupt_prioritySame = true;
 		interrupt_self = false;
@@ -44,7 +44,7 @@ public class PlayerAction_ChangeLineRight : PlayerAction
             if (PlayerController.Instance.runDirection.x == 0)
             {
 				targetPos = (PlayerController.Instance.playLane == PlayerLane.PlayerLane_Middle)
-                    ? PlayerController.Instance.inRoadNode.transform.localPosition.x + changeType * 2.0f * PlayerController.Instance.runDirection.z
+                    ? PlayerController.Instance.inRoadNode.transform.localPosition.x + changeType * PlayerController.LINE_DIST * PlayerController.Instance.runDirection.z
 					: PlayerController.Instance.inRoadNode.transform.localPosition.x;
                 _distance = targetPos - PlayerController.Instance.transform.localPosition.x;
                 PlayerController.Instance.velocity_x = _distance / PlayerController.Instance.changeTime;
@@ -53,7 +53,7 @@ public class PlayerAction_ChangeLineRight : PlayerAction
             else
             {
 				targetPos = (PlayerController.Instance.playLane == PlayerLane.PlayerLane_Middle)
-                    ? PlayerController.Instance.inRoadNode.transform.localPosition.z - changeType * 2.0f * PlayerController.Instance.runDirection.x
+                    ? PlayerController.Instance.inRoadNode.transform.localPosition.z - changeType * PlayerController.LINE_DIST * PlayerController.Instance.runDirection.x
 					: PlayerController.Instance.inRoadNode.transform.localPosition.z;
                 _distance = targetPos - PlayerController.Instance.transform.localPosition.z;
                 PlayerController.Instance.velocity_x = 0;

@@ -8,7 +8,7 @@ public class PlayerAction_Fly : PlayerAction
     public override void Init(PlayerActionRoot actoinRoot)
     {
         base.Init(actoinRoot);
-        groupId = 1;
+        groupId = PlayerActionRoot.ACTION_GROUP_Y;
         priority = 2;
         interrupt_prioritySame = false;
         interrupt_self = false;
@@ -30,9 +30,9 @@ public class PlayerAction_Fly : PlayerAction
         PlayerController.Instance.playerState = PlayerState.PlayerState_Fly;
         PlayerController.Instance.animationController.SetFlyBool();
 
-        PlayerController.Instance.runSpeed = 30;
+        PlayerController.Instance.runSpeed = PlayerController.RUN_SPEED_FLY;
         PlayerController.Instance.acceleration_y = 0f;
-        PlayerController.Instance.velocity_y = 12f;
+        PlayerController.Instance.velocity_y = PlayerController.VELOCITY_Y_FLY_LAUNCH;
         PlayerController.Instance.characterController.Move(new Vector3(0, PlayerController.Instance.velocity_y, 0f) * Time.smoothDeltaTime);
     }
     public override void ActionUpdate()
@@ -41,9 +41,9 @@ public class PlayerAction_Fly : PlayerAction
 
         if (flyStatus == 0)
         {
-            if (PlayerController.Instance.transform.position.y >= 18)
+            if (PlayerController.Instance.transform.position.y >= PlayerController.FLY_HEIGHT)
             {
-                PlayerController.Instance.transform.position = new Vector3(PlayerController.Instance.transform.position.x, 18, PlayerController.Instance.transform.position.z);
+                PlayerController.Instance.transform.position = new Vector3(PlayerController.Instance.transform.position.x, PlayerController.FLY_HEIGHT, PlayerController.Instance.transform.position.z);
                 PlayerController.Instance.velocity_y = 0;
                 PlayerController.Instance.acceleration_y = 0;
 
@@ -71,7 +71,7 @@ public class PlayerAction_Fly : PlayerAction
     {
         flyStatus = 2;
         PlayerController.Instance.animationController.SetEndFlyBool();
-        PlayerController.Instance.acceleration_y = 2.4f;
+        PlayerController.Instance.acceleration_y = PlayerController.ACCELERATION_Y_FLY_FALL;
         PlayerController.Instance.velocity_y = 0;
         PlayerController.Instance.flyEffectTrans.gameObject.SetActive(false);
 
@@ -82,7 +82,7 @@ public class PlayerAction_Fly : PlayerAction
     public override void ActionInterrupt()
     {
         PlayerController.Instance.ResetMove_Y();
-        PlayerController.Instance.runSpeed = 12;
+        PlayerController.Instance.runSpeed = PlayerController.RUN_SPEED_DEFAULT;
         PlayerController.Instance.animationController.ResetFlyFlagBool();
         PlayerController.Instance.animationController.ResetEndFlyBool();
 
@@ -96,7 +96,7 @@ public class PlayerAction_Fly : PlayerAction
         ItemsCreateManager.Instance.FlyCoinDisappear();
         flyStatus = 0;
         PlayerController.Instance.ResetMove_Y();
-        PlayerController.Instance.runSpeed = 12;
+        PlayerController.Instance.runSpeed = PlayerController.RUN_SPEED_DEFAULT;
         PlayerController.Instance.animationController.ResetFlyFlagBool();
         PlayerController.Instance.animationController.ResetEndFlyBool();
 

@@ -83,7 +83,7 @@ public class PlayerAction_Jump : PlayerAction
         m_landTimeTemp = 0;
 
         PlayerController.Instance.playerState = PlayerState.PlayerState_Jump;
-        m_jumpHeight = bigJumpFlag ? 6f : 1.8f;
+        m_jumpHeight = bigJumpFlag ? PlayerController.BIG_JUMP_HEIGHT : PlayerController.JUMP_HEIGHT;
         PlayerController.Instance.acceleration_y = PlayerController.ACCELERATION_Y_GRAVITY;
         PlayerController.Instance.SetJumpMove_Y(m_jumpHeight);
         // A CharacterController updates isGrounded only when Move is called, so this tiny downward

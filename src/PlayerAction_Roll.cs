@@ -54,15 +54,15 @@ public class PlayerAction_Roll : PlayerAction
                 // HalfHighRoad calls QuickGround(1.5, 0).
                 if (rayHit.collider.CompareTag("HighRoad"))
                 {
-                    rayGroundHeight = 3.0f;
+                    rayGroundHeight = PlayerController.ROAD_HEIGHT_HIGH;
                 }
                 else if (rayHit.collider.CompareTag("HalfHighRoad"))
                 {
-                    rayGroundHeight = 1.5f;
+                    rayGroundHeight = PlayerController.ROAD_HEIGHT_HALF_HIGH;
                 }
                 else if (rayHit.collider.CompareTag("Road"))
                 {
-                    rayGroundHeight = 0f;
+                    rayGroundHeight = PlayerController.ROAD_HEIGHT_ROAD;
                 }
                 else
                 {

@@ -30,13 +30,13 @@ public class PlayerColliderHandle : MonoBehaviour
                 CameraFollower.Instance.ChangeMainCameraVertex(1);
             }
             PlayerController.Instance.roadHeight = RoadHeight.RoadHeight_HighRoad;
-            PlayerController.Instance.curRoadHeight = 3f;
+            PlayerController.Instance.curRoadHeight = PlayerController.ROAD_HEIGHT_HIGH;
             PlayerController.Instance.inLadder = false;
         }
         else if (hit.collider.CompareTag("HalfHighRoad"))
         {
             PlayerController.Instance.roadHeight = RoadHeight.RoadHeight_HalfHighRoad;
-            PlayerController.Instance.curRoadHeight = 1.5f;
+            PlayerController.Instance.curRoadHeight = PlayerController.ROAD_HEIGHT_HALF_HIGH;
             PlayerController.Instance.inLadder = false;
         }
         else if (hit.collider.CompareTag("Road"))
@@ -50,7 +50,7 @@ public class PlayerColliderHandle : MonoBehaviour
             if (!PlayerController.Instance.inLadder)
             {
                 PlayerController.Instance.roadHeight = RoadHeight.RoadHeight_Road;
-                PlayerController.Instance.curRoadHeight = 0f;
+                PlayerController.Instance.curRoadHeight = PlayerController.ROAD_HEIGHT_ROAD;
             }
         }
         else if (hit.collider.CompareTag("LadderRoad"))
