@@ -343,31 +343,31 @@ public class GameMainUI : MonoBehaviour
 		usePropType = type;
 		switch (usePropType)
 		{
-			case 1:        //冲撞能力
+			case (int)PropType.PropType_Brole:        //冲撞能力
 				broleImg.gameObject.SetActive(true);
 				broleBar.fillAmount = 0f;
 				broleTime = 0f;
 				checkBrole = true;
 				break;
-			case 2:        //磁铁
+			case (int)PropType.PropType_Magnet:        //磁铁
 				magnetImg.gameObject.SetActive(true);
 				magnetBar.fillAmount = 0f;
 				mangetTime = 0f;
 				checkManget = true;
 				break;
-			case 3:        //道具时间
+			case (int)PropType.PropType_Fly:        //道具时间
 				planeImg.gameObject.SetActive(true);
 				planeBar.fillAmount = 0f;
 				planeTime = 0f;
 				checkPlane = true;
 				break;
-			case 4:        //双倍代币
+			case (int)PropType.PropType_2X:        //双倍代币
 				doubleCoinImg.gameObject.SetActive(true);
 				doubleCoinBar.fillAmount = 0f;
 				doubleCoinTime = 0f;
 				checkDoubleCoin = true;
 				break;
-			case 5:        //双倍分数
+			case (int)PropType.PropType_2X_Score:        //双倍分数
 				doubleScoreImg.gameObject.SetActive(true);
 				doubleScoreBar.fillAmount = 0f;
 				doubleScoreTime = 0f;
