@@ -291,16 +291,16 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public float GetPlayerTargetSpeed()
     {
-        List<float> two = new List<float>();
-        two.Add(10.5f);
-        two.Add(11f);
-        two.Add(12f);
-        two.Add(13.5f);
-        two.Add(14f);
-        two.Add(15f);
-        two.Add(16.5f);
+        List<float> speeds = new List<float>();
+        speeds.Add(10.5f);
+        speeds.Add(11f);
+        speeds.Add(12f);
+        speeds.Add(13.5f);
+        speeds.Add(14f);
+        speeds.Add(15f);
+        speeds.Add(16.5f);
 
-        targetSpeed = two[GameData.Instance.roadDifficulty - 1];
+        targetSpeed = speeds[GameData.Instance.roadDifficulty - 1];
         return targetSpeed;
     }
 

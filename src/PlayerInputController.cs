@@ -208,10 +208,10 @@ public class PlayerInputController : MonoBehaviour
         Vector3 newPos = Vector3.zero;
         newPos.x = to.x;
         newPos.y = form.y;
-        float ctg = to.y - newPos.y;
-        float tg = newPos.x - form.x;
+        float dy = to.y - newPos.y;
+        float dx = newPos.x - form.x;
 
-        return RadToDegree(Mathf.Atan2(ctg, tg));
+        return RadToDegree(Mathf.Atan2(dy, dx));
     }
 
     /// <summary>
@@ -223,14 +223,14 @@ public class PlayerInputController : MonoBehaviour
         Vector3 newPos = Vector3.zero;
         newPos.x = to.x;
         newPos.y = form.y;
-        float ctg = to.y - newPos.y;
-        float tg = newPos.x - form.x;
-        float radians = ctg / tg;
-        return RadToDegree(Mathf.Atan(radians));
+        float dy = to.y - newPos.y;
+        float dx = newPos.x - form.x;
+        float slope = dy / dx;
+        return RadToDegree(Mathf.Atan(slope));
     }
 
-    public static float RadToDegree(float radius)
+    public static float RadToDegree(float radians)
     {
-        return radius * 180 / Mathf.PI;
+        return radians * 180 / Mathf.PI;
     }
 }

@@ -76,24 +76,24 @@ public class RoadCreaterManager : MonoBehaviour
     }
     
 	public void CreateRandomRoad() {
-		RoadType tri = RoadType.RoadType_Straight;
+		RoadType roadType = RoadType.RoadType_Straight;
 		// When the next item group is a transition, the segment becomes the transition piece
 		// leading away from the current subject, and the subject is switched right away, so the
 		// prefab lookup below uses whatever subject RealChangeSubject leaves.
 		if (ItemsCreateManager.Instance.CheckNextIsTransGroup())
         {
             if (GameData.Instance.roadSubject == 1)
-            {  tri = RoadType.RoadType_Straight1to2;}
+            {  roadType = RoadType.RoadType_Straight1to2;}
             else
-            {  tri = RoadType.RoadType_Straight2to1;}
+            {  roadType = RoadType.RoadType_Straight2to1;}
             GameData.Instance.RealChangeSubject();
         }
 
-        string road = RoadBuildNameData.Instance.GetRoadPrefabName(GameData.Instance.roadSubject,(int)tri);
+        string road = RoadBuildNameData.Instance.GetRoadPrefabName(GameData.Instance.roadSubject,(int)roadType);
 		RoadTran = RoadPool.Spawn(road,RoadParent);
 		RoadNums++;
         StrightRoadID++;
-		RoadTran.GetComponent<RoadNode>().Init(tri,GameData.Instance.roadSubject,StrightRoadID);
+		RoadTran.GetComponent<RoadNode>().Init(roadType,GameData.Instance.roadSubject,StrightRoadID);
 		// Added only after Init, because Init treats the current last entry as the segment to join
 		// onto.
 		RoadList.Add(RoadTran);
