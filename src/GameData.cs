@@ -280,7 +280,7 @@ public class GameData : MonoSingletonBase<GameData> {
 
 		roadDifficulty = 1;
 
-        if ((bool)GameMainUI.Instance) {
+        if (GameMainUI.Instance) {
             GameMainUI.Instance.SetCoinNum(0);
             GameMainUI.Instance.SetScoreNum(0);
         }

@@ -213,8 +213,7 @@ public class NewItemBaseProps:NewItemBase
         {
 			
 
-            float magnet = magnetTime;
-            transform.position = Vector3.SmoothDamp(transform.position, target.position+new Vector3(0,2f,0), ref velocity, magnet);
+            transform.position = Vector3.SmoothDamp(transform.position, target.position+new Vector3(0,2f,0), ref velocity, magnetTime);
             if (magnetTime > 0.1f)
             {
                 magnetTime -= 0.05f;
