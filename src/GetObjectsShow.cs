@@ -66,7 +66,7 @@ public class GetObjectsShow : MonoBehaviour {
         m_touch = false;
         m_allRewardCount = 0;
         AudioManger.Instance.PlaySound("openBox", 1);
-        int i = 0;
+        int rewardId = 0;
         // The chest type selects both the visible model and the reward id whose rows
         // GetRewardPropsStr draws from; a type not listed here leaves every model as it was and
         // the id at 0.
@@ -77,39 +77,39 @@ public class GetObjectsShow : MonoBehaviour {
                 baoxiang2.SetActive(false);
                 baoxiang3.SetActive(false);
                 baoxiang4.SetActive(true);
-                i = 1004;
+                rewardId = 1004;
                 break;
             case TBType.CoinTB:
                 baoxiang1.SetActive(false);
                 baoxiang2.SetActive(false);
                 baoxiang3.SetActive(true);
                 baoxiang4.SetActive(false);
-                i = 1002;
+                rewardId = 1002;
                 break;
             case TBType.FreeTB:
                 baoxiang1.SetActive(true);
                 baoxiang2.SetActive(false);
                 baoxiang3.SetActive(false);
                 baoxiang4.SetActive(false);
-                i = 1001;
+                rewardId = 1001;
                 break;
         }
         // While the guide state is 4 or less, reward id 1003 replaces the id chosen above, but the
         // model already chosen for the chest type stays visible.
         if (NewSingletonBase<NewPlayerData>.Instance.GetGuideState() <= 4)
         {
-            i = 1003;
+            rewardId = 1003;
         }
         m_bNeedBackToSuccess = needBackToSuccess;
         TB tb = TreasureBoxData.Instance.GetTB(type);
         // Drops any entries left over from a previous open, so only this open's rewards are
         // revealed.
         iconNumList.Clear();
-        Debug.Log("GetRewardPropsStr(rewardId) : " + GetRewardPropsStr(i));
+        Debug.Log("GetRewardPropsStr(rewardId) : " + GetRewardPropsStr(rewardId));
         List<string> Prop_nums = new List<string>();
         // The draw string has the form prop;amount#prop;amount, so splitting on # gives one entry
         // per reward, and splitting each entry on ; gives its prop id and amount.
-        Prop_nums = ConvertTool.StringToAnyTypeList<string>(GetRewardPropsStr(i), '#');
+        Prop_nums = ConvertTool.StringToAnyTypeList<string>(GetRewardPropsStr(rewardId), '#');
         for (int j = 0; j < Prop_nums.Count; j++)
         {
             List<int> prop_num = ConvertTool.StringToAnyTypeList<int>(Prop_nums[j], ';');
