@@ -78,18 +78,18 @@ public class SLGGuideUI : MonoBehaviour {
                 g10ScaleFactor.text = NewSingletonBase<NewPlayerData>.Instance.GetScoreFactor() + "";
                 break;
             case 12:
-                string str = NewSingletonBase<NewPlayerData>.Instance.GetDailyMissoinInfo();
-                if (str != string.Empty)
+                string missionInfo = NewSingletonBase<NewPlayerData>.Instance.GetDailyMissoinInfo();
+                if (missionInfo != string.Empty)
                 {
-                    List<int> dailySet = ConvertTool.StringToAnyTypeList<int>(str, ';');
+                    List<int> dailySet = ConvertTool.StringToAnyTypeList<int>(missionInfo, ';');
                     g12RewardCoinNum.text = "X" + dailySet[3];
                 }
                 break;
             case 19:
-                int num = NewSingletonBase<NewPlayerData>.Instance.GetHangonTBList().Count;
+                int hangonCount = NewSingletonBase<NewPlayerData>.Instance.GetHangonTBList().Count;
                 for (int i = 0; i < g17BoxList.Count; i++)
                 {
-                    if (num - i >= 2)
+                    if (hangonCount - i >= 2)
                     {
                         g17BoxList[i].SetActive(true);
                     }

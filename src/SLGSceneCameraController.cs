@@ -85,9 +85,9 @@ public class SLGSceneCameraController : MonoBehaviour {
     /// <summary>
     /// Setter that LeanTween calls each frame with the interpolated size.
     /// </summary>
-    void ChangeOrthographicSize(float num)
+    void ChangeOrthographicSize(float size)
     {
-        cam.orthographicSize = num;
+        cam.orthographicSize = size;
     }
 
     public void EndMoveToTarget(bool moveToBegin,float toTime)

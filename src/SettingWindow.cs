@@ -95,8 +95,8 @@ public class SettingWindow : MonoBehaviour {
                 YuLuPanel.SetActive(true);
                 YuLuButton.SetActive(true);
                 anim.Play("SettingWindow_3");
-                int num = UnityEngine.Random.Range(1, 25);
-                for (int i = 0; i < num; i++)
+                int photoCount = UnityEngine.Random.Range(1, 25);
+                for (int i = 0; i < photoCount; i++)
                 {
                     Yu.sprite = YuLuPhoto[i];
                 }
@@ -146,20 +146,20 @@ public class SettingWindow : MonoBehaviour {
         ifHighQuality.isOn = function();
         // The slider value is scaled by 0.1 to give the volume and is saved as an int. Example:
         // slider value 5 gives volume 0.5, saves 5, and scales the handle to 1.0 (0.5 times 2).
-        music.onValueChanged.AddListener(delegate (float num)
+        music.onValueChanged.AddListener(delegate (float value)
         {
-            float v1 = num * 0.1F;
-            AudioManger.Instance.MusicVolume = v1;
-            NewPlayerData.Instance.SetMusic((int)num);
-            musicHandle.localScale = new Vector3(v1, v1, v1) * 2;
+            float volume = value * 0.1F;
+            AudioManger.Instance.MusicVolume = volume;
+            NewPlayerData.Instance.SetMusic((int)value);
+            musicHandle.localScale = new Vector3(volume, volume, volume) * 2;
         });
 
-        sound.onValueChanged.AddListener(delegate (float num)
+        sound.onValueChanged.AddListener(delegate (float value)
         {
-            float v1 = num * 0.1F;
-            AudioManger.Instance.SoundVolume = v1;
-            NewPlayerData.Instance.SetSound((int)num);
-            soundHandle.localScale = new Vector3(v1, v1, v1) * 2;
+            float volume = value * 0.1F;
+            AudioManger.Instance.SoundVolume = volume;
+            NewPlayerData.Instance.SetSound((int)value);
+            soundHandle.localScale = new Vector3(volume, volume, volume) * 2;
         });
 
         // Turning the toggle on restarts the timer. Turning it off needs no stop, because the
