@@ -168,11 +168,11 @@ public class SLGController : MonoBehaviour
                     if (hit.transform.CompareTag("SLGBuilding"))
                     {
 
-                        var field = GetClosestBase(hit.transform);
-                        field.OnLongPress();
+                        var building = GetClosestBase(hit.transform);
+                        building.OnLongPress();
                         // Centres the camera on the pressed building at z = -10 over half a
                         // second.
-                        SLGSceneCameraController.instance.MoveToTarget(new Vector3(field.transform.position.x, field.transform.position.y, -10f), 0.5f, null);
+                        SLGSceneCameraController.instance.MoveToTarget(new Vector3(building.transform.position.x, building.transform.position.y, -10f), 0.5f, null);
                     }
                 }
             }
@@ -263,13 +263,13 @@ public class SLGController : MonoBehaviour
         int level = NewSingletonBase<NewPlayerData>.Instance.GetBuildLevelById(buildingId);
 
         ShowHideObjects levelupevents = shows[buildingId - 1].levelUpEvents[level];
-        foreach (var i in levelupevents.hideObjects)
+        foreach (var hideObject in levelupevents.hideObjects)
         {
-            i.SetActive(false);
+            hideObject.SetActive(false);
         }
-        foreach (var i in levelupevents.showObjects)
+        foreach (var showObject in levelupevents.showObjects)
         {
-            i.SetActive(true);
+            showObject.SetActive(true);
             // Starts one score animation per shown object, so a level that shows three objects
             // plays it three times.
             StartCoroutine(LeveUp());
@@ -336,8 +336,8 @@ public class SLGController : MonoBehaviour
             // and a message once. A score that jumps past one of them grants nothing.
             if (NewSingletonBase<NewPlayerData>.Instance.GetScoreFactor() == 25)
             {
-                Character chara2 = CharacterData.Instance.GetCharacter(1002);
-                NewSingletonBase<NewPlayerData>.Instance.SetHadCharacters(chara2);
+                Character character = CharacterData.Instance.GetCharacter(1002);
+                NewSingletonBase<NewPlayerData>.Instance.SetHadCharacters(character);
                 SLGWarningController.instance.OpenWarningPanel(WarningType.Words, "恭喜获得西部警长", null);
 
 
@@ -345,16 +345,16 @@ public class SLGController : MonoBehaviour
 
             if (NewSingletonBase<NewPlayerData>.Instance.GetScoreFactor() == 37)
             {
-                Character chara2 = CharacterData.Instance.GetCharacter(1003);
-                NewSingletonBase<NewPlayerData>.Instance.SetHadCharacters(chara2);
+                Character character = CharacterData.Instance.GetCharacter(1003);
+                NewSingletonBase<NewPlayerData>.Instance.SetHadCharacters(character);
                 SLGWarningController.instance.OpenWarningPanel(WarningType.Words, "恭喜获得丛林探险家", null);
 
 
             }
             if (NewSingletonBase<NewPlayerData>.Instance.GetScoreFactor() == 49)
             {
-                Character chara2 = CharacterData.Instance.GetCharacter(1005);
-                NewSingletonBase<NewPlayerData>.Instance.SetHadCharacters(chara2);
+                Character character = CharacterData.Instance.GetCharacter(1005);
+                NewSingletonBase<NewPlayerData>.Instance.SetHadCharacters(character);
                 SLGWarningController.instance.OpenWarningPanel(WarningType.Words, "恭喜获得木乃伊", null);
 
 
