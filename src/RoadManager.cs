@@ -73,22 +73,22 @@ public class RoadManager : SerializedMonoBehaviour
     public void SetArray()
     {
         // 生成二维数组
-        bool[,] t = new bool[this.transform.childCount, this.transform.childCount];
+        bool[,] newArray = new bool[this.transform.childCount, this.transform.childCount];
 
         // 历史数据
-        for (int i = 0; mapArray != null && i < mapArray.GetLength(0) && i < t.GetLength(0); i++)
+        for (int i = 0; mapArray != null && i < mapArray.GetLength(0) && i < newArray.GetLength(0); i++)
         {
             // Copies the overlap of the old and new matrices, so adding or removing children at
             // the end keeps existing links. For example, going from 5 to 6 children keeps the 5x5
             // block and adds an empty row and column. Removing a child in the middle shifts later
             // indices.
-            for (int j = 0; j < mapArray.GetLength(0) && j < t.GetLength(0); j++)
+            for (int j = 0; j < mapArray.GetLength(0) && j < newArray.GetLength(0); j++)
             {
-                t[i, j] = mapArray[i, j];
+                newArray[i, j] = mapArray[i, j];
             }
         }
 
-        mapArray = t;
+        mapArray = newArray;
     }
 
 

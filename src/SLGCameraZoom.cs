@@ -88,17 +88,17 @@ public class SLGCameraZoom : MonoBehaviour
 
     void FixCameraPosition()
     {//修正位置
-        var scripts = transform.GetComponent<SLGCameraMove>();
-        Vector2 widthClamp = scripts.widthClamp;
-        Vector2 heightClamp = scripts.heightClamp;
+        var cameraMove = transform.GetComponent<SLGCameraMove>();
+        Vector2 widthClamp = cameraMove.widthClamp;
+        Vector2 heightClamp = cameraMove.heightClamp;
         // When both width limits are zero, neither axis is clamped, including height.
         if (widthClamp.x == 0 && widthClamp.y == 0)
             return;
         // The ranges from the last drag were for a smaller size, so they follow the current one,
         // with the same math as SLGCameraMove.
         float camWidth = Camera.orthographicSize / Screen.height * Screen.width;
-        widthClamp = new Vector2(scripts.leftButtomPivot.position.x + camWidth, scripts.rightTopPivot.position.x - camWidth);
-        heightClamp = new Vector2(scripts.leftButtomPivot.position.y + Camera.orthographicSize, scripts.rightTopPivot.position.y - Camera.orthographicSize);
+        widthClamp = new Vector2(cameraMove.leftButtomPivot.position.x + camWidth, cameraMove.rightTopPivot.position.x - camWidth);
+        heightClamp = new Vector2(cameraMove.leftButtomPivot.position.y + Camera.orthographicSize, cameraMove.rightTopPivot.position.y - Camera.orthographicSize);
 
         // Each axis is clamped on its own. With widthClamp (-10, 10) and x = 12, x becomes 10.
         if (transform.position.x >= widthClamp.y)

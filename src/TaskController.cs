@@ -36,9 +36,9 @@ public class TaskController : MonoBehaviour
             }
             else
             {
-                List<int> level = new List<int>();
-                level.Add(i);
-                BuildDic.Add(buildId, level);
+                List<int> rows = new List<int>();
+                rows.Add(i);
+                BuildDic.Add(buildId, rows);
             }
         }
     }
@@ -244,16 +244,16 @@ public class TaskController : MonoBehaviour
         // Children are collected, detached, then destroyed. Destroy only takes effect at the end
         // of the frame, so detaching removes the old slots from upSlot at once and keeps them
         // apart from the new ones.
-        List<Transform> objC = new List<Transform>();
+        List<Transform> oldSlots = new List<Transform>();
         for (int i = 0; i < upSlot.childCount; i++)
         {
-            objC.Add(upSlot.GetChild(i));
+            oldSlots.Add(upSlot.GetChild(i));
         }
         upSlot.DetachChildren();
 
-        for (int i = 0; i < objC.Count; i++)
+        for (int i = 0; i < oldSlots.Count; i++)
         {
-            Destroy(objC[i].gameObject);
+            Destroy(oldSlots[i].gameObject);
         }
         // Each GenerateTaskSlot call adds the three slots of the whole area, so it runs once, for
         // the first available task id.
