@@ -552,8 +552,7 @@ public class TBWindowController : MonoBehaviour
             return NewSingletonBase<NewPlayerData>.Instance.GetBoxNum();
         }
 
-        int d = NewSingletonBase<NewPlayerData>.Instance.GetBoxNum();
-        return d;
+        return NewSingletonBase<NewPlayerData>.Instance.GetBoxNum();
     }
 
     public void Button_OpenAtOnceCoin()
