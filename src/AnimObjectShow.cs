@@ -54,9 +54,9 @@ public class ShowHideObjects
     {
         // Greys out the objects this step will hide; objects without a SpriteRenderer are left as
         // they are.
-        foreach (GameObject VARIABLE in hideObjects)
+        foreach (GameObject hideObject in hideObjects)
         {
-            var tempSpri = VARIABLE.GetComponent<SpriteRenderer>();
+            var tempSpri = hideObject.GetComponent<SpriteRenderer>();
             if (tempSpri != null)
             {
                 tempSpri.color = Color.grey;
@@ -120,26 +120,26 @@ public class AnimObjectShow : MonoBehaviour
             return;
         }
         ShowHideObjects showHide = levelUpEvents[testId];
-        foreach (GameObject VARIABLE in showHide.hideObjects)
+        foreach (GameObject hideObject in showHide.hideObjects)
         {
-            VARIABLE.SetActive(false);
+            hideObject.SetActive(false);
         }
-        foreach (GameObject VARIABLE in showHide.showObjects)
+        foreach (GameObject showObject in showHide.showObjects)
         {
-            VARIABLE.SetActive(true);
+            showObject.SetActive(true);
         }
     }
     private void ReTest()
     {
         // Reverses a step: hidden objects come back and shown objects are hidden.
         ShowHideObjects showHide = levelUpEvents[testId];
-        foreach (GameObject VARIABLE in showHide.hideObjects)
+        foreach (GameObject hideObject in showHide.hideObjects)
         {
-            VARIABLE.SetActive(true);
+            hideObject.SetActive(true);
         }
-        foreach (GameObject VARIABLE in showHide.showObjects)
+        foreach (GameObject showObject in showHide.showObjects)
         {
-            VARIABLE.SetActive(false);
+            showObject.SetActive(false);
         }
     }
 
@@ -160,13 +160,13 @@ public class AnimObjectShow : MonoBehaviour
             index = levelUpEvents.Count - 1;
         }
         ShowHideObjects showHide = levelUpEvents[index];
-        foreach (GameObject VARIABLE in showHide.hideObjects)
+        foreach (GameObject hideObject in showHide.hideObjects)
         {
-            VARIABLE.SetActive(false);
+            hideObject.SetActive(false);
         }
-        foreach (GameObject VARIABLE in showHide.showObjects)
+        foreach (GameObject showObject in showHide.showObjects)
         {
-            VARIABLE.SetActive(true);
+            showObject.SetActive(true);
         }
     }
 }

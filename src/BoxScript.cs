@@ -48,13 +48,13 @@ public class BoxScript : MonoBehaviour
             NewSingletonBase<NewPlayerData>.Instance.SetLastOpenFreeTBTime(TimeServer.instance.Now);
         }
         //上一次领取免费时间
-        DateTime opt = NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime();
-        TimeSpan ss = TimeServer.instance.Now - opt;
+        DateTime lastFreeOpen = NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime();
+        TimeSpan sinceFreeOpen = TimeServer.instance.Now - lastFreeOpen;
 
-        int ssT = (int)ss.TotalSeconds;
+        int secondsSinceFreeOpen = (int)sinceFreeOpen.TotalSeconds;
         // Shows the time to the next free refresh as the period minus the remainder of elapsed
         // time: with a 3600 s period and 4000 s elapsed, 4000 % 3600 = 400, so 3200 s is shown.
-        RefreshFreeText.text = TimeServer.SecondToHour(FreeTime - ssT % FreeTime);
+        RefreshFreeText.text = TimeServer.SecondToHour(FreeTime - secondsSinceFreeOpen % FreeTime);
         var list = NewSingletonBase<NewPlayerData>.Instance.GetHangonTBList();
         if (list.Count > 0)
         {
@@ -68,7 +68,7 @@ public class BoxScript : MonoBehaviour
 
                 RefreshBigHangon.SetActive(false);
                 //免费刷新两次
-                if (ssT / FreeTime >= 2)
+                if (secondsSinceFreeOpen / FreeTime >= 2)
                 {
                     // Integer division counts whole periods passed: 7500 s with a 3600 s period
                     // gives 2, which hides both badges, while 4000 s gives 1, which shows
@@ -79,7 +79,7 @@ public class BoxScript : MonoBehaviour
 
                 }
                 //免费刷新一次
-                else if (ssT / FreeTime >= 1)
+                else if (secondsSinceFreeOpen / FreeTime >= 1)
                 {
                     RefreshFree.SetActive(true);
                     RefreshBigHangon.SetActive(false);
@@ -87,7 +87,7 @@ public class BoxScript : MonoBehaviour
                    
 
                 }
-                else if (ssT / FreeTime < 1)
+                else if (secondsSinceFreeOpen / FreeTime < 1)
                 {
                     RefreshFree.SetActive(false);
                     FreeGuanBi.SetActive(true);
@@ -101,9 +101,9 @@ public class BoxScript : MonoBehaviour
                 RefreshBigHangon.SetActive(true);
                 // beginTime is stored as text and parsed with Convert.ToDateTime, which follows
                 // the current culture's date format.
-                DateTime opth = Convert.ToDateTime(tbdata.beginTime);
-                TimeSpan shh = TimeServer.instance.Now - opth;
-                if (ssT / FreeTime >= 2)
+                DateTime hangonBegin = Convert.ToDateTime(tbdata.beginTime);
+                TimeSpan sinceHangonBegin = TimeServer.instance.Now - hangonBegin;
+                if (secondsSinceFreeOpen / FreeTime >= 2)
                 {
                     RefreshFree.SetActive(false);
                     RefreshBigHangon.SetActive(false);
@@ -115,9 +115,9 @@ public class BoxScript : MonoBehaviour
                     // the idle chest. With 3200 s against 1800 − 600 = 1200 s, the idle chest ends
                     // first, so while it is still running RefreshBigHangon is shown instead of
                     // RefreshFree.
-                    if (FreeTime - ssT % FreeTime > tb.time - shh.TotalSeconds)
+                    if (FreeTime - secondsSinceFreeOpen % FreeTime > tb.time - sinceHangonBegin.TotalSeconds)
                     {
-                        if (shh.TotalSeconds >= tb.time)
+                        if (sinceHangonBegin.TotalSeconds >= tb.time)
                         {
                             RefreshFree.SetActive(true);
                             RefreshBigHangon.SetActive(false);
@@ -136,7 +136,7 @@ public class BoxScript : MonoBehaviour
 
                 }
 
-                HangonText.text = TimeServer.SecondToHour((float)(tb.time - shh.TotalSeconds));
+                HangonText.text = TimeServer.SecondToHour((float)(tb.time - sinceHangonBegin.TotalSeconds));
             }
                
         }
@@ -161,12 +161,12 @@ public class BoxScript : MonoBehaviour
         TB FreeTB = TreasureBoxData.Instance.GetTB(TBType.FreeTB);
         int FreeTime = FreeTB.time;
 
-        DateTime opt = NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime();
-        TimeSpan ss = TimeServer.instance.Now - opt;
+        DateTime lastFreeOpen = NewSingletonBase<NewPlayerData>.Instance.GeTLastOpenFreeTBTime();
+        TimeSpan sinceFreeOpen = TimeServer.instance.Now - lastFreeOpen;
 
-        int ssT = (int)ss.TotalSeconds;
+        int secondsSinceFreeOpen = (int)sinceFreeOpen.TotalSeconds;
         // The free chest shows as openable once a full period has passed since the last open.
-        if (ssT >= FreeTime)
+        if (secondsSinceFreeOpen >= FreeTime)
         {
             FreeOpen.SetActive(true);
             FreeGuanBi.SetActive(false);
@@ -193,10 +193,10 @@ public class BoxScript : MonoBehaviour
             // An idle chest that has not started leaves DaKai, GuanBi and ChuiZi unchanged.
             if (tbdata.beginTime != string.Empty)
             {
-                DateTime opth = Convert.ToDateTime(tbdata.beginTime);
-                TimeSpan sh = TimeServer.instance.Now - opth;
+                DateTime hangonBegin = Convert.ToDateTime(tbdata.beginTime);
+                TimeSpan sinceHangonBegin = TimeServer.instance.Now - hangonBegin;
                 TB tb = TreasureBoxData.Instance.GetTB(tbdata.type);
-                if (sh.TotalSeconds >= tb.time)
+                if (sinceHangonBegin.TotalSeconds >= tb.time)
                 {
                     DaKai.SetActive(true);
                     GuanBi.SetActive(false);

@@ -8,7 +8,7 @@ using UnityEngine;
 public class GoTime : MonoBehaviour
 {
     private Animator anim;
-    private float TIme;
+    private float timer;
 
     // Start is called before the first frame update
     void Start()
@@ -19,13 +19,13 @@ public class GoTime : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        TIme += Time.deltaTime;
-        if (TIme>5f)
+        timer += Time.deltaTime;
+        if (timer>5f)
         {
             anim.Play("go1");
             // Resetting to zero rather than subtracting five drops the overshoot, so each interval
             // runs slightly over five seconds.
-            TIme = 0f;
+            timer = 0f;
         }
     }
 }

@@ -13,7 +13,7 @@ public class Score : MonoBehaviour
 {
     public Text ScoreT;
     public GameObject TiShi; 
-    private float teme;
+    private float timer;
     private void Start()
     {
     }
@@ -30,7 +30,7 @@ public class Score : MonoBehaviour
     void Update()
     {
         GetCharacters();
-        teme += Time.deltaTime;
+        timer += Time.deltaTime;
         ScoreT.text = NewPlayerData.Instance.GetScore().ToString();
 
         #region 位置2
